@@ -80,7 +80,7 @@ namespace AITB.Core
 
                 // With self-adaptation the last two genes hold the adaptive control values, so
                 // they get their own limits and are kept out of the weight range.
-                if (DESettings.SelfAdaptationVersion != SelfAdaptation.NoSelfAdaptation)
+                if (DESettings.SelfAdaptationVersion != SelfAdaptiveVersion.None)
                 {
                     var i = NoGenes - 2;
                     Data[i] = parameters.EncodingInfo.MinValues[i] + ExtendedRandom.GenerateRandomNumber(OptimizerSettings.Rng) *
@@ -134,7 +134,7 @@ namespace AITB.Core
                 Data[1] = neuronNumberH1;
                 Data[2] = neuronNumberH2;
 
-                if (DESettings.SelfAdaptationVersion != SelfAdaptation.NoSelfAdaptation)
+                if (DESettings.SelfAdaptationVersion != SelfAdaptiveVersion.None)
                 {
                     // The last two genes are the self-adaptation slots and are drawn within their
                     // limits.

@@ -1,5 +1,4 @@
 using AITB.Solvers;
-using AITB.Data;
 using AITB.Settings;
 
 namespace AITB.Core

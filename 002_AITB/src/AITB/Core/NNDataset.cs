@@ -52,10 +52,8 @@ namespace AITB.Core
             NeuralNetworkSettings.NoInputs = Inputs;
             NeuralNetworkSettings.NoOutputs = Outputs;
 
-            var tokens = filename.Split('\\');
-
             // create new file name
-            NewFileName = GeneralSettings.WorkingFolder + "\\\\" + IOFunctions.CreateFolderName() + "\\" + tokens[tokens.Length - 1];
+            NewFileName = GeneralSettings.WorkingFolder + "\\\\" + IOFunctions.CreateFolderName() + "\\" + Path.GetFileName(filename);
             IOFunctions.CreateResultsFolder(IOFunctions.CreateFolderName());
 
             GeneralSettings.MaxValuesInDataSet = new double[Inputs + Outputs];

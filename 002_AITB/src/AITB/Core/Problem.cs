@@ -1,4 +1,4 @@
-using AITB.Core.MyEnums;
+using static AITB.Core.MyEnums;
 using AITB.Helpers;
 using AITB.Settings;
 using OPT.Settings;

@@ -26,5 +26,9 @@ namespace AITB.Problems
             SetLimitsToAdditionalParameters(optimizer);
             Parameters.IsNeuralNetwork = false;
         }
+
+        public override void SaveToFile()
+        {
+        }
     }
 }

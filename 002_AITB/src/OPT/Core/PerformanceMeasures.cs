@@ -1,6 +1,6 @@
 using System;
 using AITB.Core;
-using AITB.Core.MyEnums;
+using static AITB.Core.MyEnums;
 
 namespace OPT.Core
 {

@@ -1,8 +1,5 @@
 using AITB.Core;
-using AITB.Core.MyEnums;
-using AITB.Core.Operators;
-using DataStatistics;
-using IO;
+using static AITB.Core.MyEnums;
 using Troschuetz.Random;
 
 namespace AITB.Problems.ChemEng

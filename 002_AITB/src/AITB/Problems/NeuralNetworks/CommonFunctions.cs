@@ -3,7 +3,7 @@ using AITB.Settings;
 using System;
 using MathNet.Numerics.LinearAlgebra.Single;
 using System.IO;
-using AITB.Core.MyEnums;
+using static AITB.Core.MyEnums;
 using AITB.Helpers;
 
 namespace AITB.Problems.NeuralNetworks

@@ -1,5 +1,4 @@
 using AITB.Core;
-using AITB.DataProcessing;
 using AITB.Helpers;
 using AITB.Problems.NeuralNetworks;
 using AITB.Settings;

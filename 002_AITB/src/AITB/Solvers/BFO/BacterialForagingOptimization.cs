@@ -14,6 +14,10 @@ namespace AITB.Solvers.BFO;
 public class BacterialForagingOptimization : GenericSolver {
     private Bacterium[] colony;
 
+    public override string GetControlParameters() {
+        return string.Empty;
+    }
+
     public override void Solve(Problem problem) {
         // Nre is the number of chemotaxis rounds per reproduction, Ned the reproduction rounds per
         // generation, Ns the maximum swim length and Nd the outer generation count.

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using AITB.Core;
-using AITB.Solvers.VIS;
 using AITB.Settings;
 using AITB.Helpers;
 using AITB.Problems;
@@ -482,7 +481,7 @@ namespace AITB.Solvers.DE
 
                 if (changedInterpolation) NeuralNetworkSettings.UseBackPropagationInDEALgorithmAtCrossover = useBackpropagation;
                 /** d) Upgrade the best solution in population (if required) **/
-                if (OptimizerSettings.SolutionUpgradeMode != OPT.Settings.OptimizerSettings.SolutionUpgradeOptions.None)
+                if (OptimizerSettings.SolutionUpgradeMode != MyEnums.SolutionUpgrade.None)
                     ApplyDESettingsToSolutionAndPopulation(_problem);
 
                 /** e) Acquire the best solution in the population **/

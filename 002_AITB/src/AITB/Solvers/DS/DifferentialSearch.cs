@@ -21,6 +21,11 @@ namespace AITB.Solvers.DS
         private double randParam;
         private double sumBestFitPopulation;
 
+        public override string GetControlParameters()
+        {
+            return string.Empty;
+        }
+
         public override void Solve(Core.Problem problem)
         {
             _problem = problem;

@@ -59,6 +59,11 @@ namespace AITB.Solvers.FireflyOptim
             _actualFES = 0;
         }
 
+        public override string GetControlParameters()
+        {
+            return string.Empty;
+        }
+
         public override void Solve(Core.Problem problem)
         {
             // alpha scales attraction, beta is the distance decay, and gamma is the random-walk

@@ -18,6 +18,11 @@ namespace AITB.Solvers.Virus
         private double[] _gaussParam;
         private int n_best;
         public VirusColonySearch() { }
+        public override string GetControlParameters()
+        {
+            return string.Empty;
+        }
+
         public override void Solve(Core.Problem problem)
         {
             _problem = problem;

@@ -1,9 +1,10 @@
 using AITB.Core;
-using AITB.Core.MyEnums;
+using static AITB.Core.MyEnums;
 using AITB.Helpers;
 using MathNet.Numerics;
 using OPT.Settings;
 using System;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace OPT.Solvers.Fly
@@ -20,6 +21,11 @@ namespace OPT.Solvers.Fly
 		public DragonFlyAlgorithm()
 		{
 
+		}
+
+		public override string GetControlParameters()
+		{
+			return string.Empty;
 		}
 
 		public override void Solve(Problem problem)

@@ -2,6 +2,7 @@ using AITB.Core;
 using AITB.Helpers;
 using OPT.Settings;
 using System;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace OPT.Solvers.GWO
@@ -29,6 +30,11 @@ namespace OPT.Solvers.GWO
 		{
 
 		}
+		public override string GetControlParameters()
+		{
+			return string.Empty;
+		}
+
 		public override void Solve(Problem problem)
 		{
 			_problem = problem;

@@ -26,6 +26,11 @@ namespace OPT.Solvers.Plants
         #region Methods
 
         // Method which implements the algorithm solver
+        public override string GetControlParameters()
+        {
+            return string.Empty;
+        }
+
         public override void Solve(AITB.Core.Problem problem)
         {
             _problem = problem;

@@ -1,6 +1,5 @@
-using AITB.Core.MyEnums;
+using static AITB.Core.MyEnums;
 using AITB.Settings;
-using OPT.BankCustomers;
 using OPT.Settings;
 using System;
 using System.Collections.Generic;

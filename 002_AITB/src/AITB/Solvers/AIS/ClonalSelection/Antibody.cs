@@ -87,7 +87,7 @@ namespace AITB.Solvers.AIS.ClonalSelection
                 // We verify if the specific version of differential evolution
                 // uses an adaptive system for mutation using the chromosome
                 //
-                if (DESettings.SelfAdaptationVersion != SelfAdaptiveNames.none)
+                if (DESettings.SelfAdaptationVersion != SelfAdaptiveVersion.None)
                 {
                     // With self-adaptation on, the last two genes carry the mutation parameters:
                     // they are drawn from their own bounds and taken out of the weight range

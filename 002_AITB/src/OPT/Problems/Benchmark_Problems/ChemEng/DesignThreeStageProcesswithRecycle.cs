@@ -1,8 +1,7 @@
 using System;
 using System.Text;
 using AITB.Core;
-using AITB.Core.MyEnums;
-using AITB.Math.Optimization.GeneticAlgorithms.Core;
+using static AITB.Core.MyEnums;
 using AITB.Problems;
 
 namespace OPT.Problems.Benchmark_Problems.ChemEng
@@ -19,7 +18,7 @@ namespace OPT.Problems.Benchmark_Problems.ChemEng
         /// The default constructor of the "DesignThreeStageProcesswithRecycle" class.
         /// </summary>
         public DesignThreeStageProcesswithRecycle(Optimizers optimizer)
-            : base(problemDimension: 3, optimizer: optimizer)
+            : base(dimensions: 3, optimizer: optimizer)
         {
 
             #region Encoding Information

@@ -1,9 +1,8 @@
 using System;
 using System.Text;
 using AITB.Core;
-using AITB.Math.Optimization.GeneticAlgorithms.Core;
 using AITB.Problems;
-using AITB.Core.MyEnums;
+using static AITB.Core.MyEnums;
 
 namespace OPT.Problems.Benchmark_Problems.ChemEng
 {
@@ -15,7 +14,7 @@ namespace OPT.Problems.Benchmark_Problems.ChemEng
         
 
         public DesignTwoStageProcess(Optimizers optimizer)
-            : base(problemDimension: 3, optimizer: optimizer)
+            : base(dimensions: 3, optimizer: optimizer)
         {
 
             //The default values of the EncodingInfo. 

@@ -1,0 +1,9 @@
+namespace AITB.Core
+{
+    /// <summary>
+    /// One entry of a ParameterCollection.
+    /// </summary>
+    public class Parameter
+    {
+    }
+}
