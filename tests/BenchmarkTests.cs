@@ -1,20 +1,152 @@
+using System.IO;
+using System.Linq;
 using System.Windows.Forms;
+using AITB.Core;
+using AITB.Problems.Benchmark_Problems;
+using AITB.Problems.Benchmark_Problems.CEC;
+using AITB.Settings;
 using AITB.UI;
+using OPT.Solvers.Plants;
+using OPT.UI;
 using Xunit;
 
 namespace Tests
 {
     public class BenchmarkTests : AppTest
     {
-        [Fact]
-        public void SphereMenuRunsBfoAndPrintsTheResult()
+        [Theory]
+        [InlineData("sphereToolStripMenuItem", "Optimzation done.")]
+        [InlineData("swefelToolStripMenuItem", "Schwefel optimization done.")]
+        [InlineData("generalizedSchwefelToolStripMenuItem", "Generalized Schwefel optimization done.")]
+        public void BenchmarkMenuRunsOnceAndPrintsTheResult(string menuItem, string message)
         {
             using (var form = new Form1())
             {
-                Field<ToolStripMenuItem>(form, "sphereToolStripMenuItem").PerformClick();
-                var text = form.richTextBox.Text;
-                Assert.Contains("Optimzation done.", text);
+                Field<ToolStripMenuItem>(form, menuItem).PerformClick();
+                var lines = form.richTextBox.Text.Split('\n');
+                var done = System.Array.FindIndex(lines, l => l.Contains(message));
+                Assert.True(done >= 0);
+                Assert.NotEmpty(lines[done + 1].Trim());
             }
+        }
+
+        private static void ChooseCec(CECBenchmark dialog, bool cec2013, int function, string dimension, MyEnums.Optimizers optimizer)
+        {
+            Field<RadioButton>(dialog, cec2013 ? "radioButton4" : "radioButton1").Checked = true;
+            Field<RadioButton>(dialog, cec2013 ? "radioButton1" : "radioButton4").Checked = true;
+            Field<ComboBox>(dialog, "comboBox1").SelectedIndex = function;
+            Field<TextBox>(dialog, "textBox1").Text = dimension;
+            Field<ComboBox>(dialog, "comboBox2").SelectedItem = optimizer;
+        }
+
+        [Fact]
+        public void CecRunSolvesTheChosenFunctionFiftyTimesWithTheChosenOptimizer()
+        {
+            using (var form = new Form1())
+            {
+                // Function 12 (Rastring2) and DS: neither reached a run before.
+                WhenShown<CECBenchmark>(d =>
+                {
+                    ChooseCec(d, true, 11, "10", MyEnums.Optimizers.DifferentialSearch);
+                    Field<Button>(d, "button1").PerformClick();
+                });
+                Field<ToolStripMenuItem>(form, "cECToolStripMenuItem").PerformClick();
+                Assert.Equal(50, Directory.GetDirectories(Folder, "DS_CEC2013_RastringFunction__10__*").Length);
+                Assert.Contains("Optimzation done with RastringFunction.", form.richTextBox.Text);
+            }
+        }
+
+        [Theory]
+        [InlineData("5")]
+        [InlineData("")]
+        public void CecRefusedDimensionEndsAtTheMessage(string dimension)
+        {
+            using (var form = new Form1())
+            {
+                bool messageShown = false;
+                WhenShown<CECBenchmark>(d =>
+                {
+                    ChooseCec(d, true, 0, dimension, MyEnums.Optimizers.BacterialForagingOptimization);
+                    var shown = CloseNextMessageBox();
+                    Field<Button>(d, "button1").PerformClick();
+                    messageShown = shown();
+                    Assert.True(d.Visible);
+                    d.Close();
+                });
+                Field<ToolStripMenuItem>(form, "cECToolStripMenuItem").PerformClick();
+                Assert.True(messageShown);
+                Assert.Empty(Directory.GetDirectories(Folder));
+            }
+        }
+
+        [Fact]
+        public void CecRunForAllRunsEveryFilteredFunctionAtThreeDimensions()
+        {
+            OPT.Settings.OptimizerSettings.Generations = 1;
+            OPT.Settings.OptimizerSettings.PopSize = 2;
+            using (var form = new Form1())
+            {
+                WhenShown<CECBenchmark>(d =>
+                {
+                    ChooseCec(d, false, 10, "2", MyEnums.Optimizers.GreyWolfOptimizer);
+                    // Separability code 6 keeps ChungReynolds and Schwefel; rotated and shifted
+                    // codes 1 keep only the non-shifted group.
+                    Field<ComboBox>(d, "cbSeparability").SelectedIndex = 6;
+                    Field<Button>(d, "btDOE").PerformClick();
+                });
+                Field<ToolStripMenuItem>(form, "cECToolStripMenuItem").PerformClick();
+                foreach (var dimension in new[] { 30, 50, 100 })
+                {
+                    Assert.Equal(50, Directory.GetDirectories(Folder, "GWO_Standard_ChungReynoldsFunction__" + dimension + "__*").Length);
+                    Assert.Equal(50, Directory.GetDirectories(Folder, "GWO_Standard_SchwefelFunction__" + dimension + "__*").Length);
+                }
+            }
+        }
+
+        [Fact]
+        public void MishraBoundsAreFiniteSoSamplingEnds()
+        {
+            AITB.Helpers.IOFunctions.CreateResultsFolder(AITB.Helpers.IOFunctions.CreateFolderName());
+            var solver = new OPT.Solvers.GWO.GreyWolfOptimizer() { Displayer = new RichTextBox() };
+            solver.Solve(new NonShiftedAndRotatedBenchmarks.Mishra7Function(2, MyEnums.Optimizers.GreyWolfOptimizer));
+            Assert.All(solver.Solution.Data, x => Assert.InRange(x, -10, 10));
+        }
+
+        [Fact]
+        public void GetMReadsEachMatrixFromItsOwnLine()
+        {
+            GeneralSettings.BenchmarkGroup = MyEnums.BeenchmarkProblemTypes.CEC2013;
+            var m = CECGlobal.GetM(1, 2);
+            Assert.Equal(new double[] { 1, 0, 0, 1 }, m.Take(4));
+            Assert.Equal(new double[] { 1, 0, 0, 1 }, m.Skip(36));
+        }
+
+        [Fact]
+        public void AsyfuncKeepsNonPositiveEntries()
+        {
+            var z = CECGlobal.asyfunc(new[] { -2.0, 0.0, 4.0 }, 3, 0.5);
+            Assert.Equal(new[] { -2.0, 0.0, 16.0 }, z);
+        }
+
+        [Fact]
+        public void PowellSingular2GivesTheSameValueTwice()
+        {
+            var problem = new NonShiftedAndRotatedBenchmarks.PowellSingular2Function(5, MyEnums.Optimizers.GreyWolfOptimizer);
+            var point = new Chromosome(new[] { 1.0, 2, 3, 4, 5 });
+            Assert.Equal(problem.FitnessFunction(point), problem.FitnessFunction(point));
+        }
+
+        [Fact]
+        public void InvasiveWeedBestNeverWorsens()
+        {
+            OPT.Settings.OptimizerSettings.Generations = 15;
+            AITB.Helpers.IOFunctions.CreateResultsFolder(AITB.Helpers.IOFunctions.CreateFolderName());
+            var solver = new InvasiveWeedOptimization() { Displayer = new RichTextBox() };
+            solver.Solve(new NonShiftedAndRotatedBenchmarks.SphereFunction(3, MyEnums.Optimizers.InvasiveWeedOptimizer));
+            var best = File.ReadAllLines(Path.Combine(Folder, AITB.Helpers.IOFunctions.CreateFolderName(), "Solutions.sol"))
+                .Select(l => double.Parse(l.Split('\t').Last())).ToArray();
+            for (int i = 1; i < best.Length; i++)
+                Assert.True(best[i] >= best[i - 1]);
         }
     }
 }

@@ -48,17 +48,25 @@ namespace Tests
         /// Acts on the next modal dialog of type T as soon as it is shown, from inside its own
         /// message loop.
         /// </summary>
-        protected static void WhenShown<T>(Action<T> act) where T : Form
+        protected static void WhenShown<T>(Action<T> act, Func<T, bool> match = null) where T : Form
         {
             EventHandler handler = null;
             handler = (s, e) =>
             {
-                var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (match == null || match(f)));
                 if (form == null) return;
                 Application.Idle -= handler;
                 act(form);
             };
             Application.Idle += handler;
+        }
+
+        /// <summary>Closes the next message box; the function tells whether one was shown.</summary>
+        protected static Func<bool> CloseNextMessageBox()
+        {
+            bool shown = false;
+            WhenShown<Form>(box => { shown = true; box.Close(); }, f => f.GetType().Name.Contains("MessageBox"));
+            return () => shown;
         }
 
         /// <summary>Writes a small raw dataset: y = x0 + x1 / 2 on a grid.</summary>

@@ -434,37 +434,21 @@ namespace AITB.Helpers
                     testing = ReadMatrixFromReader(index, inputs + 2 * outputs+2, sr);
                 }
 
-                // The ETR line holds the error values, and reading stops there. Any sections
-                // written after it, such as stack settings, are never parsed. A value is expected
-                // two tokens after its label, which allows for a separator token in between.
-                if (values[0].ToUpper() == "ETR")
+                // The error values stand as "MSE=<value>" and "Fitness=<value>" tokens on one line,
+                // and reading stops there. Any sections written after it, such as stack settings,
+                // are never parsed.
+                var mseToken = values.FirstOrDefault(v => v.StartsWith("MSE="));
+                var fitnessToken = values.FirstOrDefault(v => v.StartsWith("Fitness="));
+                if (mseToken != null && fitnessToken != null)
                 {
-
-                    var index = GetIndex(values, "MSE");
-                    if (index > -1)
-                        mse = Convert.ToDouble(values[index + 2]);
-                    var index2 = GetIndex(values, "Fitness");
-                    if (index2 > -1)
-                        fitness = Convert.ToDouble(values[index2 + 2]);
+                    mse = Convert.ToDouble(mseToken.Substring(4));
+                    fitness = Convert.ToDouble(fitnessToken.Substring(8));
                     break;
                 }
             }
 
             sr.Close();
         }
-
-        private static int GetIndex(string[] data, string DataToSearch)
-        {
-            for (int i = 0; i < data.Length; i++)
-            {
-                if (data[i] == DataToSearch)
-                    return i;
-            }
-
-            return -1;
-        }
-
-
 
         public static void CreateResultsFolder(string folderName)
         {
@@ -602,12 +586,12 @@ namespace AITB.Helpers
                     entity = new Chromosome(dVals);
                 }
 
-                if (line == "HiddenLayer settings:")
+                if (line == "Application settings:")
                 {
                     line = sr.ReadLine();
-                    GeneralSettings.MaxNeuronsH1 = Convert.ToInt16(line);
+                    GeneralSettings.MaxNeuronsH1 = Convert.ToInt16(line.Substring(line.IndexOf(':') + 1));
                     line = sr.ReadLine();
-                    GeneralSettings.MaxNeuronsH2 = Convert.ToInt16(line);
+                    GeneralSettings.MaxNeuronsH2 = Convert.ToInt16(line.Substring(line.IndexOf(':') + 1));
                 }
             }
             sr.Close();

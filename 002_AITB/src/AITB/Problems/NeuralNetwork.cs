@@ -228,18 +228,21 @@ namespace AITB.Problems
 			double[] G1 = new double[NoH1];
 			double[] G2 = new double[NoH2];
 			double[] G = new double[NeuralNetworkSettings.NoOutputs];
+			double[] A1 = new double[NoH1];
+			double[] A2 = new double[NoH2];
 
 			//First hidden layer
 			for (int i = 0; i < NoH1; i++)
 			{
 				double result = 0;
 				for (int j = 0; j < NeuralNetworkSettings.NoInputs; j++)
-					result += inputValues[j] * Weights[j * NoH1 + i];
+					result += inputValues[j] * Weights[i * NeuralNetworkSettings.NoInputs + j];
 
 				H1[i] = GetDerivatedBiasedActivation(result, i);
+				A1[i] = GetBiasedActivation(result, i);
 				// Only the chosen input's weight enters, so G1 is the first-layer partial
-				// derivative for that input.
-				G1[i] = H1[i] * Weights[inputIndex * NoH1 + i];
+				// derivative for that input. Weights are indexed as GetInput reads them.
+				G1[i] = H1[i] * Weights[i * NeuralNetworkSettings.NoInputs + inputIndex];
 			}
 
 			//Only one hidden level
@@ -250,10 +253,8 @@ namespace AITB.Problems
 					G[i] = 0;
 					for (int j = 0; j < NoH1; j++)
 					{
-						// The weighted sum uses slopes H1 rather than activations, matching what
-						// the shown code computes.
-						result += H1[j] * Weights[NeuralNetworkSettings.NoInputs * NoH1 + j * NeuralNetworkSettings.NoOutputs + i];
-						G[i] += G1[j] * Weights[NeuralNetworkSettings.NoInputs * NoH1 + j * NeuralNetworkSettings.NoOutputs + i];
+						result += A1[j] * Weights[NeuralNetworkSettings.NoInputs * NoH1 + i * NoH1 + j];
+						G[i] += G1[j] * Weights[NeuralNetworkSettings.NoInputs * NoH1 + i * NoH1 + j];
 					}
 
 
@@ -270,11 +271,12 @@ namespace AITB.Problems
 					G2[i] = 0;
 					for (int j = 0; j < NoH1; j++)
 					{
-						result += H1[j] * Weights[NeuralNetworkSettings.NoInputs * NoH1 + NoH2 * j + i];
-						G2[i] += G1[j] * Weights[NeuralNetworkSettings.NoInputs * NoH1 + NoH2 * j + i];
+						result += A1[j] * Weights[NeuralNetworkSettings.NoInputs * NoH1 + NoH1 * i + j];
+						G2[i] += G1[j] * Weights[NeuralNetworkSettings.NoInputs * NoH1 + NoH1 * i + j];
 					}
 
 					H2[i] = GetDerivatedBiasedActivation(result, NoH1 + i);
+					A2[i] = GetBiasedActivation(result, NoH1 + i);
 					G2[i] *= H2[i];
 				}
 
@@ -285,8 +287,8 @@ namespace AITB.Problems
 					G[i] = 0;
 					for (int j = 0; j < NoH2; j++)
 					{
-						result += H2[j] * Weights[NeuralNetworkSettings.NoInputs * NoH1 + NoH2 * NoH1 + j * NeuralNetworkSettings.NoOutputs + i];
-						G[i] += G2[j] * Weights[NeuralNetworkSettings.NoInputs * NoH1 + NoH2 * NoH1 + j * NeuralNetworkSettings.NoOutputs + i];
+						result += A2[j] * Weights[NeuralNetworkSettings.NoInputs * NoH1 + NoH2 * NoH1 + i * NoH2 + j];
+						G[i] += G2[j] * Weights[NeuralNetworkSettings.NoInputs * NoH1 + NoH2 * NoH1 + i * NoH2 + j];
 					}
 
 					double derOut = GetDerivatedBiasedActivation(result, NoH1 + NoH2 + i);

@@ -116,13 +116,15 @@ namespace AITB.UI
             // analysis compares them with the loaded dataset.
             _currentNetwork = Helpers.IOFunctions.LoadEntityFromLogFile(openFileDialog3.FileName, ref _currentNetworkNoInputs, ref _currentNetworkNoOutputs);
             richTextBox.AppendText("The network has been loaded.\r\n\r\n");
+            sensitivityAnalysisToolStripMenuItem.Enabled = true;
             Application.DoEvents();
           
         }
 
         private void sensitivityAnalysisToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            // With no network loaded, the item is disabled and nothing runs.
+            // With no network loaded, the item is disabled until a network is loaded, and nothing
+            // runs.
             if (_currentNetwork == null)
             {
                 sensitivityAnalysisToolStripMenuItem.Enabled = false;

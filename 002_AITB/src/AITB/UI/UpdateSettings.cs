@@ -201,6 +201,7 @@ namespace AITB.UI
             OptimizerSettings.Generations = Convert.ToInt32(textBoxGen.Text);
             OptimizerSettings.SelfAdaptationParam = cbSelfAdaptive.Checked;
             OptimizerSettings.PerformanceMetrics = cbPerformanceMetrics.Checked;
+            GeneralSettings.WorkingFolder = textBoxLocation.Text;
             // DialogResult is set before Close so a ShowDialog caller sees OK. Closing through the
             // title bar returns Cancel instead.
             base.DialogResult = DialogResult.OK;
@@ -231,7 +232,6 @@ namespace AITB.UI
             textBoxGen.Text = OptimizerSettings.Generations.ToString();
             textBoxDEInit.Text = $"{DESettings.InitializationMaximumValue:F3}";
             textBoxDiscret.Text = GeneralSettings.ClassIntervals.ToString();
-            // buttonUpdate_Click never reads this box back into WorkingFolder.
             textBoxLocation.Text = GeneralSettings.WorkingFolder;
             textBoxBPEpochs.Text = NeuralNetworkSettings.BPEpochs.ToString();
             textBoxBPError.Text = $"{NeuralNetworkSettings.BPError:F6}";

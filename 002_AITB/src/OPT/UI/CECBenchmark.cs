@@ -23,8 +23,9 @@ namespace OPT.UI
         public CECBenchmark()
         {
             this.InitializeComponent();
-            // The filter and solver combos bind straight to enum values. Their SelectedIndex is
-            // used later as a code, so the order of enum values matters.
+            // The filter and solver combos bind straight to enum values. A filter's SelectedIndex is
+            // used later as a code, so the order of enum values matters; the solver combo hands
+            // over its selected value.
             this.comboBox2.DataSource = Enum.GetValues(typeof (MyEnums.Optimizers));
             this.cbAsimetry.DataSource = Enum.GetValues(typeof (AITB.Problems.Asimetry));
             this.cbModality.DataSource = Enum.GetValues(typeof (AITB.Problems.Modality));
@@ -47,6 +48,11 @@ namespace OPT.UI
             this.cecList.Add(new Tuple<object[], int, int, int, int, int, int>(new object[] { 0, 9, typeof(CEC2013Functions.WeierstrassFunction) }, 5, 2, 2, 1, 2, 2));
             this.cecList.Add(new Tuple<object[], int, int, int, int, int, int>(new object[] { 0, 10, typeof(CEC2013Functions.GriewankFunction) }, 5, 2, 1, 1, 2, 2));
             this.cecList.Add(new Tuple<object[], int, int, int, int, int, int>(new object[] { 0, 11, typeof(CEC2013Functions.RastringFunction) }, 1, 2, 2, 1, 2, 1));
+            // 12, 15 and 18 are the rotated forms of 11, 14 and 17: the same classes, with r_flag 1
+            // from GetParametersForCEC2013.
+            this.cecList.Add(new Tuple<object[], int, int, int, int, int, int>(new object[] { 0, 12, typeof(CEC2013Functions.RastringFunction) }, 5, 2, 2, 1, 2, 2));
+            this.cecList.Add(new Tuple<object[], int, int, int, int, int, int>(new object[] { 0, 15, typeof(CEC2013Functions.SchwefelFunction) }, 5, 2, 2, 1, 2, 2));
+            this.cecList.Add(new Tuple<object[], int, int, int, int, int, int>(new object[] { 0, 18, typeof(CEC2013Functions.BiRastringFunction) }, 5, 2, 2, 1, 2, 2));
             this.cecList.Add(new Tuple<object[], int, int, int, int, int, int>(new object[] { 0, 17, typeof(CEC2013Functions.BiRastringFunction) }, 5, 2, 2, 1, 2, 2));
             this.cecList.Add(new Tuple<object[], int, int, int, int, int, int>(new object[] { 0, 13, typeof(CEC2013Functions.StepRastringFunction) }, 5, 2, 2, 1, 2, 2));
             this.cecList.Add(new Tuple<object[], int, int, int, int, int, int>(new object[] { 0, 14, typeof(CEC2013Functions.SchwefelFunction) }, 5, 2, 2, 1, 2, 2));
@@ -142,9 +148,15 @@ namespace OPT.UI
 
         private void button1_Click(object sender, System.EventArgs e)
         {
-            // If textBox1 is not a number in short's range, short.Parse throws here, before any
-            // setting is written and before the dialog closes.
-            GeneralSettings.BenchmarkFunctionSelectedDimensionality = short.Parse(this.textBox1.Text);
+            // A dimension that is not a positive number in short's range, or that the group refuses,
+            // ends at a message and leaves the dialog open.
+            if (!short.TryParse(this.textBox1.Text, out var dimension) || dimension < 1)
+            {
+                System.Windows.Forms.MessageBox.Show("Wrong Dimension. Enter a positive whole number.");
+                DialogResult = System.Windows.Forms.DialogResult.None;
+                return;
+            }
+            GeneralSettings.BenchmarkFunctionSelectedDimensionality = dimension;
             // This is cleared before the group branches. If neither radio button is checked, only
             // the dimensionality is stored and the dialog still closes with OK.
             UseFileteredList = false;
@@ -154,7 +166,12 @@ namespace OPT.UI
                 // The CEC rows are numbered from 1, so the zero-based combo index is shifted by
                 // one. Example: index 0 gives function 1, the Sphere row.
                 var fct_num = this.comboBox1.SelectedIndex + 1;
-                GeneralSettings.BenchmarkFunctionParamsSelected = CECGlobal.GetParametersForCEC2013(fct_num, short.Parse(this.textBox1.Text), this.comboBox2.SelectedIndex);
+                GeneralSettings.BenchmarkFunctionParamsSelected = CECGlobal.GetParametersForCEC2013(fct_num, dimension, (int)(MyEnums.Optimizers)this.comboBox2.SelectedItem);
+                if (GeneralSettings.BenchmarkFunctionParamsSelected == null)
+                {
+                    DialogResult = System.Windows.Forms.DialogResult.None;
+                    return;
+                }
                 GeneralSettings.BenchmarkGroup = MyEnums.BeenchmarkProblemTypes.CEC2013;
                 // First throws InvalidOperationException when no group-0 row carries fct_num, so
                 // every number reachable from comboBox1 needs a row in cecList.
@@ -166,7 +183,7 @@ namespace OPT.UI
                 // The standard rows are numbered from 0, so the combo index is used unchanged to
                 // match the row and to build the parameters.
                 var fct_num = this.comboBox1.SelectedIndex;
-                GeneralSettings.BenchmarkFunctionParamsSelected = NonShiftedAndRotatedBenchmarks.GetParametersForFunction(fct_num, short.Parse(this.textBox1.Text), this.comboBox2.SelectedIndex);
+                GeneralSettings.BenchmarkFunctionParamsSelected = NonShiftedAndRotatedBenchmarks.GetParametersForFunction(fct_num, dimension, (int)(MyEnums.Optimizers)this.comboBox2.SelectedItem);
                 GeneralSettings.BenchmarkGroup = MyEnums.BeenchmarkProblemTypes.Standard;
                 GeneralSettings.BenchmarkFunctionSelected = (Type)this.cecList.First(x => (int)x.Item1[0] == 3 && (int)x.Item1[1] == fct_num).Item1[2];
             }
@@ -199,9 +216,9 @@ namespace OPT.UI
                                               (shifted == 0 || x.Item6 == shifted) &&
                                               (scalability == 0 || x.Item5 == scalability)).ToList();
 
-            // Only the batch path stores the solver here. The single-function path passes
-            // comboBox2's index straight into the parameter builders instead.
-            SelectedOptimizer = this.comboBox2.SelectedIndex;
+            // Only the batch path stores the solver here. The single-function path passes the
+            // selected optimizer straight into the parameter builders instead.
+            SelectedOptimizer = (int)(MyEnums.Optimizers)this.comboBox2.SelectedItem;
         }
 
         private void label5_Click(object sender, System.EventArgs e)

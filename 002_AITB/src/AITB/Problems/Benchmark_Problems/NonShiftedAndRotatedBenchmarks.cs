@@ -437,10 +437,8 @@ namespace AITB.Problems.Benchmark_Problems
             {
                 for (int i = 0; i < dimensions; i++)
                 {
-                    // Bounds span the whole double range, so the encoding itself places no limit
-                    // on the values.
-                    Parameters.EncodingInfo.MinValues[i] = Double.MinValue;
-                    Parameters.EncodingInfo.MaxValues[i] = Double.MaxValue;
+                    Parameters.EncodingInfo.MinValues[i] = -10;
+                    Parameters.EncodingInfo.MaxValues[i] = 10;
                 }
             }
 
@@ -480,9 +478,8 @@ namespace AITB.Problems.Benchmark_Problems
             {
                 for (int i = 0; i < dimensions; i++)
                 {
-                    // Bounds span the whole double range.
-                    Parameters.EncodingInfo.MinValues[i] = Double.MinValue;
-                    Parameters.EncodingInfo.MaxValues[i] = Double.MaxValue;
+                    Parameters.EncodingInfo.MinValues[i] = -10;
+                    Parameters.EncodingInfo.MaxValues[i] = 10;
                 }
             }
 
@@ -626,6 +623,7 @@ namespace AITB.Problems.Benchmark_Problems
                 FitnessInfo = string.Empty;
                 // This prefix is overwritten by the string.Join further down.
                 FitnessInfo = FitnessInfo + coreEntity.Data[0] + "\t";
+                f = 0;
 
                 // Each term reads indices i-1 through i+2, so the loop stops at Dimensionality - 3
                 // to stay inside Data.

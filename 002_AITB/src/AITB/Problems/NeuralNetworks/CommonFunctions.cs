@@ -153,9 +153,8 @@ namespace AITB.Problems.NeuralNetworks
                     
                     string text = "I." + i.ToString() + "-H1." + j.ToString();
                    
-                    // Weight (i, j) is at 3 + i*L1 + j, so L1 must match the genome's stored layer
-                    // size.
-                    sw.Write("({0}):{1:F3} ", text, CurrentIndividual.Data[3 + i * L1 + j]);//WEIGHT (I:H1)
+                    // Weight (i, j) is at 3 + i*MaxNeuronsH1 + j, as the network reads the genome.
+                    sw.Write("({0}):{1:F3} ", text, CurrentIndividual.Data[3 + i * GeneralSettings.MaxNeuronsH1 + j]);//WEIGHT (I:H1)
                 }
             }
 
@@ -239,7 +238,7 @@ namespace AITB.Problems.NeuralNetworks
             //WRITES THE ACTIVATION (H1)
             //posWeight + i->  i-th node in HL 1
             for (int i = 0; i < L1; ++i)
-                sw.Write("(H1.{0}):{1} ", i, ((ActivationFunction)(short)CurrentIndividual.Data[i + posWeight]).GetDescription());
+                sw.Write("(H1.{0}):{1} ", i, ((ActivationFunction)Convert.ToInt16(CurrentIndividual.Data[i + posWeight])).GetDescription());
 
             if (nLayers == 2)
             {
@@ -247,7 +246,7 @@ namespace AITB.Problems.NeuralNetworks
                 for (int i = 0; i < L2; ++i)
                     //WRITES THE ACTIVATION (H2)
                     //posWeight + i ->  i-th node in HL 2
-                    sw.Write("(H2.{0}):{1:F0} ", i, ((ActivationFunction)(short)CurrentIndividual.Data[i + posWeight]).GetDescription());
+                    sw.Write("(H2.{0}):{1:F0} ", i, ((ActivationFunction)Convert.ToInt16(CurrentIndividual.Data[i + posWeight])).GetDescription());
             }
 
             sw.WriteLine();

@@ -207,14 +207,14 @@ namespace AITB.Solvers.Virus
             {
                 if (OPT.Settings.OptimizerSettings.AdaptationOfInitializationParameters)
                 {
-                    // n_best is read from the control genes at the tail of Data; the extra -1
-                    // shifts the index by one when initialization parameters are also adapted. The
-                    // value is truncated to int.
-                    n_best = (int)individual.Data[_problem.TotalDimensionality - OPT.Settings.OptimizerSettings.NoControlParameters[MyEnums.Optimizers.VirusColonySearch] - 1];
+                    // n_best is the last control gene (Ts, after delta) at the tail of Data; the
+                    // initialization gene after it shifts the index by one. The value is truncated
+                    // to int.
+                    n_best = (int)individual.Data[_problem.TotalDimensionality - 2];
                 }
                 else
                 {
-                    n_best = (int)individual.Data[_problem.TotalDimensionality - OPT.Settings.OptimizerSettings.NoControlParameters[MyEnums.Optimizers.VirusColonySearch]];
+                    n_best = (int)individual.Data[_problem.TotalDimensionality - 1];
                 }
             }
             else

@@ -84,7 +84,7 @@ namespace OPT.Solvers.Plants
                     }
                 }
 
-                _population.OrderByDescending(x => x.Fitness);
+                _population = _population.OrderByDescending(x => x.Fitness).ToList();
 
                 CoreEntityExtendedMethods.ImproveEntity(_population[0], _problem);
                 int remove = _population.Count();

@@ -149,7 +149,7 @@ namespace AITB.Problems.Benchmark_Problems.CEC
                             buffer = buffer.Substring(1);
                         tmp = buffer.Split(' ');
                     }
-                    M[i] = double.Parse(tmp[i % dimensionality]);
+                    M[i] = double.Parse(tmp[i % (dimensionality * dimensionality)]);
                 }
 
             }
@@ -199,7 +199,8 @@ namespace AITB.Problems.Benchmark_Problems.CEC
         }
         /// <summary>
         /// A positive entry x at index i becomes x^(1 + beta * i / (D - 1) * sqrt(x)). For example,
-        /// beta = 0.5, D = 3, i = 2 and x = 4 give an exponent of 2 and a result of 16.
+        /// beta = 0.5, D = 3, i = 2 and x = 4 give an exponent of 2 and a result of 16. A
+        /// non-positive entry keeps its value.
         /// </summary>
         public static double[] asyfunc(double[] x, int dimension, double beta)
         {
@@ -207,6 +208,8 @@ namespace AITB.Problems.Benchmark_Problems.CEC
             for (int i = 0; i < dimension; i++)
                 if (x[i] > 0)
                     z[i] = Math.Pow(x[i], 1 + beta * i / (dimension - 1) * Math.Pow(x[i], 0.5));
+                else
+                    z[i] = x[i];
             return z;
         }
         /// <summary>
