@@ -69,6 +69,22 @@ namespace Tests
             return () => shown;
         }
 
+        /// <summary>Answers the next file dialog of the owner's field with the path.</summary>
+        protected static void ChooseFile(object owner, string dialogField, string path)
+        {
+            var dialog = Field<FileDialog>(owner, dialogField);
+            dialog.FileName = path;
+            var form = (Form)typeof(CommonDialog).GetField("form", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+            EventHandler handler = null;
+            handler = (s, e) =>
+            {
+                if (!form.Visible) return;
+                Application.Idle -= handler;
+                form.AcceptButton.PerformClick();
+            };
+            Application.Idle += handler;
+        }
+
         /// <summary>Writes a small raw dataset: y = x0 + x1 / 2 on a grid.</summary>
         protected string WriteRawDataset(string name = "data.nds")
         {

@@ -436,8 +436,8 @@ namespace AITB.Problems
                     break;
                 case 2:
                     //TanSig
-                    var temp2 = 2 / (1 + Math.Exp(-netInput)) - 1;
-                    result = 0.5 * (1 + temp2) * (1 - temp2);
+                    var temp2 = 2 / (1 + Math.Exp(-Steepness[neuronIndex] * netInput)) - 1;
+                    result = 0.5 * Steepness[neuronIndex] * (1 + temp2) * (1 - temp2);
                     break;
                 case 3:
                     //Logistic Sigmoid
@@ -447,7 +447,7 @@ namespace AITB.Problems
                 case 4:
                     //Symmetric Sigmoid
                     var temp4 = 1 + Math.Exp(-2 * netInput);
-                    result = 8 * (1 / temp4 - 1 / (temp4 * temp4));
+                    result = 4 * (1 / temp4 - 1 / (temp4 * temp4));
                     break;
                 case 5:
                     //Sine
@@ -455,12 +455,12 @@ namespace AITB.Problems
                     break;
                 case 6:
                     //Gaussian
-                    result = Math.Exp(-Math.Pow(-netInput, 2));
+                    result = -2 * netInput * Math.Exp(-Math.Pow(-netInput, 2));
                     break;
                 case 7:
                     //Sigmoid Linear 
-                    var temp5 = 1 / (1 + Math.Exp(-netInput * LogisticValue));
-                    result = LogisticValue * temp5 * (1 - temp5);
+                    var temp5 = 1 / (1 + Math.Exp(-netInput));
+                    result = temp5 * (1 - temp5);
                     break;
                 case 8:
                     //Sigmoid
@@ -472,12 +472,12 @@ namespace AITB.Problems
                 case 10:
                     var temp6 = 1 - Steepness[neuronIndex] * (Steepness[neuronIndex] + netInput);
                     if (Steepness[neuronIndex] < 0)
-                        result = 1 / temp6;
+                        result = Steepness[neuronIndex] / temp6;
                     else result = Math.Exp(Steepness[neuronIndex] * netInput);
                     break;
                 case 11:
-                    // A constant 1 for Abs, the same value for either sign of the input.
-                    result = 1;
+                    // The sign of the input, the slope of Abs.
+                    result = Math.Sign(netInput);
                     break;
                 case 12:
                     if (netInput < 0) result = 0.01;
@@ -488,7 +488,7 @@ namespace AITB.Problems
                     else result = 1;
                     break;
                 default:
-                    result = 1;
+                    result = Math.Sign(netInput);
                     break;
             }
 

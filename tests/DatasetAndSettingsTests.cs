@@ -1,0 +1,167 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using AITB.Core;
+using AITB.Settings;
+using AITB.UI;
+using OPT.Settings;
+using OPT.UI;
+using Xunit;
+
+namespace Tests
+{
+    public class DatasetAndSettingsTests : AppTest
+    {
+        /// <summary>Normalizes the raw dataset through Dataset > Normalize and returns the .norm.</summary>
+        private string Normalize(Form1 form)
+        {
+            var raw = WriteRawDataset();
+            ChooseFile(form, "openFileDialog1", raw);
+            Field<ToolStripMenuItem>(form, "toolStripMenuItem1").PerformClick();
+            return raw + ".norm";
+        }
+
+        /// <summary>Trains through MLP > Train MLP and returns the .log files written.</summary>
+        private string[] Train(Form1 form, string norm, int repetitions)
+        {
+            WhenShown<MLPOptimizer>(d =>
+            {
+                Field<TextBox>(d, "textBoxFiles").Text = norm;
+                Field<ComboBox>(d, "comboBoxOptimizer").SelectedItem = MyEnums.Optimizers.GreyWolfOptimizer;
+                Field<TextBox>(d, "textBoxRepetitions").Text = repetitions.ToString();
+                Field<Button>(d, "buttonTrain").PerformClick();
+            });
+            Field<ToolStripMenuItem>(form, "trainMLPToolStripMenuItem").PerformClick();
+            return Directory.GetFiles(Folder, "*.log", SearchOption.AllDirectories);
+        }
+
+        [Fact]
+        public void NormalizeWritesNormAndNsetInTheTargetRange()
+        {
+            using (var form = new Form1())
+            {
+                var norm = Normalize(form);
+                Assert.True(File.Exists(Path.ChangeExtension(norm, null) + ".nset"));
+                var values = File.ReadAllLines(norm).Select(l => l.Split((char[])null, StringSplitOptions.RemoveEmptyEntries))
+                    .Where(t => t.Length > 0 && char.IsDigit(t[0][0]) && t.Length > 2)
+                    .SelectMany(t => t).Select(v => double.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+                Assert.Equal(15 * 3, values.Length);
+                Assert.All(values, v => Assert.InRange(v, 0.001 - 1e-9, 0.999 + 1e-9));
+            }
+        }
+
+        [Fact]
+        public void TrainMlpRunsEachRepetitionInItsOwnFolderWithALog()
+        {
+            using (var form = new Form1())
+            {
+                var logs = Train(form, Normalize(form), 2);
+                Assert.Equal(2, logs.Select(Path.GetDirectoryName).Distinct().Count());
+                Assert.All(logs, l => Assert.StartsWith("GWO__", Path.GetFileName(Path.GetDirectoryName(l))));
+                Assert.Contains("Fitness=", form.richTextBox.Text);
+            }
+        }
+
+        [Fact]
+        public void LoadNetworkTakesTheLogsLayerLimitsAndEnablesSensitivity()
+        {
+            using (var form = new Form1())
+            {
+                var norm = Normalize(form);
+                var log = Train(form, norm, 1).Single();
+                var sensitivity = Field<ToolStripMenuItem>(form, "sensitivityAnalysisToolStripMenuItem");
+                sensitivity.PerformClick();
+                Assert.False(sensitivity.Enabled);
+
+                GeneralSettings.MaxNeuronsH1 = 20;
+                ChooseFile(form, "openFileDialog3", log);
+                Field<ToolStripMenuItem>(form, "loadNetworkToolStripMenuItem").PerformClick();
+                Assert.Equal(4, GeneralSettings.MaxNeuronsH1);
+                Assert.True(sensitivity.Enabled);
+
+                ChooseFile(form, "openFileDialog2", norm);
+                sensitivity.PerformClick();
+                var table = form.richTextBox.Text.Split(new[] { "Sensitivity analysis performed" }, StringSplitOptions.None)[1]
+                    .Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+                Assert.Equal(2, table.Length);
+            }
+        }
+
+        [Theory]
+        [InlineData(0)]
+        [InlineData(3)]
+        public void LogRoundTripGivesTheTrainedGenomeAndSensitivityMatchesTheNetwork(int maxNeuronsH2)
+        {
+            GeneralSettings.MaxNeuronsH2 = maxNeuronsH2;
+            using (var form = new Form1())
+            {
+                var norm = Normalize(form);
+                var log = Train(form, norm, 1).Single();
+                int inputs = 0, outputs = 0;
+                GeneralSettings.MaxNeuronsH1 = GeneralSettings.MaxNeuronsH2 = 20;
+                var entity = AITB.Helpers.IOFunctions.LoadEntityFromLogFile(log, ref inputs, ref outputs);
+                Assert.Equal(maxNeuronsH2, GeneralSettings.MaxNeuronsH2);
+                Assert.Equal(2, inputs);
+                Assert.Equal(1, outputs);
+
+                var network = new AITB.Problems.NeuralNetwork(new Chromosome(entity.Data));
+                var x = new[] { 0.3, 0.6 };
+                for (int i = 0; i < 2; i++)
+                {
+                    var up = (double[])x.Clone(); up[i] += 1e-6;
+                    var down = (double[])x.Clone(); down[i] -= 1e-6;
+                    var numeric = (network.ForwardPropagation(up)[0] - network.ForwardPropagation(down)[0]) / 2e-6;
+                    Assert.Equal(numeric, network.CalculateSensitivity(i, x)[0], 4);
+                }
+            }
+        }
+
+        [Fact]
+        public void UpdateSettingsSavesTheResultsFolderAndKeepsTheDialogOpenOnABadNumber()
+        {
+            var target = Path.Combine(Folder, "results");
+            using (var form = new Form1())
+            {
+                WhenShown<UpdateSettings>(d =>
+                {
+                    Field<TextBox>(d, "textBoxGen").Text = "x";
+                    Assert.Throws<FormatException>(() => Field<Button>(d, "buttonUpdate").PerformClick());
+                    Assert.True(d.Visible);
+                    Field<TextBox>(d, "textBoxGen").Text = "7";
+                    Field<TextBox>(d, "textBoxPopSz").Text = "9";
+                    Field<TextBox>(d, "textBoxLocation").Text = target;
+                    Field<Button>(d, "buttonUpdate").PerformClick();
+                });
+                Field<ToolStripMenuItem>(form, "changeSetingsToolStripMenuItem").PerformClick();
+                Assert.Equal(target, GeneralSettings.WorkingFolder);
+                Assert.Equal(7, OptimizerSettings.Generations);
+                Assert.Equal(9, OptimizerSettings.PopSize);
+                Assert.Contains("GeneralSettings updated.", form.richTextBox.Text);
+            }
+        }
+
+        [Fact]
+        public void StopTrainingEndsTheRunningSolverAndExitCloses()
+        {
+            OptimizerSettings.Generations = 100000;
+            OptimizerSettings.MaximFes = int.MaxValue;
+            using (var form = new Form1())
+            {
+                var stop = Field<ToolStripMenuItem>(form, "toolStripMenuItem3");
+                // The solver's DoEvents lets the timer click Stop Training during the run.
+                var timer = new Timer() { Interval = 200 };
+                timer.Tick += (s, e) => { timer.Stop(); stop.PerformClick(); };
+                timer.Start();
+                Field<ToolStripMenuItem>(form, "generalizedSchwefelToolStripMenuItem").PerformClick();
+                Assert.True(GeneralSettings.StopTraining);
+                Assert.Contains("Generalized Schwefel optimization done.", form.richTextBox.Text);
+
+                form.Show();
+                Field<ToolStripMenuItem>(form, "exitToolStripMenuItem").PerformClick();
+                Assert.True(form.IsDisposed || !form.Visible);
+            }
+        }
+    }
+}
