@@ -64,6 +64,48 @@ namespace Tests
             }
         }
 
+        [Theory]
+        [InlineData(AITB.Solvers.Stack.StackTypes.TypeI, "Stack I ")]
+        [InlineData(AITB.Solvers.Stack.StackTypes.TypeII, "Stack II ")]
+        [InlineData(AITB.Solvers.Stack.StackTypes.TypeIII, "Stack III ")]
+        public void TrainMlpStackedRunsWriteTheirCombinedResults(AITB.Solvers.Stack.StackTypes stackType, string folderPrefix)
+        {
+            OptimizerSettings.Generations = 1;
+            using (var form = new Form1())
+            {
+                var norm = Normalize(form);
+                var files = norm;
+                if (stackType == AITB.Solvers.Stack.StackTypes.TypeI)
+                {
+                    ChooseFile(form, "openFileDialog1", WriteRawDataset("second.nds"));
+                    Field<ToolStripMenuItem>(form, "toolStripMenuItem1").PerformClick();
+                    files = norm + ";" + Path.Combine(Folder, "second.nds.norm");
+                }
+                WhenShown<MLPOptimizer>(d =>
+                {
+                    Field<TextBox>(d, "textBoxFiles").Text = files;
+                    Field<CheckBox>(d, "checkBoxStack").Checked = true;
+                    Field<ComboBox>(d, "comboBoxStackType").SelectedItem = stackType;
+                    Field<TextBox>(d, "textBoxStackIINumber").Text = "2";
+                    Field<ComboBox>(d, "comboBoxStackIIWeights").SelectedItem = AITB.Solvers.Stack.StackTypeIIWeightsDistribution.FitnessProportional;
+                    Field<TextBox>(d, "textBoxStackIIINumber").Text = "2";
+                    Field<Button>(d, "buttonTrain").PerformClick();
+                });
+                Field<ToolStripMenuItem>(form, "trainMLPToolStripMenuItem").PerformClick();
+
+                var stacks = Directory.GetDirectories(Folder, folderPrefix + "*");
+                Assert.Equal(100, stacks.Length);
+                foreach (var stack in stacks)
+                {
+                    Assert.Equal(stackType == AITB.Solvers.Stack.StackTypes.TypeIII ? 3 : 2, Directory.GetDirectories(stack).Length);
+                    if (stackType == AITB.Solvers.Stack.StackTypes.TypeIII)
+                        Assert.True(File.Exists(Path.Combine(stack, "Combined.nds.norm")));
+                    else
+                        Assert.DoesNotContain("NaN", File.ReadAllText(Path.Combine(stack, "Results.log")));
+                }
+            }
+        }
+
         [Fact]
         public void LoadNetworkTakesTheLogsLayerLimitsAndEnablesSensitivity()
         {

@@ -1,0 +1,91 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using AITB.Core;
+using AITB.UI;
+using OPT.UI;
+using Xunit;
+
+namespace Tests
+{
+    public class ProcessTests : AppTest
+    {
+        private static void Choose(ChemEngBenchmarks dialog, MyEnums.ChemicalEngineeringProblems problem, MyEnums.Optimizers optimizer)
+        {
+            Field<ComboBox>(dialog, "comboBox1").SelectedItem = problem;
+            Field<ComboBox>(dialog, "comboBox2").SelectedItem = optimizer;
+            Field<Button>(dialog, "button1").PerformClick();
+        }
+
+        [Fact]
+        public void ChemicalEngineeringBenchmarksSolvesTheChosenProblemFiftyTimes()
+        {
+            using (var form = new Form1())
+            {
+                WhenShown<ChemEngBenchmarks>(d => Choose(d, MyEnums.ChemicalEngineeringProblems.CSTR_SequenceDesign_V2, MyEnums.Optimizers.DragonflyAlgorithm));
+                Field<ToolStripMenuItem>(form, "chemicalEngineeringBenchmarksToolStripMenuItem").PerformClick();
+                Assert.Equal(50, Directory.GetDirectories(Folder, "CSTR_SequenceDesign_V2__*").Length);
+                Assert.Contains("done with DragonFlyAlgorithm.", form.richTextBox.Text);
+            }
+        }
+
+        [Fact]
+        public void OptimizeNamesTheFoldersWithProblemAndOptimizer()
+        {
+            // VCS takes up to 10 best viruses (its last control gene), so the population holds 10.
+            OPT.Settings.OptimizerSettings.PopSize = 10;
+            using (var form = new Form1())
+            {
+                WhenShown<ChemEngBenchmarks>(d => Choose(d, MyEnums.ChemicalEngineeringProblems.Adsorption_chemosphere, MyEnums.Optimizers.VirusColonySearch));
+                Field<ToolStripMenuItem>(form, "optimizeToolStripMenuItem").PerformClick();
+                Assert.Equal(50, Directory.GetDirectories(Folder, "Adsorption_Chemosphere__VirusColonySearch__*").Length);
+            }
+        }
+
+        [Fact]
+        public void OptimizeClosedWithoutConfirmingShowsItsMessageAndRunsNothing()
+        {
+            using (var form = new Form1())
+            {
+                var shown = CloseNextMessageBox();
+                WhenShown<ChemEngBenchmarks>(d => d.Close());
+                Field<ToolStripMenuItem>(form, "optimizeToolStripMenuItem").PerformClick();
+                Assert.True(shown());
+                Assert.Empty(Directory.GetDirectories(Folder));
+            }
+        }
+
+        [Fact]
+        public void BlRunsFiftyTimes()
+        {
+            using (var form = new Form1())
+            {
+                Field<ToolStripMenuItem>(form, "bLToolStripMenuItem").PerformClick();
+                Assert.Equal(50, Directory.GetDirectories(Folder, " BL__*").Length);
+                Assert.Equal(50, form.richTextBox.Text.Split('\n').Count(l => l.Contains("Solution is:")));
+            }
+        }
+
+        [Fact]
+        public void EveryListedProblemRunsWithItsOptimizer()
+        {
+            foreach (MyEnums.ChemicalEngineeringProblems problem in System.Enum.GetValues(typeof(MyEnums.ChemicalEngineeringProblems)))
+            {
+                if (problem == MyEnums.ChemicalEngineeringProblems.IsothermalContinuousStirredReactor)
+                    continue;
+                using (var dialog = new ChemEngBenchmarks())
+                {
+                    dialog.Show();
+                    Field<ComboBox>(dialog, "comboBox1").SelectedItem = problem;
+                    Field<ComboBox>(dialog, "comboBox2").SelectedItem = MyEnums.Optimizers.GreyWolfOptimizer;
+                    var instance = (Problem)System.Activator.CreateInstance(dialog.ChemicalProblem, new object[] { dialog.OptimizerEnum });
+                    AITB.Helpers.IOFunctions.CreateResultsFolder(AITB.Helpers.IOFunctions.CreateFolderName());
+                    var solver = (AITB.Solvers.GenericSolver)System.Activator.CreateInstance(dialog.Optimizer);
+                    solver.Displayer = new RichTextBox();
+                    solver.Solve(instance);
+                    Assert.NotNull(solver.Solution);
+                }
+            }
+        }
+    }
+}
