@@ -559,7 +559,7 @@ namespace NeuralNetworkLibrary
                 bw.Write(maxError);
                 bw.Write(learningCoefficient);
                 bw.Write(momentum);
-                bw.Write(inputFileName);
+                bw.Write(inputFileName ?? string.Empty);
                 bw.Write(LayerCount);
 
                 bw.Write(inputLayer.Neurons.Count);
@@ -962,15 +962,15 @@ namespace NeuralNetworkLibrary
         }
 
         /// <summary>
-        /// The first pass walks every layer except the output layer and computes the signed sum of
-        /// each neuron's outgoing weights. The second pass returns the neuron whose identifier
+        /// The first pass walks every hidden layer and finds the neuron with the lowest signed sum
+        /// of outgoing weights. The second pass returns the neuron whose identifier
         /// equals neuronIdentifier, together with its layer. Both out values stay null if no
         /// identifier matches.
         /// </summary>
         public void GetNeuronWithTheLowestOutputWeights(out Neuron neuron, out Layer layer)
         {
             double w = double.MaxValue;
-            Layer index = inputLayer;
+            Layer index = inputLayer.TargetLayer;
             neuron = null;
             layer = null;
 
@@ -981,8 +981,11 @@ namespace NeuralNetworkLibrary
                 foreach (Neuron n in index.Neurons)
                 {                    
                     tmp = this.GetOutputWeightsSum(n);
-                    if (tmp < w) w = tmp;
-                    neuronIdentifier = n.Identifier;
+                    if (tmp < w)
+                    {
+                        w = tmp;
+                        neuronIdentifier = n.Identifier;
+                    }
                 }
                 index = index.TargetLayer;
             }
@@ -1015,7 +1018,7 @@ namespace NeuralNetworkLibrary
         }
 
         /// <summary>
-        /// Removes the neuron from its layer after clearing its own synapse lists. Every later
+        /// Removes the neuron from its layer after removing its synapses from both ends. Every later
         /// identifier is then lowered by one, so identifiers stay contiguous across the chain. For
         /// example, removing id 5 turns ids 6..9 into 5..8.
         /// </summary>
@@ -1032,6 +1035,10 @@ namespace NeuralNetworkLibrary
             {
                 if (((Neuron)index.Neurons[i]).Identifier == neuron.Identifier)
                 {
+                    foreach (Synapse s in neuron.SourceSynapses)
+                        s.Source.TargetSynapses.Remove(s);
+                    foreach (Synapse s in neuron.TargetSynapses)
+                        s.Target.SourceSynapses.Remove(s);
                     (((Neuron)index.Neurons[i])).SourceSynapses.Clear();
                     ((Neuron)index.Neurons[i]).TargetSynapses.Clear();
 
@@ -1183,6 +1190,7 @@ namespace NeuralNetworkLibrary
             neuron.Identifier = ((Neuron)outputLayer.Neurons[outputLayer.Neurons.Count - 1]).Identifier + 1;
 
             layer.SourceLayer.TargetLayer = outputLayer;
+            LayerCount--;
             layer = null;           
         }
     }
