@@ -33,7 +33,7 @@ namespace Tests
 
         private NeuralNet Trained()
         {
-            var network = Connected(2, 4, 1);
+            var network = Connected(2, 8, 1);
             network.BackPropTrain(20000, 0.0005, 0.5, 0.7);
             return network;
         }

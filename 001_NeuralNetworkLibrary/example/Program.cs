@@ -4,7 +4,7 @@ using NeuralNetworkLibrary;
 namespace Example
 {
     /// <summary>
-    /// Trains a 2-4-1 network on XOR (xor.txt), prints its test error and predictions, saves and
+    /// Trains a 2-8-1 network on XOR (xor.txt), prints its test error and predictions, saves and
     /// loads it, writes its log and prunes it with FindOptimalTopology.
     /// </summary>
     public static class Program
@@ -12,7 +12,7 @@ namespace Example
         public static void Main()
         {
             var dataset = new NNDataset("xor.txt");
-            var network = new NeuralNet(dataset, new[] { 2, 4, 1 });
+            var network = new NeuralNet(dataset, new[] { 2, 8, 1 });
             network.AutoConnect();
             network.InitWeightsAndBiases();
             network.BackPropTrain(20000, 0.0005, 0.5, 0.7);
