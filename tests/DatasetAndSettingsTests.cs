@@ -107,6 +107,52 @@ namespace Tests
         }
 
         [Fact]
+        public void StackStatisticsMeasureTheWeightedCombinationAgainstTheTargets()
+        {
+            // Two networks with one output: network 1 gives 0, network 2 gives 2, weighted 0.5
+            // each, so the stack gives 1 where the targets are 1, 2 (training) and 3 (testing).
+            NeuralNetworkSettings.StackIIWeights = new AITB.Solvers.Stack.StackTypeIIWeightsSettings(new[] { 0.5, 0.5 });
+            double mse = 0, fitness = 0;
+            AITB.Solvers.Stack.StackResolve.DetermineStatistics(new double[,] { { 0, 2 } }, new double[,] { { 0, 2 }, { 0, 2 } },
+                new double[,] { { 1 }, { 2 } }, new double[,] { { 3 } }, ref mse, ref fitness);
+            Assert.Equal(5.0 / 3, mse, 10);
+            Assert.Equal(1 / (0.5 + 4 + GeneralSettings.NormConstant), fitness, 10);
+        }
+
+        [Fact]
+        public void MseProportionalWeightsFavourTheSmallerMse()
+        {
+            NeuralNetworkSettings.StackIIWeightsDistribution = AITB.Solvers.Stack.StackTypeIIWeightsDistribution.MseProportional;
+            AITB.Solvers.Stack.StackResolve.SetWeights(new[] { 1.0, 1.0 }, new[] { 0.001, 0.003 });
+            Assert.Equal(0.75, NeuralNetworkSettings.StackIIWeights.Get(0), 10);
+            Assert.Equal(0.25, NeuralNetworkSettings.StackIIWeights.Get(1), 10);
+        }
+
+        [Fact]
+        public void StackIiiWithNoNetworksIsRefusedAndTheDialogStaysOpen()
+        {
+            using (var form = new Form1())
+            {
+                bool messageShown = false;
+                WhenShown<MLPOptimizer>(d =>
+                {
+                    Field<TextBox>(d, "textBoxFiles").Text = Path.Combine(Folder, "data.nds.norm");
+                    Field<CheckBox>(d, "checkBoxStack").Checked = true;
+                    Field<ComboBox>(d, "comboBoxStackType").SelectedItem = AITB.Solvers.Stack.StackTypes.TypeIII;
+                    Field<TextBox>(d, "textBoxStackIIINumber").Text = "0";
+                    var shown = CloseNextMessageBox();
+                    Field<Button>(d, "buttonTrain").PerformClick();
+                    messageShown = shown();
+                    Assert.True(d.Visible);
+                    d.Close();
+                });
+                Field<ToolStripMenuItem>(form, "trainMLPToolStripMenuItem").PerformClick();
+                Assert.True(messageShown);
+                Assert.Empty(Directory.GetDirectories(Folder));
+            }
+        }
+
+        [Fact]
         public void LoadNetworkTakesTheLogsLayerLimitsAndEnablesSensitivity()
         {
             using (var form = new Form1())

@@ -64,7 +64,7 @@ namespace OPT.UI
             if (files.Length == 0 || !int.TryParse(this.textBoxRepetitions.Text, out var repetitions)
                 || !double.TryParse(this.textBoxStackISplit.Text, out var splitValue)
                 || !int.TryParse(this.textBoxStackIINumber.Text, out var stackIINumber) || stackIINumber < 1
-                || !int.TryParse(this.textBoxStackIIINumber.Text, out var stackIIINumber))
+                || !int.TryParse(this.textBoxStackIIINumber.Text, out var stackIIINumber) || stackIIINumber < 1)
             {
                 MessageBox.Show("Choose at least one dataset and enter whole numbers for the repetitions and network numbers.");
                 return;

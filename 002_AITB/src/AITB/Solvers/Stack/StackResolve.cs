@@ -33,9 +33,8 @@ namespace AITB.Solvers.Stack {
 
             for (int i = 0; i < stackTraining.GetLength(0); i++)
                 for (int j = 0; j < stackTraining.GetLength(1); j++) {
-                    // Error is taken against the first block of trainingData only, since j stays
-                    // within search width.
-                    double inner = stackTraining[i, j] - trainingData[i, j];
+                    // Error is taken against the desired outputs, searchTrainingData.
+                    double inner = stackTraining[i, j] - searchTrainingData[i, j];
                     STrainError += inner * inner;
                 }
 
@@ -46,7 +45,7 @@ namespace AITB.Solvers.Stack {
 
             for (int i = 0; i < stackTesting.GetLength(0); i++)
                 for (int j = 0; j < stackTesting.GetLength(1); j++) {
-                    double inner = stackTesting[i, j] - testingData[i, j];
+                    double inner = stackTesting[i, j] - searchTestingData[i, j];
                     STestError += inner * inner;
                 }
             mse += STestError;
@@ -81,7 +80,7 @@ namespace AITB.Solvers.Stack {
                     NeuralNetworkSettings.StackIIWeights.Add(1 - w);
                     break;
                 case StackTypeIIWeightsDistribution.MseProportional:
-                    NeuralNetworkSettings.StackIIWeights = new StackTypeIIWeightsSettings(GetproportionalData(mse));
+                    NeuralNetworkSettings.StackIIWeights = new StackTypeIIWeightsSettings(GetproportionalData(mse.Select(m => 1 / m).ToArray()));
                     break;
                 case StackTypeIIWeightsDistribution.FitnessProportional:
                     NeuralNetworkSettings.StackIIWeights = new StackTypeIIWeightsSettings(GetproportionalData(fitness));
