@@ -66,6 +66,8 @@ namespace Tests
                 bool messageShown = false;
                 WhenShown<CECBenchmark>(d =>
                 {
+                    Assert.All(Field<ComboBox>(d, "comboBox2").Items.Cast<MyEnums.Optimizers>(),
+                        o => Assert.Contains(o, OPT.Settings.OptimizerSettings.Optimizer_Type.Keys));
                     ChooseCec(d, true, 0, dimension, MyEnums.Optimizers.BacterialForagingOptimization);
                     var shown = CloseNextMessageBox();
                     Field<Button>(d, "button1").PerformClick();
@@ -134,6 +136,33 @@ namespace Tests
             var problem = new NonShiftedAndRotatedBenchmarks.PowellSingular2Function(5, MyEnums.Optimizers.GreyWolfOptimizer);
             var point = new Chromosome(new[] { 1.0, 2, 3, 4, 5 });
             Assert.Equal(problem.FitnessFunction(point), problem.FitnessFunction(point));
+        }
+
+        [Fact]
+        public void CompositionFunctionScoresItsOptimumBest()
+        {
+            // On the shipped zero-shift data the origin is the optimum of every component.
+            var args = CECGlobal.GetParametersForCEC2013(21, 10, (int)MyEnums.Optimizers.GreyWolfOptimizer);
+            var cf01 = new CEC2013Functions.CF01(10, (double[])args[1], (double[])args[2], (int)args[3], MyEnums.Optimizers.GreyWolfOptimizer);
+            var origin = cf01.FitnessFunction(new Chromosome(new double[10]));
+            Assert.True(origin > cf01.FitnessFunction(new Chromosome(Enumerable.Repeat(1.0, 10).ToArray())));
+            Assert.True(origin > cf01.FitnessFunction(new Chromosome(Enumerable.Repeat(-50.0, 10).ToArray())));
+        }
+
+        [Fact]
+        public void DifferentialEvolutionReportsTheBestOfItsFinalPopulation()
+        {
+            OPT.Settings.OptimizerSettings.Generations = 30;
+            OPT.Settings.OptimizerSettings.PopSize = 20;
+            OPT.Settings.OptimizerSettings.MaximFes = int.MaxValue;
+            AITB.Helpers.IOFunctions.CreateResultsFolder(AITB.Helpers.IOFunctions.CreateFolderName());
+            // Selection moves the best vector in most runs, not in all: three runs catch it.
+            for (int run = 0; run < 3; run++)
+            {
+                var solver = new AITB.Solvers.DE.DifferentialEvolution() { Displayer = new RichTextBox() };
+                solver.Solve(new AITB.Problems.GeneralizedSchwefel(2, MyEnums.Optimizers.BacterialForagingOptimization));
+                Assert.Equal(solver.Population.Max(p => p.Fitness), solver.Solution.Fitness);
+            }
         }
 
         [Fact]

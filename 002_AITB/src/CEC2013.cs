@@ -1532,7 +1532,7 @@ public class CEC2013Functions
             // Each component is a new problem instance. Its own evaluation counter and FitnessInfo
             // are advanced, not this instance's.
             var function = new RosenbrockFunction(nx, newShifts, newMs, r_flag, _optimizer);
-            delta[i] = function.FitnessFunction(coreEntity);
+            delta[i] = 1 / function.FitnessFunction(coreEntity) - AITB.Settings.GeneralSettings.NormConstant;
             // Each component's returned score is rescaled by a fixed ratio before cf_cal weights
             // the components. 10000/10000 leaves this one unchanged.
             delta[i] = 10000 * delta[i] / 10000;
@@ -1545,7 +1545,7 @@ public class CEC2013Functions
                 newMs[j] = Mr[i * nx * nx + j];
 
             var function2 = new DiffPowerFunction(nx, newShifts, newMs, r_flag, _optimizer);
-            delta[i] = function2.FitnessFunction(coreEntity);
+            delta[i] = 1 / function2.FitnessFunction(coreEntity) - AITB.Settings.GeneralSettings.NormConstant;
             delta[i] = 10000 * delta[i] / 1e10;
 
             i = 2;
@@ -1556,7 +1556,7 @@ public class CEC2013Functions
                 newMs[j] = Mr[i * nx * nx + j];
 
             var function3 = new BentCigarFunction(nx, newShifts, newMs, r_flag, _optimizer);
-            delta[i] = function3.FitnessFunction(coreEntity);
+            delta[i] = 1 / function3.FitnessFunction(coreEntity) - AITB.Settings.GeneralSettings.NormConstant;
             delta[i] = 10000 * delta[i] / 1e30;
 
             i = 3;
@@ -1567,7 +1567,7 @@ public class CEC2013Functions
                 newMs[j] = Mr[i * nx * nx + j];
 
             var function4 = new DiscusFunction(nx, newShifts, newMs, r_flag, _optimizer);
-            delta[i] = function4.FitnessFunction(coreEntity);
+            delta[i] = 1 / function4.FitnessFunction(coreEntity) - AITB.Settings.GeneralSettings.NormConstant;
             delta[i] = 10000 * delta[i] / 1e10;
 
             i = 4;
@@ -1579,7 +1579,7 @@ public class CEC2013Functions
 
             // The last component is evaluated with rotation off, whatever r_flag is.
             var function5 = new SphereFunction(nx, newShifts, newMs, 0, _optimizer);
-            delta[i] = function5.FitnessFunction(coreEntity);
+            delta[i] = 1 / function5.FitnessFunction(coreEntity) - AITB.Settings.GeneralSettings.NormConstant;
             delta[i] = 10000 * delta[i] / 100000;
 
             for (var i1 = 0; i1 < TotalDimensionality; i1++)
@@ -1647,7 +1647,7 @@ public class CEC2013Functions
 
                 var function = new SchwefelFunction(nx, newShifts, newMs, r_flag, _optimizer);
                 // These scores are passed to cf_cal without rescaling.
-                delta[i] = function.FitnessFunction(coreEntity);
+                delta[i] = 1 / function.FitnessFunction(coreEntity) - AITB.Settings.GeneralSettings.NormConstant;
             }
 
             f = CECGlobal.cf_cal(coreEntity.Data, Dimensionality, OShift, bias, lambda, delta, m)[0];
@@ -1707,7 +1707,7 @@ public class CEC2013Functions
                     newMs[j] = Mr[i * nx * nx + j];
 
                 var function = new SchwefelFunction(nx, newShifts, newMs, r_flag, _optimizer);
-                delta[i] = function.FitnessFunction(coreEntity);
+                delta[i] = 1 / function.FitnessFunction(coreEntity) - AITB.Settings.GeneralSettings.NormConstant;
             }
 
             f = CECGlobal.cf_cal(coreEntity.Data, Dimensionality, OShift, bias, lambda, delta, m)[0];
@@ -1772,7 +1772,7 @@ public class CEC2013Functions
                 newMs[j] = Mr[i * nx * nx + j];
 
             var function = new SchwefelFunction(nx, newShifts, newMs, r_flag, _optimizer);
-            delta[i] = function.FitnessFunction(coreEntity);
+            delta[i] = 1 / function.FitnessFunction(coreEntity) - AITB.Settings.GeneralSettings.NormConstant;
             delta[i] = 1000 * delta[i] / 4000;
 
             i = 1;
@@ -1783,7 +1783,7 @@ public class CEC2013Functions
                 newMs[j] = Mr[i * nx * nx + j];
 
             var function2 = new RastringFunction(nx, newShifts, newMs, r_flag, _optimizer);
-            delta[i] = function2.FitnessFunction(coreEntity);
+            delta[i] = 1 / function2.FitnessFunction(coreEntity) - AITB.Settings.GeneralSettings.NormConstant;
             delta[i] = 1000 * delta[i] / 1000;
 
             i = 2;
@@ -1794,7 +1794,7 @@ public class CEC2013Functions
                 newMs[j] = Mr[i * nx * nx + j];
 
             var function3 = new WeierstrassFunction(nx, newShifts, newMs, r_flag, _optimizer);
-            delta[i] = function3.FitnessFunction(coreEntity);
+            delta[i] = 1 / function3.FitnessFunction(coreEntity) - AITB.Settings.GeneralSettings.NormConstant;
             delta[i] = 1000 * delta[i] / 400;
 
             f = CECGlobal.cf_cal(coreEntity.Data, Dimensionality, OShift, bias, lambda, delta, m)[0];
@@ -1858,7 +1858,7 @@ public class CEC2013Functions
                 newMs[j] = Mr[i * nx * nx + j];
 
             var function = new SchwefelFunction(nx, newShifts, newMs, r_flag, _optimizer);
-            delta[i] = function.FitnessFunction(coreEntity);
+            delta[i] = 1 / function.FitnessFunction(coreEntity) - AITB.Settings.GeneralSettings.NormConstant;
             delta[i] = 1000 * delta[i] / 4000;
 
             i = 1;
@@ -1869,7 +1869,7 @@ public class CEC2013Functions
                 newMs[j] = Mr[i * nx * nx + j];
 
             var function2 = new RastringFunction(nx, newShifts, newMs, r_flag, _optimizer);
-            delta[i] = function2.FitnessFunction(coreEntity);
+            delta[i] = 1 / function2.FitnessFunction(coreEntity) - AITB.Settings.GeneralSettings.NormConstant;
             delta[i] = 1000 * delta[i] / 1000;
 
             i = 2;
@@ -1880,7 +1880,7 @@ public class CEC2013Functions
                 newMs[j] = Mr[i * nx * nx + j];
 
             var function3 = new WeierstrassFunction(nx, newShifts, newMs, r_flag, _optimizer);
-            delta[i] = function3.FitnessFunction(coreEntity);
+            delta[i] = 1 / function3.FitnessFunction(coreEntity) - AITB.Settings.GeneralSettings.NormConstant;
             delta[i] = 1000 * delta[i] / 400;
 
             f = CECGlobal.cf_cal(coreEntity.Data, Dimensionality, OShift, bias, lambda, delta, m)[0];
@@ -1946,7 +1946,7 @@ public class CEC2013Functions
                 newMs[j] = Mr[i * nx * nx + j];
 
             var function = new SchwefelFunction(nx, newShifts, newMs, r_flag, _optimizer);
-            delta[i] = function.FitnessFunction(coreEntity);
+            delta[i] = 1 / function.FitnessFunction(coreEntity) - AITB.Settings.GeneralSettings.NormConstant;
             delta[i] = 1000 * delta[i] / 4000;
 
             i = 1;
@@ -1957,7 +1957,7 @@ public class CEC2013Functions
                 newMs[j] = Mr[i * nx * nx + j];
 
             var function2 = new RastringFunction(nx, newShifts, newMs, r_flag, _optimizer);
-            delta[i] = function2.FitnessFunction(coreEntity);
+            delta[i] = 1 / function2.FitnessFunction(coreEntity) - AITB.Settings.GeneralSettings.NormConstant;
             delta[i] = 1000 * delta[i] / 1000;
 
             i = 2;
@@ -1968,7 +1968,7 @@ public class CEC2013Functions
                 newMs[j] = Mr[i * nx * nx + j];
 
             var function3 = new EllipsFunction(nx, newShifts, newMs, r_flag, _optimizer);
-            delta[i] = function3.FitnessFunction(coreEntity);
+            delta[i] = 1 / function3.FitnessFunction(coreEntity) - AITB.Settings.GeneralSettings.NormConstant;
             delta[i] = 1000 * delta[i] / 1e10;
 
             i = 3;
@@ -1979,7 +1979,7 @@ public class CEC2013Functions
                 newMs[j] = Mr[i * nx * nx + j];
 
             var function4 = new WeierstrassFunction(nx, newShifts, newMs, r_flag, _optimizer);
-            delta[i] = function4.FitnessFunction(coreEntity);
+            delta[i] = 1 / function4.FitnessFunction(coreEntity) - AITB.Settings.GeneralSettings.NormConstant;
             delta[i] = 1000 * delta[i] / 400;
 
             i = 4;
@@ -1990,7 +1990,7 @@ public class CEC2013Functions
                 newMs[j] = Mr[i * nx * nx + j];
 
             var function5 = new GriewankFunction(nx, newShifts, newMs, r_flag, _optimizer);
-            delta[i] = function5.FitnessFunction(coreEntity);
+            delta[i] = 1 / function5.FitnessFunction(coreEntity) - AITB.Settings.GeneralSettings.NormConstant;
             delta[i] = 1000 * delta[i] / 100;
 
             f = CECGlobal.cf_cal(coreEntity.Data, Dimensionality, OShift, bias, lambda, delta, m)[0];
@@ -2055,7 +2055,7 @@ public class CEC2013Functions
                 newMs[j] = Mr[i * nx * nx + j];
 
             var function = new GriewankFunction(nx, newShifts, newMs, r_flag, _optimizer);
-            delta[i] = function.FitnessFunction(coreEntity);
+            delta[i] = 1 / function.FitnessFunction(coreEntity) - AITB.Settings.GeneralSettings.NormConstant;
             delta[i] = 10000 * delta[i] / 100;
 
             i = 1;
@@ -2066,7 +2066,7 @@ public class CEC2013Functions
                 newMs[j] = Mr[i * nx * nx + j];
 
             var function2 = new RastringFunction(nx, newShifts, newMs, r_flag, _optimizer);
-            delta[i] = function2.FitnessFunction(coreEntity);
+            delta[i] = 1 / function2.FitnessFunction(coreEntity) - AITB.Settings.GeneralSettings.NormConstant;
             delta[i] = 10000 * delta[i] / 1000;
 
             i = 2;
@@ -2077,7 +2077,7 @@ public class CEC2013Functions
                 newMs[j] = Mr[i * nx * nx + j];
 
             var function3 = new SchwefelFunction(nx, newShifts, newMs, r_flag, _optimizer);
-            delta[i] = function3.FitnessFunction(coreEntity);
+            delta[i] = 1 / function3.FitnessFunction(coreEntity) - AITB.Settings.GeneralSettings.NormConstant;
             delta[i] = 10000 * delta[i] / 4000;
 
             i = 3;
@@ -2088,7 +2088,7 @@ public class CEC2013Functions
                 newMs[j] = Mr[i * nx * nx + j];
 
             var function4 = new WeierstrassFunction(nx, newShifts, newMs, r_flag, _optimizer);
-            delta[i] = function4.FitnessFunction(coreEntity);
+            delta[i] = 1 / function4.FitnessFunction(coreEntity) - AITB.Settings.GeneralSettings.NormConstant;
             delta[i] = 10000 * delta[i] / 400;
 
             i = 4;
@@ -2099,7 +2099,7 @@ public class CEC2013Functions
                 newMs[j] = Mr[i * nx * nx + j];
 
             var function5 = new SphereFunction(nx, newShifts, newMs, 0, _optimizer);
-            delta[i] = function5.FitnessFunction(coreEntity);
+            delta[i] = 1 / function5.FitnessFunction(coreEntity) - AITB.Settings.GeneralSettings.NormConstant;
             delta[i] = 10000 * delta[i] / 100000;
 
             f = CECGlobal.cf_cal(coreEntity.Data, Dimensionality, OShift, bias, lambda, delta, m)[0];
@@ -2165,7 +2165,7 @@ public class CEC2013Functions
 
             // The same copy rule applies: Mr needs (i+5)·D² entries for component i.
             var function = new GrievankRosenbrockFunction(nx, newShifts, newMs, r_flag, _optimizer);
-            delta[i] = function.FitnessFunction(coreEntity);
+            delta[i] = 1 / function.FitnessFunction(coreEntity) - AITB.Settings.GeneralSettings.NormConstant;
             delta[i] = 10000 * delta[i] / 4000;
 
             i = 1;
@@ -2176,7 +2176,7 @@ public class CEC2013Functions
                 newMs[j] = Mr[i * nx * nx + j];
 
             var function2 = new SchafferF7Function(nx, newShifts, newMs, r_flag, _optimizer);
-            delta[i] = function2.FitnessFunction(coreEntity);
+            delta[i] = 1 / function2.FitnessFunction(coreEntity) - AITB.Settings.GeneralSettings.NormConstant;
             delta[i] = 10000 * delta[i] / 4e06;
 
             i = 2;
@@ -2187,7 +2187,7 @@ public class CEC2013Functions
                 newMs[j] = Mr[i * nx * nx + j];
 
             var function3 = new SchwefelFunction(nx, newShifts, newMs, r_flag, _optimizer);
-            delta[i] = function3.FitnessFunction(coreEntity);
+            delta[i] = 1 / function3.FitnessFunction(coreEntity) - AITB.Settings.GeneralSettings.NormConstant;
             delta[i] = 10000 * delta[i] / 4000;
 
             i = 3;
@@ -2198,7 +2198,7 @@ public class CEC2013Functions
                 newMs[j] = Mr[i * nx * nx + j];
 
             var function4 = new ExtendedSchafferF6Function(nx, newShifts, newMs, r_flag, _optimizer);
-            delta[i] = function4.FitnessFunction(coreEntity);
+            delta[i] = 1 / function4.FitnessFunction(coreEntity) - AITB.Settings.GeneralSettings.NormConstant;
             delta[i] = 10000 * delta[i] / 2e07;
 
             i = 4;
@@ -2209,7 +2209,7 @@ public class CEC2013Functions
                 newMs[j] = Mr[i * nx * nx + j];
 
             var function5 = new SphereFunction(nx, newShifts, newMs, 0, _optimizer);
-            delta[i] = function5.FitnessFunction(coreEntity);
+            delta[i] = 1 / function5.FitnessFunction(coreEntity) - AITB.Settings.GeneralSettings.NormConstant;
             delta[i] = 10000 * delta[i] / 100000;
 
             f = CECGlobal.cf_cal(coreEntity.Data, Dimensionality, OShift, bias, lambda, delta, m)[0];

@@ -26,7 +26,7 @@ namespace OPT.UI
             // The filter and solver combos bind straight to enum values. A filter's SelectedIndex is
             // used later as a code, so the order of enum values matters; the solver combo hands
             // over its selected value.
-            this.comboBox2.DataSource = Enum.GetValues(typeof (MyEnums.Optimizers));
+            this.comboBox2.DataSource = OPT.Settings.OptimizerSettings.Optimizer_Type.Keys.ToList();
             this.cbAsimetry.DataSource = Enum.GetValues(typeof (AITB.Problems.Asimetry));
             this.cbModality.DataSource = Enum.GetValues(typeof (AITB.Problems.Modality));
             this.cbSeparability.DataSource = Enum.GetValues(typeof (AITB.Problems.Separability));

@@ -486,8 +486,8 @@ namespace AITB.Solvers.DE
 
                 /** e) Acquire the best solution in the population **/
                 _previousBestFitness = Solution.Fitness;
-                // Uses _indexOfBestSolution as set before the loop. It is not recomputed here, so
-                // after selection or sorting it may no longer point at the best vector.
+                // Selection may have moved the best vector, so its index is found again.
+                _indexOfBestSolution = CoreEntityExtendedMethods.GetIndexOfBestSolution(Population);
                 Population[_indexOfBestSolution] = (Chromosome)CoreEntityExtendedMethods.ImproveEntity(Population[_indexOfBestSolution], _problem);
                 Solution = (Chromosome)Population[_indexOfBestSolution].Clone();
                 if (FesValues.Contains(GeneralSettings.ActualFes))
