@@ -161,7 +161,7 @@ namespace NeuralNetworkLibrary
 			}
 
 			// The bias is subtracted, not added, so a larger bias raises the firing threshold.
-			Value = Activate( value - biasValue);
+			Value = Activate( sum = value - biasValue);
 
 		}
 
@@ -187,8 +187,8 @@ namespace NeuralNetworkLibrary
 				error += s.Weight * s.Target.Error;
 			}
 
-			// The derivative is given the activated output, not the raw sum, so each case below is
-			// written in terms of y.
+			// The derivative is given the activated output, so each case below is written in terms
+			// of y; Sine and Logarithm also read the sign of the last sum.
 			error *= ActivateDerivative( value );
 
 		}
@@ -213,9 +213,8 @@ namespace NeuralNetworkLibrary
 				else
 				{
 					double gradient = s.WeightGradient;
-					// The new term is added to the old gradient plus its momentum share, so a kept
-					// gradient grows by (1 + momentum) times itself each call.
-					s.WeightGradient += Value * s.Target.Error + momentum * gradient;
+					// The new term is added to the momentum share of the old gradient.
+					s.WeightGradient = Value * s.Target.Error + momentum * gradient;
 				}
 
 				error += s.Weight * s.Target.Error;
@@ -255,13 +254,12 @@ namespace NeuralNetworkLibrary
 					return 1;
 
 				case ActivationFunction.Logarithm:
-					// Uses exp(-y), written as the reciprocal of exp(y).
-					return 1.0 / Math.Exp(y);
+					// Uses exp(-y), written as the reciprocal of exp(y), with the sign of the sum.
+					return Math.Sign( sum ) / Math.Exp(y);
 
 				case ActivationFunction.Sine:
-					// Outputs outside [-1, 1] would give NaN here; Sine's outputs stay inside that
-					// range.
-					return Math.Sqrt( 1 - y * y );
+					// The cosine of the sum keeps its sign, which y alone does not give.
+					return Math.Cos( sum );
 
 				case ActivationFunction.Tanh:
 					return 1 - y*y;
@@ -307,6 +305,7 @@ namespace NeuralNetworkLibrary
 		private int identifier;
 		private double biasValue;
 		private double value;
+		private double sum;
 		private double error = 0;
 
 		private ArrayList sourceSynapses = new ArrayList();

@@ -712,7 +712,8 @@ public class CEC2013Functions
                 FitnessInfo += coreEntity.Data[i] + "\t";
             }
 
-            f1 -= Dimensionality * f2;
+            // f2 already holds the constant term once for every coordinate.
+            f1 -= f2;
 
             var fx = 1 / (f1 + AITB.Settings.GeneralSettings.NormConstant);
             FitnessInfo += f1 + "\t" + fx;
@@ -1552,7 +1553,8 @@ public class CEC2013Functions
             for (j = 0; j < nx; j++)
                 newShifts[j] = OShift[i * nx + j];
 
-            for (j = 0; j < nx * nx; j++)
+            // Bent cigar rotates twice, so it takes this block and the next one.
+            for (j = 0; j < 2 * nx * nx; j++)
                 newMs[j] = Mr[i * nx * nx + j];
 
             var function3 = new BentCigarFunction(nx, newShifts, newMs, r_flag, _optimizer);

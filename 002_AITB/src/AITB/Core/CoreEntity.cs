@@ -26,16 +26,17 @@ namespace AITB.Core
         #endregion
 
         /// <summary>
-        /// Sorting puts the lowest fitness first. obj must be a CoreEntity. A NaN fitness on this
-        /// side is read as 0 only in the less-than test.
+        /// Sorting puts the lowest fitness first. obj must be a CoreEntity. A NaN fitness on
+        /// either side is read as 0.
         /// </summary>
         public int CompareTo(object obj)
         {
             CoreEntity entity = (CoreEntity)obj;
+            double other = double.IsNaN(entity.Fitness) ? 0.0 : entity.Fitness;
 
-            if ((double.IsNaN(this.Fitness) ? 0.0 : this.Fitness) < entity.Fitness)
+            if ((double.IsNaN(this.Fitness) ? 0.0 : this.Fitness) < other)
                 return -1;
-            else if (this.Fitness > entity.Fitness)
+            else if ((double.IsNaN(this.Fitness) ? 0.0 : this.Fitness) > other)
                 return 1;
             return 0;
         }
@@ -130,10 +131,10 @@ namespace AITB.Core
                 double rand2 = 0;
                 if (rand < mutationProbability)
                 {
-                    rand2 = Math.Pow(2 * rand + (1 - 2 * rand) * Math.Pow((eInfo.MaxValues[j] - Data[j] * Data[j] - eInfo.MinValues[j]) / (eInfo.MaxValues[j] - eInfo.MinValues[j]), miu + 1), 1 / (miu + 1)) - 1;
+                    rand2 = Math.Pow(2 * rand + (1 - 2 * rand) * Math.Pow((eInfo.MaxValues[j] - Data[j]) / (eInfo.MaxValues[j] - eInfo.MinValues[j]), miu + 1), 1 / (miu + 1)) - 1;
                 }
                 else
-                    rand2 = 1 - Math.Pow(2 * (1 - rand) + 2 * (rand - 0.5) * Math.Pow((eInfo.MaxValues[j] - Data[j] * Data[j] - eInfo.MinValues[j]) / (eInfo.MaxValues[j] - eInfo.MinValues[j]), miu + 1), 1 / (miu + 1));
+                    rand2 = 1 - Math.Pow(2 * (1 - rand) + 2 * (rand - 0.5) * Math.Pow((Data[j] - eInfo.MinValues[j]) / (eInfo.MaxValues[j] - eInfo.MinValues[j]), miu + 1), 1 / (miu + 1));
 
 
 

@@ -14,7 +14,7 @@ public class Tansig : IActivation {
     /// </summary>
     public double Derivative(double x, double y) {
         var e2x = 1d + Math.Exp(-2d * x);
-        return 8d * (1 / e2x - 1 / Math.Pow(e2x, 2));
+        return 4d * (1 / e2x - 1 / Math.Pow(e2x, 2));
     }
 }
 
@@ -35,6 +35,6 @@ public class RadBas : IActivation {
     }
 
     public double Derivative(double x, double y) {
-        return Math.Exp(-Math.Pow(-x, 2));
+        return -2d * x * Math.Exp(-Math.Pow(-x, 2));
     }
 }

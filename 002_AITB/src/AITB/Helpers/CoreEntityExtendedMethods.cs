@@ -98,7 +98,7 @@ public static class CoreEntityExtendedMethods {
                     mutant = mutant.ApplyBackPropagation(NeuralNetworkSettings.BPLearningRate, problem);
                 break;
             case MyEnums.SolutionUpgrade.WithLS_OBL:
-                mutant = RandomOptimization(ent, problem, oldFitness);
+                mutant = RandomOptimization(mutant, problem, oldFitness);
 
                 if (ExtendedRandom.GenerateRandomNumber(OptimizerSettings.Rng) < 0.5) {
                     mutant.TransformToODECoreEntity(problem.Parameters.EncodingInfo);
@@ -271,8 +271,8 @@ public static class CoreEntityExtendedMethods {
         var averageAverageDistance = 0.0;
 
         if (allMetrics) {
-            euclidianDistanceGenotype = population.EuclidianDistance(true);
-            euclidianDistancePhenotype = population.EuclidianDistance(false);
+            euclidianDistanceGenotype = population.EuclidianDistance(false);
+            euclidianDistancePhenotype = population.EuclidianDistance(true);
             popDiameter = population.PopulationDiameter();
             averageAverageDistance = population.PopulationAverageAverageDistance();
         }

@@ -217,7 +217,7 @@ namespace AITB.Helpers
 
         public static double StandardCauchyDistribution()
         {
-            return 1 / (Math.PI + Math.Pow(_uniformRandom.NextDouble(), 2));
+            return Math.Tan(Math.PI * (_uniformRandom.NextDouble() - 0.5));
         }
 
         // Fun stuff

@@ -281,14 +281,14 @@ namespace AITB.Helpers
             //for initial moment
             int _size1 = NeuralNetworkSettings.NoInputs - 2;
             int _size2 = NeuralNetworkSettings.NoInputs - 3;
-            double _u = -0.9 + 1.8 * (saverNT[_size1] + (trainingT[_size1] - saverNT[_size1]) * (problem.DataSet.Testing[0, nrT - 2] + 0.9) / 1.8 - saverNT[_size1]) / (trainingT[_size2] - saverNT[_size2]);
+            double _u = -0.9 + 1.8 * (saverNT[_size1] + (trainingT[_size1] - saverNT[_size1]) * (problem.DataSet.Testing[0, nrT - 2] + 0.9) / 1.8 - saverNT[_size2]) / (trainingT[_size2] - saverNT[_size2]);
             double _initialValue1 = Convert.ToDouble(String.Format("{0:F6}", (-0.9 + 1.8 * (-saverNT[_size2]) / (trainingT[_size2] - saverNT[_size2]))));
             double _z = -0.9 + 1.8 * (saverNT[_size1 + 1] + (trainingT[_size1 + 1] - saverNT[_size1 + 1]) * (problem.DataSet.Testing[0, nrT - 1] + 0.9) / 1.8 - saverNT[_size1]) / (trainingT[_size1] - saverNT[_size1]);
             double _initialValue0 = Convert.ToDouble(String.Format("{0:F6}", (-0.9 + 1.8 * (-saverNT[_size1]) / (trainingT[_size1] - saverNT[_size1]))));
             double _m;
             // With two outputs the second output is fed back. Otherwise the first is.
             if (NeuralNetworkSettings.NoOutputs == 2)
-                _m = -0.9 + 1.8 * (saverNT[nrT] + (trainingT[nrT] - saverNT[nrT]) * (outT[1] + 0.9) / 1.8 - saverNT[_size1 + 1]) / (trainingT[_size1 + 1] - saverNT[_size1 + 1]);
+                _m = -0.9 + 1.8 * (saverNT[nrT + 1] + (trainingT[nrT + 1] - saverNT[nrT + 1]) * (outT[1] + 0.9) / 1.8 - saverNT[_size1 + 1]) / (trainingT[_size1 + 1] - saverNT[_size1 + 1]);
             else
                 _m = -0.9 + 1.8 * (saverNT[nrT] + (trainingT[nrT] - saverNT[nrT]) * (outT[0] + 0.9) / 1.8 - saverNT[_size1 + 1]) / (trainingT[_size1 + 1] - saverNT[_size1 + 1]);
             double _initialValue2 = Convert.ToDouble(String.Format("{0:F6}", (-0.9 + 1.8 * (-saverNT[_size1 + 1]) / (trainingT[_size1 + 1] - saverNT[_size1 + 1]))));

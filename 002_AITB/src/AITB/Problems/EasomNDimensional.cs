@@ -37,9 +37,9 @@ namespace AITB.Problems
             // The sign factor depends on the parity of Dimensionality; with an odd count the
             // product term is not negated.
             fitness = -Math.Pow(-1, Dimensionality) * sumB * Math.Exp(-sumA);
-            // The value can be negative or near -1e-9, so the reciprocal can be negative or very
-            // large.
-            k = 1 / (fitness + 1e-9);
+            // The value is never below -1, its minimum, so shifting it by 1 keeps the reciprocal
+            // positive and largest at the minimum.
+            k = 1 / (fitness + 1 + 1e-9);
             FitnessInfo = FitnessInfo + fitness + "\t" + k;
             return k;
         }

@@ -28,14 +28,11 @@ namespace AITB.Problems
             FitnessInfo = String.Empty;
             for (var i = 0; i < Dimensionality; i++)
             {
-                // The factor 0 makes the quadratic term always zero, so only the cosine product
-                // shapes the value.
-                sumA += 0 * coreEntity.Data[i] * coreEntity.Data[i];
+                sumA += coreEntity.Data[i] * coreEntity.Data[i] / 4000;
                 sumB *= Math.Cos(coreEntity.Data[i] / Math.Sqrt(i + 1));
                 FitnessInfo += coreEntity.Data[i] + "\t";
             }
 
-            // With sumA at zero the value is 1 - product, which lies in [0, 2].
             fitness = sumA - sumB + 1.0;
             k = 1 / (fitness + 1e-9);
             FitnessInfo = FitnessInfo + fitness + "\t" + k;

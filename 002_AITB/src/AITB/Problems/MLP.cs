@@ -673,23 +673,24 @@ namespace AITB.Problems
             switch (layer)
             {
                 case 1:
-                    // Each neuron's incoming weights are contiguous. For example, with 4 inputs,
-                    // H1 neuron 1 uses weights 4..7.
-                    tmp = neuronIndex * dataPrevLayer.Count;
+                    // Weights are stored source by source. For example, with 4 H1 neurons, H1
+                    // neuron 1 uses weights 1, 5, 9, ...
+                    tmp = neuronIndex;
                     break;
                 case 2:
-                    tmp = neuronIndex * dataPrevLayer.Count + NeuralNetworkSettings.NoInputs * Net.NoH1;
+                    tmp = neuronIndex + NeuralNetworkSettings.NoInputs * Net.NoH1;
                     break;
                 default:
                     // Output weights follow the H1-to-H2 block only when there are two hidden
                     // layers. Otherwise they come directly after the input-to-H1 block.
-                    tmp = Net.NoHiddenLayers == 1 ? neuronIndex * dataPrevLayer.Count + NeuralNetworkSettings.NoInputs * Net.NoH1 : neuronIndex * dataPrevLayer.Count + NeuralNetworkSettings.NoInputs * Net.NoH1 + Net.NoH1 * Net.NoH2;
+                    tmp = Net.NoHiddenLayers == 1 ? neuronIndex + NeuralNetworkSettings.NoInputs * Net.NoH1 : neuronIndex + NeuralNetworkSettings.NoInputs * Net.NoH1 + Net.NoH1 * Net.NoH2;
                     break;
             }
+            int targets = layer == 1 ? Net.NoH1 : layer == 2 ? Net.NoH2 : NeuralNetworkSettings.NoOutputs;
 
             for (int i = 0; i < dataPrevLayer.Count; i++)
             {
-                result = result + dataPrevLayer[i] + "*" + Net.Weights[tmp + i];
+                result = result + dataPrevLayer[i] + "*" + Net.Weights[tmp + i * targets];
             }
             return result ?? "";
         }

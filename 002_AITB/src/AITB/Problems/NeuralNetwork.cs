@@ -58,7 +58,7 @@ namespace AITB.Problems
 				for (int j = 0; j < NeuralNetworkSettings.NoOutputs; j++)
 				{
 					double err = (y_expected[j] - o[j]);
-					Outputs[NoH1 + NoH2 + j] += err;
+					Outputs[NoH1 + NoH2 + j] += err * GetDerivatedBiasedActivation(Hidden[NoH1 + NoH2 + j], NoH1 + NoH2 + j);
 					// This running sum is shared across threads and is written without a lock.
 					error += err;
 				}
@@ -74,7 +74,7 @@ namespace AITB.Problems
 							// directly, laid out NoOutputs per hidden neuron.
 							int index = ji + NeuralNetworkSettings.NoOutputs * hu + ou;
 
-							sampleDeltas[index] += learningRate * o[ou] * Outputs[NoH1 + NoH2 + ou];
+							sampleDeltas[index] += learningRate * GetBiasedActivation(Hidden[hu], hu) * Outputs[NoH1 + NoH2 + ou];
 							// Since NoH2 is zero here, NoH1 + ou addresses the same output error
 							// slot as NoH1 + NoH2 + ou.
 							Outputs[hu] += Outputs[NoH1 + ou] * Weights[index];
@@ -103,9 +103,9 @@ namespace AITB.Problems
 							// the weights towards that neuron (second loop)
 							int index = kj + NeuralNetworkSettings.NoOutputs * ou + hu;
 							// The delta updates are summed based on the learning rate,
-							// the network output (hu)
+							// the 2nd hidden layer biased activation (ou)
 							// and the error on the output layer
-							sampleDeltas[index] += learningRate * o[hu] * Outputs[NoH1 + NoH2 + hu];
+							sampleDeltas[index] += learningRate * GetBiasedActivation(Hidden[NoH1 + ou], NoH1 + ou) * Outputs[NoH1 + NoH2 + hu];
 							// The error of each neuron in the 2nd hidden layer (starting at NoH1)
 							// sums the output errors weighted by the weights towards the output layer
 							Outputs[NoH1 + ou] += Outputs[NoH1 + NoH2 + hu] * Weights[index];
@@ -128,8 +128,8 @@ namespace AITB.Problems
 							// the weights towards that neuron (second loop)
 							int index = pk + NoH2 * hu + ou;
 							// The delta updates are summed based on the learning rate,
-							// the 2nd hidden layer biased activation and its error
-							sampleDeltas[index] += learningRate * GetBiasedActivation(Hidden[NoH1 + ou], NoH1 + ou) * Outputs[NoH1 + ou];
+							// the 1st hidden layer biased activation and the 2nd layer's error
+							sampleDeltas[index] += learningRate * GetBiasedActivation(Hidden[hu], hu) * Outputs[NoH1 + ou];
 							// Updating the output at each neuron only occurs if there are more than one hidden layer
 							Outputs[hu] += Outputs[NoH1 + ou] * Weights[index];
 						}
@@ -236,13 +236,13 @@ namespace AITB.Problems
 			{
 				double result = 0;
 				for (int j = 0; j < NeuralNetworkSettings.NoInputs; j++)
-					result += inputValues[j] * Weights[i * NeuralNetworkSettings.NoInputs + j];
+					result += inputValues[j] * Weights[j * NoH1 + i];
 
 				H1[i] = GetDerivatedBiasedActivation(result, i);
 				A1[i] = GetBiasedActivation(result, i);
 				// Only the chosen input's weight enters, so G1 is the first-layer partial
-				// derivative for that input. Weights are indexed as GetInput reads them.
-				G1[i] = H1[i] * Weights[i * NeuralNetworkSettings.NoInputs + inputIndex];
+				// derivative for that input.
+				G1[i] = H1[i] * Weights[inputIndex * NoH1 + i];
 			}
 
 			//Only one hidden level
@@ -253,8 +253,8 @@ namespace AITB.Problems
 					G[i] = 0;
 					for (int j = 0; j < NoH1; j++)
 					{
-						result += A1[j] * Weights[NeuralNetworkSettings.NoInputs * NoH1 + i * NoH1 + j];
-						G[i] += G1[j] * Weights[NeuralNetworkSettings.NoInputs * NoH1 + i * NoH1 + j];
+						result += A1[j] * Weights[NeuralNetworkSettings.NoInputs * NoH1 + j * NeuralNetworkSettings.NoOutputs + i];
+						G[i] += G1[j] * Weights[NeuralNetworkSettings.NoInputs * NoH1 + j * NeuralNetworkSettings.NoOutputs + i];
 					}
 
 
@@ -271,8 +271,8 @@ namespace AITB.Problems
 					G2[i] = 0;
 					for (int j = 0; j < NoH1; j++)
 					{
-						result += A1[j] * Weights[NeuralNetworkSettings.NoInputs * NoH1 + NoH1 * i + j];
-						G2[i] += G1[j] * Weights[NeuralNetworkSettings.NoInputs * NoH1 + NoH1 * i + j];
+						result += A1[j] * Weights[NeuralNetworkSettings.NoInputs * NoH1 + NoH2 * j + i];
+						G2[i] += G1[j] * Weights[NeuralNetworkSettings.NoInputs * NoH1 + NoH2 * j + i];
 					}
 
 					H2[i] = GetDerivatedBiasedActivation(result, NoH1 + i);
@@ -287,8 +287,8 @@ namespace AITB.Problems
 					G[i] = 0;
 					for (int j = 0; j < NoH2; j++)
 					{
-						result += A2[j] * Weights[NeuralNetworkSettings.NoInputs * NoH1 + NoH2 * NoH1 + i * NoH2 + j];
-						G[i] += G2[j] * Weights[NeuralNetworkSettings.NoInputs * NoH1 + NoH2 * NoH1 + i * NoH2 + j];
+						result += A2[j] * Weights[NeuralNetworkSettings.NoInputs * NoH1 + NoH2 * NoH1 + j * NeuralNetworkSettings.NoOutputs + i];
+						G[i] += G2[j] * Weights[NeuralNetworkSettings.NoInputs * NoH1 + NoH2 * NoH1 + j * NeuralNetworkSettings.NoOutputs + i];
 					}
 
 					double derOut = GetDerivatedBiasedActivation(result, NoH1 + NoH2 + i);

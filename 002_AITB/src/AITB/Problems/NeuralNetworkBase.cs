@@ -386,7 +386,7 @@ namespace AITB.Problems
                 case 10:
                     // Code 10 changes form by the sign of Steepness; near zero it is the identity.
                     if (Steepness[neuronIndex] < 0)
-                        result = -Math.Log(1 - Steepness[neuronIndex] * (netInput + Steepness[neuronIndex]));
+                        result = -Math.Log(1 - Steepness[neuronIndex] * (netInput + Steepness[neuronIndex])) / Steepness[neuronIndex];
                     else if (Math.Abs(Steepness[neuronIndex]) < 1.0e-5) result = netInput;
                     else result = (Math.Exp(Steepness[neuronIndex] * netInput) - 1) / Steepness[neuronIndex] + Steepness[neuronIndex];
                     break;
@@ -472,7 +472,7 @@ namespace AITB.Problems
                 case 10:
                     var temp6 = 1 - Steepness[neuronIndex] * (Steepness[neuronIndex] + netInput);
                     if (Steepness[neuronIndex] < 0)
-                        result = Steepness[neuronIndex] / temp6;
+                        result = 1 / temp6;
                     else result = Math.Exp(Steepness[neuronIndex] * netInput);
                     break;
                 case 11:
@@ -515,29 +515,31 @@ namespace AITB.Problems
         {
             var result = 0.0;
             int Increment = 0;
+            // Weights are stored source by source, one entry per neuron of the target layer.
+            int targets = layer == 1 ? NoH1 : layer == 2 ? NoH2 : NeuralNetworkSettings.NoOutputs;
 
             //Input - Hidden1;
             if (layer == 1)
             {
-                Increment = neuronIndex * dataPrevLayer.Length;
+                Increment = neuronIndex;
             }
 
             //Hidden1 - Hidden2
             else if (layer == 2)
             {
-                Increment = NeuralNetworkSettings.NoInputs * NoH1 + neuronIndex * dataPrevLayer.Length;
+                Increment = NeuralNetworkSettings.NoInputs * NoH1 + neuronIndex;
             }
 
             //Hidden - Output
             else
             {
-                if (NoHiddenLayers == 1) Increment = NeuralNetworkSettings.NoInputs * NoH1 + neuronIndex * dataPrevLayer.Length;
-                else Increment = NeuralNetworkSettings.NoInputs * NoH1 + NoH1 * NoH2 + neuronIndex * dataPrevLayer.Length;
+                if (NoHiddenLayers == 1) Increment = NeuralNetworkSettings.NoInputs * NoH1 + neuronIndex;
+                else Increment = NeuralNetworkSettings.NoInputs * NoH1 + NoH1 * NoH2 + neuronIndex;
             }
 
             for (var i = 0; i < dataPrevLayer.Length; i++)
             {
-                result += dataPrevLayer[i] * Weights[Increment + i];
+                result += dataPrevLayer[i] * Weights[Increment + i * targets];
             }
 
             return result;

@@ -113,9 +113,9 @@ namespace AITB.Problems
                 result += outputs[i];
             }
 
-            // For maximization the penalty is subtracted. Otherwise the value is 1/(otherVal +
-            // 0.1) + penalty, with 0.1 guarding against division by zero.
-            double fitnessDenormalized = Maximization ? otherVal - penalty : 1 / (otherVal + 0.1) + penalty;
+            // The penalty is subtracted in both directions. For minimization the value is
+            // 1/(otherVal + 0.1) - penalty, with 0.1 guarding against division by zero.
+            double fitnessDenormalized = Maximization ? otherVal - penalty : 1 / (otherVal + 0.1) - penalty;
             FitnessInfo = string.Format(info + "\t" + otherVal + "\t" + fitnessDenormalized);
             return fitnessDenormalized;
         }

@@ -94,7 +94,7 @@ namespace AITB.UI
                     // Solve blocks the UI thread. DoEvents lets the message paint first, and also
                     // lets other menu clicks run in between.
                     Application.DoEvents();
-                    Solvers.BFO.BacterialForagingOptimization mySolver = new Solvers.BFO.BacterialForagingOptimization() { Displayer = this.richTextBox };
+                    Solvers.DE.DifferentialEvolution mySolver = new Solvers.DE.DifferentialEvolution() { Displayer = this.richTextBox };
                     mySolver.Solve(problem);
                     richTextBox.AppendText("Training done.\r\n");
                     mySolver.Solution.ComputeFitness(ref problem);

@@ -306,9 +306,9 @@ namespace AITB.Problems.Benchmark_Problems
 
                 for (int i = 1; i < Dimensionality; i++)
                 {
-                    // The weight i starts at 1 because the x_0 term is handled in the initial
-                    // value of s.
-                    s += i * Math.Pow(2 * Math.Pow(coreEntity.Data[i], 2) - coreEntity.Data[i - 1], 2);
+                    // The weight i + 1 starts at 2 because the x_0 term, weight 1, is handled in
+                    // the initial value of s.
+                    s += (i + 1) * Math.Pow(2 * Math.Pow(coreEntity.Data[i], 2) - coreEntity.Data[i - 1], 2);
                 }
 
                 x = 1.0 / (s + 1e-9);
@@ -342,7 +342,7 @@ namespace AITB.Problems.Benchmark_Problems
                 {
                     // The pair term reads x_{i+1}, so the loop stops one short of Dimensionality.
                     s += -(coreEntity.Data[i + 1] + 47) * Math.Sin(Math.Sqrt(Math.Abs(coreEntity.Data[i + 1] + (coreEntity.Data[i] / 2) + 47)))
-                        - coreEntity.Data[i] * Math.Sin(Math.Abs(coreEntity.Data[i] - (coreEntity.Data[i + 1] + 47)));
+                        - coreEntity.Data[i] * Math.Sin(Math.Sqrt(Math.Abs(coreEntity.Data[i] - (coreEntity.Data[i + 1] + 47))));
                 }
 
                 x = 1.0 / (s + 1e-9);
@@ -533,7 +533,7 @@ namespace AITB.Problems.Benchmark_Problems
                 {
                     // The pair term uses x_i and x_{i+1}, so there are Dimensionality - 1 terms
                     // and one dimension gives 0.
-                    s += (0.5 + (Math.Pow(Math.Sin(100 * Math.Pow(coreEntity.Data[i], 2) + Math.Pow(coreEntity.Data[i + 1], 2)), 2) - 0.5) / (1 + 0.001 * Math.Pow(coreEntity.Data[i] - coreEntity.Data[i + 1], 4)));
+                    s += (0.5 + (Math.Pow(Math.Sin(Math.Sqrt(100 * Math.Pow(coreEntity.Data[i], 2) + Math.Pow(coreEntity.Data[i + 1], 2))), 2) - 0.5) / (1 + 0.001 * Math.Pow(coreEntity.Data[i] - coreEntity.Data[i + 1], 4)));
                 }
 
                 // f is an inherited member, not declared in this method.
@@ -572,15 +572,15 @@ namespace AITB.Problems.Benchmark_Problems
                 double d = 20 * Math.Pow(Math.Sin(a), 2);
                 double e = Math.Log10(1 + Math.Pow(b, 2));
 
-                // The middle terms use weight i and neighbours i-1 and i+1. With fewer than 3
+                // The middle terms use weight i + 1 and neighbours i-1 and i+1. With fewer than 3
                 // dimensions this loop does not run.
                 for (int i = 1; i < Dimensionality - 1; i++)
                 {
                     a = coreEntity.Data[i - 1] * Math.Sin(coreEntity.Data[i]) + Math.Sin(coreEntity.Data[i + 1]);
                     b = Math.Pow(coreEntity.Data[i - 1], 2) - 2 * coreEntity.Data[i] + 3 * coreEntity.Data[i + 1] - Math.Cos(coreEntity.Data[i]) + 1;
-                    c += (i) * Math.Pow(coreEntity.Data[i], 2);
-                    d += 20 * (i) * Math.Pow(Math.Sin(a), 2);
-                    e += (i) * Math.Log10(1 + (i) * Math.Pow(b, 2));
+                    c += (i + 1) * Math.Pow(coreEntity.Data[i], 2);
+                    d += 20 * (i + 1) * Math.Pow(Math.Sin(a), 2);
+                    e += (i + 1) * Math.Log10(1 + (i + 1) * Math.Pow(b, 2));
                 }
 
                 // The last term wraps around and uses Data[0] as its right neighbour, weighted by
@@ -840,9 +840,8 @@ namespace AITB.Problems.Benchmark_Problems
                 for (int i = 0; i < Dimensionality; i++)
                 {
                     double s = 0;
-                    // Inner j runs below i, so the first term is always 0 and x_{n-1} never enters
-                    // the sum.
-                    for (int j = 0; j < i; j++)
+                    // Inner j runs up to i, so term i is the square of the sum of x_0..x_i.
+                    for (int j = 0; j <= i; j++)
                     {
                         s += c.Data[j];
                     }
@@ -876,9 +875,8 @@ namespace AITB.Problems.Benchmark_Problems
                 f = 0;
                 for (int i = 0; i < Dimensionality; i++)
                 {
-                    // Each term compares x_i with 1 and with x_0, so the i = 0 pair adds only (x_0
-                    // - 1)^2.
-                    f += Math.Pow(c.Data[i] - 1, 2) + Math.Pow(c.Data[0] - c.Data[i], 2);
+                    // Each term compares x_i with 1 and x_i squared with x_0.
+                    f += Math.Pow(c.Data[i] - 1, 2) + Math.Pow(c.Data[0] - Math.Pow(c.Data[i], 2), 2);
                 }
 
                 double fx = 1.0 / (f + 1e-9);
@@ -908,11 +906,9 @@ namespace AITB.Problems.Benchmark_Problems
                 f = 0;
                 for (int i = 0; i < Dimensionality; i++)
                 {
-                    f -= Math.Abs(c.Data[i]);
+                    f += Math.Abs(c.Data[i]);
                 }
 
-                // f is built by subtracting absolute values, so it is zero or below, and the
-                // fitness takes its sign from that.
                 double fx = 1.0 / (f + 1e-9);
 
                 FitnessInfo = string.Join("\t", c.Data);
@@ -1076,9 +1072,9 @@ namespace AITB.Problems.Benchmark_Problems
                     f += s;
                 }
 
-                // This fitness negates f, so a lower Shubert sum gives a larger reciprocal only
-                // while f stays negative. For example, f = -10 gives fx of about 0.1.
-                double fx = 1.0 / (-f + 1e-9);
+                // Each value adds at least -(1 + 2 + 3 + 4) = -10, so f + 10 * Dimensionality is
+                // never negative and a lower Shubert sum gives a larger reciprocal.
+                double fx = 1.0 / (f + 10 * Dimensionality + 1e-9);
 
                 FitnessInfo = string.Join("\t", c.Data);
                 FitnessInfo += "\t" + f + "\t" + fx;
@@ -1114,8 +1110,8 @@ namespace AITB.Problems.Benchmark_Problems
 
                 }
 
-                // This is negated like Shubert3, so it follows the sign of the cosine sum.
-                double fx = 1.0 / (-f + 1e-9);
+                // Shifted like Shubert3, so a lower cosine sum gives a larger reciprocal.
+                double fx = 1.0 / (f + 10 * Dimensionality + 1e-9);
 
                 FitnessInfo = string.Join("\t", c.Data);
                 FitnessInfo += "\t" + f + "\t" + fx;
@@ -1180,10 +1176,9 @@ namespace AITB.Problems.Benchmark_Problems
                 }
                 f = f / 2;
 
-                // The objective is halved after the loop, and the fitness uses -f, so the usual
-                // negative minima map to positive fitness. For example, f = -39 gives fx of about
-                // 0.0256.
-                double fx = 1.0 / (-f + 1e-9);
+                // The objective is halved after the loop. Its minimum is about -39.16617 per value,
+                // so the fitness shifts f by that much and the minimum maps to the largest fitness.
+                double fx = 1.0 / (f + 39.16617 * Dimensionality + 1e-9);
 
                 FitnessInfo = string.Join("\t", c.Data);
                 FitnessInfo += "\t" + f + "\t" + fx;
@@ -1221,9 +1216,9 @@ namespace AITB.Problems.Benchmark_Problems
 
                 f -= s;
 
-                // The fitness is taken on -f, with f built from the squared terms minus the sum of
-                // neighbour products.
-                double fx = 1.0 / (-f + 1e-9);
+                // f is built from the squared terms minus the sum of neighbour products. Its minimum
+                // is -D(D+4)(D-1)/6, so the fitness shifts f by that much.
+                double fx = 1.0 / (f + Dimensionality * (Dimensionality + 4) * (Dimensionality - 1) / 6.0 + 1e-9);
 
                 FitnessInfo = string.Join("\t", c.Data);
                 FitnessInfo += "\t" + f + "\t" + fx;
@@ -1332,9 +1327,9 @@ namespace AITB.Problems.Benchmark_Problems
                 }
 
                 f = s + Math.Pow(g / 2, 2) + Math.Pow(g / 2, 4);
-                // The fitness uses -f, where f is the sum of squares plus the second and fourth
-                // powers of half the weighted sum.
-                double fx = 1.0 / (-f + 1e-9);
+                // The fitness uses f, the sum of squares plus the second and fourth powers of half
+                // the weighted sum.
+                double fx = 1.0 / (f + 1e-9);
 
                 FitnessInfo = string.Join("\t", c.Data);
                 FitnessInfo += "\t" + f + "\t" + fx;

@@ -137,9 +137,8 @@ namespace AITB.Problems.ChemEng
             vCond = vCond + VerifyCondition(clevc2, 2, mnozenje, ref tosum);
             if (clevfitnes < 0)
             {
-                // This term is added with a positive sign, unlike the constraint terms, which are
-                // subtracted.
-                tosum += mnozenje * 2 * clevfitnes * clevfitnes;
+                // Subtracted like the constraint terms, so a negative objective is penalised.
+                tosum -= mnozenje * 2 * clevfitnes * clevfitnes;
                 vCond = vCond + "CFitness\t";
             }
             return tosum;

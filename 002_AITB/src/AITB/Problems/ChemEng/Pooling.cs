@@ -34,7 +34,7 @@ namespace AITB.Problems.ChemEng
             double L6 = coreEntity.Data[3] + coreEntity.Data[4];
             double L9 = L4 + coreEntity.Data[4];
             // L10 divides by Data[2] + L4, which equals Data[0] + Data[1]; when both are zero this
-            // is 0/0 and gives NaN, so every comparison on L10 below is false.
+            // is 0/0 and gives NaN, so the checks on L10 below are written to fail for NaN.
             double L10 = (3 * coreEntity.Data[0] + coreEntity.Data[1]) / (coreEntity.Data[2] + L4);
 
             double f = -9 * L5
@@ -45,13 +45,13 @@ namespace AITB.Problems.ChemEng
 
             // Each of the two quality limits adds a penalty of 100 when broken; each bound on a
             // derived flow adds 200.
-            if ((L10 * coreEntity.Data[2] + 2 * coreEntity.Data[3]) > 2.5 * L5)
+            if (!((L10 * coreEntity.Data[2] + 2 * coreEntity.Data[3]) <= 2.5 * L5))
             {
                 str += "C1  ";
                 restrict += 100;
             }
 
-            if ((L10 * L4 + 2 * coreEntity.Data[4]) > 1.5 * L9)
+            if (!((L10 * L4 + 2 * coreEntity.Data[4]) <= 1.5 * L9))
             {
                 str += "C2  ";
                 restrict += 100;
@@ -81,7 +81,7 @@ namespace AITB.Problems.ChemEng
                 str += "Lx9";
             }
 
-            if (L10 < 1 || L10 > 3)
+            if (!(L10 >= 1 && L10 <= 3))
             {
                 restrict += 200;
                 str += "Lx10";
@@ -100,10 +100,9 @@ namespace AITB.Problems.ChemEng
             
             this.FitnessInfo += f.ToString() + '\t' + str;
 
-            // Returns the reciprocal of cost plus penalty, so a lower penalized cost gives a
-            // higher fitness. A sum of zero divides to infinity, and a negative sum flips the
-            // sign.
-            return 1 / (f + restrict);
+            // Returns the negated cost plus penalty, so a lower penalized cost gives a higher
+            // fitness.
+            return -(f + restrict);
         }
     }
 }

@@ -32,7 +32,7 @@ namespace AITB.Problems.ChemEng
             // Restrictions are checked before f is computed so that x1 to x4 are already current
             // when the trace is written.
             double restrict = this.VerifyRestrictions(coreEntity, ref str);
-            double f = (k2 * coreEntity.Data[1] * 1.0391908 + k1 * (1 + k2 * coreEntity.Data[1]))
+            double f = (k2 * coreEntity.Data[1] * (1 + k3 * coreEntity.Data[0]) + k1 * coreEntity.Data[0] * (1 + k2 * coreEntity.Data[1]))
                      / ((1 + k1 * coreEntity.Data[0]) * (1 + k2 * coreEntity.Data[1]) * (1 + k3 * coreEntity.Data[0]) * (1 + k4 * coreEntity.Data[1]));
 
             this.FitnessInfo += x1.ToString() + '\t'
@@ -56,7 +56,7 @@ namespace AITB.Problems.ChemEng
         {
             // These derived values are kept in fields because the trace and FunctionValues read
             // them after this call, so VerifyRestrictions must run before they are used.
-            x1 = 1 / (0.0025 + k1 * c.Data[0]);
+            x1 = 1 / (1 + k1 * c.Data[0]);
             x2 = x1 / (1 + k2 * c.Data[1]);
             x3 = (1 - x1) / (1 + k3 * c.Data[0]);
             x4 = (x3 - x2 + x1) / (1 + k4 * c.Data[1]);

@@ -1,6 +1,7 @@
 using AITB.Core;
 using AITB.Settings;
 using System;
+using System.Globalization;
 using MathNet.Numerics.LinearAlgebra.Single;
 using System.IO;
 using static AITB.Core.MyEnums;
@@ -56,12 +57,12 @@ namespace AITB.Problems.NeuralNetworks
             switch (Convert.ToInt16(d))
             {
                 case 1: //Sigmoid symmetric
-                    // Steepness is put in with the culture's ToString. A culture that uses a comma
-                    // decimal separator would produce invalid expression text.
-                    return "(1.0 / (1.0 + math.exp(-" + Steepness.ToString() + "*(" + netInput + "))))";
+                    // Steepness is put in with the invariant culture, so the decimal separator is
+                    // always a dot.
+                    return "(1.0 / (1.0 + math.exp(-" + Steepness.ToString(CultureInfo.InvariantCulture) + "*(" + netInput + "))))";
                    
                 case 2: //Hyperbolic tan symmetric
-                    return "(2.0 / (1.0 + math.exp(-" + Steepness.ToString() + "*(" + netInput + "))) - 1.0)";
+                    return "(2.0 / (1.0 + math.exp(-" + Steepness.ToString(CultureInfo.InvariantCulture) + "*(" + netInput + "))) - 1.0)";
                    
                 case 3: //Sigmoid
                     return  "(1.0 / (1.0 + math.exp(-(" + netInput + "))))";
@@ -89,20 +90,17 @@ namespace AITB.Problems.NeuralNetworks
                     // Values within 1e-5 of zero become the identity, which avoids dividing by
                     // zero.
                     if (Steepness < 0)
-                        return "-math.log(1 -" + Steepness.ToString() + " * (" + netInput + "+" + Steepness.ToString() + "))";
+                        return "(-math.log(1 -" + Steepness.ToString(CultureInfo.InvariantCulture) + " * (" + netInput + "+" + Steepness.ToString(CultureInfo.InvariantCulture) + ")) /" + Steepness.ToString(CultureInfo.InvariantCulture) + ")";
                     if (Math.Abs(Steepness) < 0.00001)
                         return "(" + netInput + ")";
-                    return "((math.exp(" + Steepness.ToString() + " *(" + netInput + ")) - 1) /" +
-                        Steepness.ToString() + "+" + Steepness.ToString() + ")";
+                    return "((math.exp(" + Steepness.ToString(CultureInfo.InvariantCulture) + " *(" + netInput + ")) - 1) /" +
+                        Steepness.ToString(CultureInfo.InvariantCulture) + "+" + Steepness.ToString(CultureInfo.InvariantCulture) + ")";
                     
                 case 11:
                     return "math.abs(" + netInput + ")";
                    
                 case 12:
-
-                    // This case produces a multi-line if/else statement instead of an expression,
-                    // so it cannot be nested inside a larger formula.
-                    return "if((" + netInput + ")<0): 0.01*(" + netInput + ") \r\n else: (" + netInput + ")";
+                    return "(0.01*(" + netInput + ") if (" + netInput + ")<0 else (" + netInput + "))";
                    
                 case 13:
                     return "max(0, " + netInput +")";

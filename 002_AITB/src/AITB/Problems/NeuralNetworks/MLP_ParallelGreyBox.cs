@@ -125,13 +125,13 @@ namespace AITB.Problems.NeuralNetworks
                 }
             }
 
-            // Divides by outputs × rows. With no training rows this is 0/0, so the result is NaN.
-            resultTraining /= (NeuralNetworkSettings.NoOutputs * noTrnExamples);
-            // result keeps this per-element mean before the later division and square root; the
-            // MSE reported in FitnessInfo is built from it.
+            // Divides by the outputs; the rows are divided out below, once there are any.
+            resultTraining /= NeuralNetworkSettings.NoOutputs;
+            // result keeps this per-output sum before the division by rows and the square root;
+            // the MSE reported in FitnessInfo divides it by all rows.
             result = resultTraining;
-            // With 2 outputs, 50 rows and a summed error of 10, the first division gives 0.1, this
-            // one 0.002, and the square root about 0.0447.
+            // With 2 outputs, 50 rows and a summed error of 10, the first division gives 5, this
+            // one 0.1, and the square root about 0.316.
             if (noTrnExamples > 0) resultTraining /= noTrnExamples;
             resultTraining = Math.Sqrt(resultTraining);
 
@@ -172,8 +172,7 @@ namespace AITB.Problems.NeuralNetworks
                     }
                 }
             }
-            // With no test rows this is 0/0, so resultTesting and result become NaN.
-            resultTesting /= (NeuralNetworkSettings.NoOutputs * noTestExamples);
+            resultTesting /= NeuralNetworkSettings.NoOutputs;
             result += resultTesting;
 
             if (noTestExamples > 0) resultTesting /= noTestExamples;

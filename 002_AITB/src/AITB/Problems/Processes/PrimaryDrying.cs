@@ -201,9 +201,9 @@ namespace AITB.Problems.Processes
         public static void CreateFileWithDynamicsAndStopCondition(MLP problem)
         {
             int n = problem.DataSet.NewFileName.LastIndexOf('.');
-            // NewFileName stays cut to its stem afterwards, because it is not restored. If it has
-            // no '.', Substring throws.
-            problem.DataSet.NewFileName = problem.DataSet.NewFileName.Substring(0, n);
+            // The stem is kept in a local, so NewFileName itself is left as it was. If it has no
+            // '.', Substring throws.
+            string newFileName = problem.DataSet.NewFileName.Substring(0, n);
             n = problem.DataSet.FileName.LastIndexOf('.');
             string kj2 = problem.DataSet.FileName.Substring(0, n);
             double[] hi = new double[NeuralNetworkSettings.NoInputs + NeuralNetworkSettings.NoOutputs];
@@ -218,7 +218,7 @@ namespace AITB.Problems.Processes
                 if (Math.Abs(hi[i] - lo[i]) < 0.1) hi[i] = hi[i] + 1e-10;
             }
             reader.Close();
-            StreamWriter sw = new StreamWriter(problem.DataSet.NewFileName + "-DynamicsAndStopTimeAutomaticallyGenerated.out");
+            StreamWriter sw = new StreamWriter(newFileName + "-DynamicsAndStopTimeAutomaticallyGenerated.out");
 
             sw.WriteLine("\r\nModel generated" + problem.DataSet.Testing.GetLength(0));
 
@@ -383,7 +383,7 @@ namespace AITB.Problems.Processes
         public static void CreateFileWithDynamicsAndStopConditionWithComputedLfrozen(MLP problem)
         {
             int n = problem.DataSet.NewFileName.LastIndexOf('.');
-            problem.DataSet.NewFileName = problem.DataSet.NewFileName.Substring(0, n);
+            string newFileName = problem.DataSet.NewFileName.Substring(0, n);
             n = problem.DataSet.FileName.LastIndexOf('.');
             string kj2 = problem.DataSet.FileName.Substring(0, n);
             double[] hi = new double[NeuralNetworkSettings.NoInputs + NeuralNetworkSettings.NoOutputs];
@@ -398,7 +398,7 @@ namespace AITB.Problems.Processes
                 if (Math.Abs(hi[i] - lo[i]) < 0.1) hi[i] = hi[i] + 1e-10;
             }
             reader.Close();
-            StreamWriter sw = new StreamWriter(problem.DataSet.NewFileName + "-DynamicsAndStopTimeAutomaticallyGenerated.out");
+            StreamWriter sw = new StreamWriter(newFileName + "-DynamicsAndStopTimeAutomaticallyGenerated.out");
 
             sw.WriteLine("\r\nModel generated" + problem.DataSet.Testing.GetLength(0));
 

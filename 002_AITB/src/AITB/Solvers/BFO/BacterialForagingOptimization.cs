@@ -59,13 +59,12 @@ public class BacterialForagingOptimization : GenericSolver {
         {
             for (int iterEd = 0; iterEd < Ned; iterEd++) {
                 Bacterium[] orderedColony;
+                // Health is the sum of fitness over the Nre chemotaxis rounds and must start at
+                // zero, because it ranks bacteria for reproduction.
+                for (int i = 0; i < OPT.Settings.OptimizerSettings.PopSize; i++) colony[i].health = 0;
                 for (int rep = 0; rep < Nre; rep++) {
                     double[] Di;
                     int end_eval;
-
-                    // Health is the sum of fitness over one chemotaxis run and must start at zero,
-                    // because it ranks bacteria for reproduction.
-                    for (int i = 0; i < OPT.Settings.OptimizerSettings.PopSize; i++) colony[i].health = 0;
 
                     for (int i = 0; i < OPT.Settings.OptimizerSettings.PopSize; i++) {
                         // Di is sized by NoGenes but filled only up to TotalDimensionality; any

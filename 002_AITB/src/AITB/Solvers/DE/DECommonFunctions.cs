@@ -45,8 +45,8 @@ namespace AITB.Solvers.DE
                     int cor = 0, j = 0;
                     foreach (int element in splits)
                     {
-                        // Only the slots before the last cut are filled; slots from the last cut
-                        // to the end stay null.
+                        // Segments alternate between the two parents; the tail after the last
+                        // cut is filled after this loop.
                         if (j % 2 == 0)
                         {
                             for (int i = cor; i < element; i++)
@@ -60,6 +60,8 @@ namespace AITB.Solvers.DE
                         cor = element;
                         j++;
                     }
+                    for (int i = cor; i < childOne.Length; i++)
+                        childAux[i] = j % 2 == 0 ? childOne[i] : childTwo[i];
                     break;
             }
 
@@ -76,21 +78,20 @@ namespace AITB.Solvers.DE
         public static double[] ExponentialCrossover(double Cr, double[] childOne, double[] childTwo)
         {
             double[] childAux = new double[childOne.Length];
-            // The first n genes come from childOne. Then genes from index 0 take childTwo while
+            // The first n genes come from childOne. Then genes from index n take childTwo while
             // draws stay below Cr, so the first failure decides where childOne resumes.
             int n = ExtendedRandom.NextUniformInteger(0, childOne.Length);
 
             for (int i = 0; i < n; i++)
                 childAux[i] = childOne[i];
 
-            for (int i = 0; i < childOne.Length; i++)
+            for (int i = n; i < childOne.Length; i++, n++)
                 if (ExtendedRandom.NextUniform() < Cr)
                 {
                     childAux[i] = childTwo[i];
                 }
                 else
                 {
-                    n = i;
                     break;
                 }
             for (int j = n; j < childOne.Length; j++)

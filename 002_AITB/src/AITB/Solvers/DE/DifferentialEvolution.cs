@@ -132,7 +132,7 @@ namespace AITB.Solvers.DE
         private Chromosome PerformHalfMutationAndCrossover(int target)
         {
             int diffChrom1, diffChrom2, mutChrom, diffChrom3, diffChrom4;
-            GetCandidates(target, OptimizerSettings.PopSize, out diffChrom1, out diffChrom2, out mutChrom, out diffChrom3, out diffChrom4); // Get the candidates for mutation and crossover
+            GetCandidates(target, Population.Length, out diffChrom1, out diffChrom2, out mutChrom, out diffChrom3, out diffChrom4); // Get the candidates for mutation and crossover
             Chromosome diffVect = new Chromosome(Population[diffChrom1]);
             Chromosome trialVect;
             // The cut point for exponential crossover is drawn once per trial vector, so every
@@ -200,7 +200,7 @@ namespace AITB.Solvers.DE
         private Chromosome PerformAThirdOfMutationAndCrossover(int target)
         {
             int diffChrom1, diffChrom2, mutChrom, diffChrom3, diffChrom4;
-            GetCandidates(target, OptimizerSettings.PopSize, out diffChrom1, out diffChrom2, out mutChrom, out diffChrom3, out diffChrom4); // Get the candidates for mutation and crossover
+            GetCandidates(target, Population.Length, out diffChrom1, out diffChrom2, out mutChrom, out diffChrom3, out diffChrom4); // Get the candidates for mutation and crossover
             // The exponential cut is drawn over the whole chromosome, so it can fall outside the
             // middle third. Then every gene in the range is either before the cut or past it.
             int indexForExponentialCrossover = ExtendedRandom.NextUniformInteger(0, _chromosomeLength - 1);
@@ -250,7 +250,7 @@ namespace AITB.Solvers.DE
         private Chromosome PerformWeigthMutationAndCrossover(int target)
         {
             int diffChrom1, diffChrom2, mutChrom, diffChrom3, diffChrom4;
-            GetCandidates(target, OptimizerSettings.PopSize, out diffChrom1, out diffChrom2, out mutChrom, out diffChrom3, out diffChrom4); // Get the candidates for mutation and crossover
+            GetCandidates(target, Population.Length, out diffChrom1, out diffChrom2, out mutChrom, out diffChrom3, out diffChrom4); // Get the candidates for mutation and crossover
             Chromosome diffVect = new Chromosome(Population[diffChrom1]);
             Chromosome trialVect;
 
@@ -314,7 +314,7 @@ namespace AITB.Solvers.DE
         private Chromosome PerformMutationAndCrossover(int target)
         {
             int diffChrom1, diffChrom2, mutChrom, diffChrom3, diffChrom4;
-            GetCandidates(target, OptimizerSettings.PopSize, out diffChrom1, out diffChrom2, out mutChrom, out diffChrom3, out diffChrom4); // Get the candidates for mutation and crossover
+            GetCandidates(target, Population.Length, out diffChrom1, out diffChrom2, out mutChrom, out diffChrom3, out diffChrom4); // Get the candidates for mutation and crossover
             int indexForExponentialCrossover = ExtendedRandom.NextUniformInteger(0, _chromosomeLength - 1);
             Chromosome trialVect;
             Chromosome diffVect = new Chromosome(Population[diffChrom1]);
@@ -358,8 +358,8 @@ namespace AITB.Solvers.DE
         /// <summary>
         /// Gene by gene, decides whether the trial keeps its mutated value or takes the target's.
         /// Exponential: genes before the cut always take the target's value, and from the cut on
-        /// they take it when the draw is below Cr. Binomial: the target's value is taken when the
-        /// draw is above Cr. So Cr means opposite things in the two modes.
+        /// they take it when the draw is above Cr. Binomial: the target's value is taken when the
+        /// draw is above Cr. So in both modes Cr is the chance of keeping a mutated gene.
         /// </summary>
         private void Crossover(int target, ref Chromosome trialVect, int indexForExponentialCrossover,
                                int caracteristicsIndex)
@@ -372,7 +372,7 @@ namespace AITB.Solvers.DE
                 }
                 else
                 {
-                    if (ExtendedRandom.NextUniform() < DESettings.Cr)
+                    if (ExtendedRandom.NextUniform() > DESettings.Cr)
                         trialVect.Data[caracteristicsIndex] = Population[target].Data[caracteristicsIndex];
                 }
             }

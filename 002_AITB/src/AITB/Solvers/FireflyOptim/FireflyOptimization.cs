@@ -104,7 +104,7 @@ namespace AITB.Solvers.FireflyOptim
             {
                 for (var i = 0; i < OPT.Settings.OptimizerSettings.PopSize; i++)
                     for (var j = 0; j < OPT.Settings.OptimizerSettings.PopSize; j++)
-                        if (popData[i].intensity > popData[j].intensity)
+                        if (popData[i].intensity < popData[j].intensity)
                         {
                             var dist = Distance(popData[i].Data, popData[j].Data);
                             // Attraction alpha*e^(-beta*d^2); at distance 1 it is about 0.368, and

@@ -53,9 +53,8 @@ namespace AITB.Solvers.Virus
                     double ca = ExtendedRandom.GenerateRandomNumber(OptimizerSettings.Rng);
                     for (int d = 0; d < _problem.TotalDimensionality; d++)
                     {
-                        // At g = 0 this divides a double by the int 0, which yields infinity or
-                        // NaN, not an exception.
-                        _gaussParam[d] = (Math.Log(OptimizerSettings.Generations + 1) / g) * (population[i].Data[d] - population.LastIndexOf((Virus)Solution));
+                        // Generations are counted from 1 here, so the first one divides by 1.
+                        _gaussParam[d] = (Math.Log(OptimizerSettings.Generations + 1) / (g + 1)) * (population[i].Data[d] - Solution.Data[d]);
                         double gs = Helpers.ExtendedRandom.GenerateRandomNumber(OptimizerSettings.Rng, Solution.Data[d], Math.Abs(_gaussParam[d]));
                         xk.Data[d] = gs + fi * Solution.Data[d] - ca * population[i].Data[d];
                     }
@@ -67,9 +66,9 @@ namespace AITB.Solvers.Virus
                 }
                 for (int d = 0; d < _problem.TotalDimensionality; d++)
                 {
-                    // (1 + Generations) / (g + 1) is integer division, so the factor moves in
-                    // whole steps; with 10 generations and g = 0 it is 1 - 11 = -10.
-                    _gaussParam[d] = _gaussParam[d] * (1 - ((1 + OptimizerSettings.Generations) / (g + 1)));
+                    // (1 + Generations) / (g + 1) is a real division; with 10 generations and
+                    // g = 1 the factor is 1 - 5.5 = -4.5.
+                    _gaussParam[d] = _gaussParam[d] * (1 - ((1.0 + OptimizerSettings.Generations) / (g + 1)));
                 }
                 for (int i = 0; i < OptimizerSettings.PopSize; i++)
                 {
@@ -187,10 +186,8 @@ namespace AITB.Solvers.Virus
                             combinedPopulation.Add(ent);
                         }
 
-                        // combinedPopulation[i] is not the entity just added once i > 0, because
-                        // the ODE copies are interleaved; for i = 1 it is the ODE copy made at i =
-                        // 0.
-                        var entODE = new Virus(combinedPopulation[i]);
+                        // The ODE copies are interleaved, so the entity just added is at 2 * i.
+                        var entODE = new Virus(combinedPopulation[2 * i]);
                         entODE.TransformToODECoreEntity(_problem.Parameters.EncodingInfo);
                         entODE.ComputeFitness(ref _problem);
                         combinedPopulation.Add(entODE);

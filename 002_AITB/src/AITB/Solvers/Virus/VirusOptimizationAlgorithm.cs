@@ -56,8 +56,8 @@ namespace AITB.Solvers.Virus
 
                     for (var j = 0; j < VOAsettings.StrongGrowthRate; j++)
                     {
-                        // population[max - i] is the i-th best, but the perturbation below scales
-                        // by population[i], which is taken from the low end of the sorted list.
+                        // population[max - i] is the i-th best, and the perturbation below scales
+                        // by that parent's own values.
                         var individual = new Virus(population[max - i]);
                         if (OPT.Settings.OptimizerSettings.AdaptationOfInitializationParameters)
                         {
@@ -65,14 +65,14 @@ namespace AITB.Solvers.Virus
                             {
                                 // With adaptation on, the last gene of Solution is passed to the
                                 // random draw.
-                                individual.Data[k] += ExtendedRandom.GenerateRandomNumber(OptimizerSettings.Rng, Solution.Data[problem.TotalDimensionality - 1]) / intensity * population[i].Data[k];
+                                individual.Data[k] += ExtendedRandom.GenerateRandomNumber(OptimizerSettings.Rng, Solution.Data[problem.TotalDimensionality - 1]) / intensity * population[max - i].Data[k];
                             }
                         }
                         else
                         {
                             for (var k = 0; k < population[i].Data.Length; k++)
                             {
-                                individual.Data[k] += ExtendedRandom.GenerateRandomNumber(OptimizerSettings.Rng) / intensity * population[i].Data[k];
+                                individual.Data[k] += ExtendedRandom.GenerateRandomNumber(OptimizerSettings.Rng) / intensity * population[max - i].Data[k];
                             }
                         }
                         individual.VerifyExcedingLimits(problem.Parameters.EncodingInfo);
@@ -130,6 +130,7 @@ namespace AITB.Solvers.Virus
                 {
                     intensity++;
                 }
+                meanFitnessOld = meanFitness;
 
                 // Reduction runs after Solution is taken, so the best found is kept even if its
                 // entry is removed.
@@ -188,8 +189,8 @@ namespace AITB.Solvers.Virus
                 for (var i = 0; i < el2Remove; i++)
                 {
                     // The upper bound drops by one for each removal so the index stays inside the
-                    // shrinking list.
-                    var rem = System.Math.Abs((int)ExtendedRandom.GenerateRandomNumber(OPT.Settings.OptimizerSettings.Rng, 0, oldPop - i - 1));
+                    // shrinking list, below the StrongMembers best at its end.
+                    var rem = System.Math.Abs((int)ExtendedRandom.GenerateRandomNumber(OPT.Settings.OptimizerSettings.Rng, 0, oldPop - i - VOAsettings.StrongMembers));
 
                     population.RemoveAt(rem);
                 }
@@ -233,7 +234,7 @@ namespace AITB.Solvers.Virus
                             combinedPopulation.Add(ent);
                         }
 
-                        var entODE = new Virus(combinedPopulation[i]);
+                        var entODE = new Virus(combinedPopulation[2 * i]);
                         entODE.TransformToODECoreEntity(_problem.Parameters.EncodingInfo);
                         entODE.ComputeFitness(ref _problem);
                         combinedPopulation.Add(entODE);

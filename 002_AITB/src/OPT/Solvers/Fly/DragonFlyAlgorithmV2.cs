@@ -117,9 +117,9 @@ namespace OPT.Solvers.Fly
 					if (neighbour_index_ind > 0)
 					{
 
-						// Because the bound is count minus one, the last found neighbour is left
-						// out of the sums and the averages.
-						for (int j = 0; j < neighbour_index_ind; j++)
+						// The bound is count minus one, so the loop runs through the last found
+						// neighbour and the averages divide by the count.
+						for (int j = 0; j <= neighbour_index_ind; j++)
 						{
 							for (int d = 0; d < _problem.TotalDimensionality; d++)
 							{
@@ -134,8 +134,8 @@ namespace OPT.Solvers.Fly
 
 						for (int d = 0; d < _problem.TotalDimensionality; d++)
 						{
-							A[d] /= neighbour_index_ind;
-							C[d] /= neighbour_index_ind;
+							A[d] /= neighbour_index_ind + 1;
+							C[d] /= neighbour_index_ind + 1;
 							E[d] = C[d] - _population[i].Data[d];
 						}
 
@@ -143,7 +143,7 @@ namespace OPT.Solvers.Fly
 						{
 							// The velocity is not clamped to dX here; only VerifyExcedingLimits
 							// bounds the position afterwards.
-							_deltaPopulation[i].Data[d] = w * _deltaPopulation[i].Data[d] + ExtendedRandom.GenerateRandomNumber(OptimizerSettings.Rng) * A[d] + ExtendedRandom.GenerateRandomNumber(OptimizerSettings.Rng) * E[d] + ExtendedRandom.GenerateRandomNumber(OptimizerSettings.Rng) * S[d];
+							_deltaPopulation[i].Data[d] = w * _deltaPopulation[i].Data[d] + ali * A[d] + coh * E[d] + alpha * S[d] + surv * F[d];
 							_population[i].Data[d] += _deltaPopulation[i].Data[d];
 						}
 					}

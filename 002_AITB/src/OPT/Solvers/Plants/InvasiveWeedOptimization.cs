@@ -50,9 +50,9 @@ namespace OPT.Solvers.Plants
 
                 for (int i = 0; i < OptimizerSettings.PopSize; i++)
                 {
-                    // The lowest fitness maps to 1 and the highest to 0, so lower fitness counts
+                    // The highest fitness maps to 1 and the lowest to 0, so higher fitness counts
                     // as fitter here.
-                    double normFit = (_population[i].Fitness - maxFit) / (minFit - maxFit); //normalize in [0,1]
+                    double normFit = (_population[i].Fitness - minFit) / (maxFit - minFit); //normalize in [0,1]
 
                     // With smin=0 and smax=5, the fittest parent gets 5 seeds, and a parent with
                     // normFit 0.5 gets floor(2.5)=2.
@@ -66,7 +66,7 @@ namespace OPT.Solvers.Plants
                         int k = 0;
                         foreach (double x in _population[i].Data)
                         {
-                            childSol.Data[k] = x + sigma * ExtendedRandom.GenerateRandomNumber(OptimizerSettings.Rng);
+                            childSol.Data[k] = ExtendedRandom.NextNormal(x, sigma);
                             k++;
                         }
 

@@ -454,8 +454,8 @@ namespace AITB.Problems.Benchmark_Problems.CEC
         }
         /// <summary>
         /// Shows a message and returns null for an unsupported dimension, so callers must handle
-        /// null. Functions 8 and 10 get a last flag of 0. Indices below 17 have no shuffle, 17–21
-        /// and above 28 take one, and 22–28 take neither shuffle nor bias.
+        /// null. Functions 8 and 10 get a last flag of 0. Indices below 17 have no shuffle, 17–22
+        /// and above 28 take one, and 23–28 take neither shuffle nor bias.
         /// </summary>
         public static object[] GetListForCEC2014(int fct_num, int dimensions, int optimizer)
         {
@@ -483,7 +483,7 @@ namespace AITB.Problems.Benchmark_Problems.CEC
             {
                 objParams = new object[] { dimensions, o, M, bias, lastParameter, (Optimizers)(optimizer) };
             }
-            else if (fct_num < 22)
+            else if (fct_num <= 22)
             {
                 int[] ss = GetSS(fct_num, dimensions);
                 objParams = new object[] { dimensions, o, M, ss, bias, lastParameter, (Optimizers)(optimizer) };

@@ -72,6 +72,7 @@ namespace AITB.Solvers.AIS.ClonalSelection
         public Antibody(AITBParameters parameters, double max, double layerNumber, double neuronNumberH1, double neuronNumberH2)
         {
             _isNNChromosome = parameters.IsNeuralNetwork;
+            _mutationFactor = ClonalSelectionSettings.MutationFactor;
 
             int noGenes = parameters.EncodingInfo.NoGenes;
             int lenght = noGenes;
@@ -544,7 +545,7 @@ namespace AITB.Solvers.AIS.ClonalSelection
                 if (ExtendedRandom.NextUniform() > 0.5)
                     Data[i] = Data[i] + (eInfo.MaxValues[i] - Data[i]) * result;
                 else
-                    Data[i] = Data[i] + (Data[i] - eInfo.MinValues[i]) * result;
+                    Data[i] = Data[i] - (Data[i] - eInfo.MinValues[i]) * result;
 
                 VerifyExcedingLimits(i, eInfo.MinValues[i], eInfo.MaxValues[i]);
             }
@@ -570,7 +571,7 @@ namespace AITB.Solvers.AIS.ClonalSelection
                 if (ExtendedRandom.NextUniform() > 0.5)
                     Data[i] = Data[i] + (eInfo.MaxValues[i] - Data[i]) * result;
                 else
-                    Data[i] = Data[i] + (Data[i] - eInfo.MinValues[i]) * result;
+                    Data[i] = Data[i] - (Data[i] - eInfo.MinValues[i]) * result;
 
                 VerifyExcedingLimits(i, eInfo.MinValues[i], eInfo.MaxValues[i]);
             }
@@ -646,7 +647,7 @@ namespace AITB.Solvers.AIS.ClonalSelection
                 for (int i = MLP.ActivationH1; i < limit; i++)
                 {
                     if (ExtendedRandom.NextUniform() < 0.5)
-                        Data[start + i] = eInfo.MaxValues[i] - Data[start + i];
+                        Data[start + i] = eInfo.MaxValues[start + i] - Data[start + i];
                 }
             }
 

@@ -89,10 +89,11 @@ namespace AITB.Solvers.AIS.ClonalSelection
                 else
                 {
                     if (problem.GetType() == typeof(MLP))
+                    for (int p = 0; p < OptimizerSettings.PopSize; p++)
                     {
-                        // Only one antibody is added on this path. The layer counters are passed
-                        // by reference and then discarded, so each Solve call starts again with 1
-                        // layer and 3 neurons.
+                        // One antibody is added per pass. The layer counters are passed by
+                        // reference, so each pass takes the next topology of the sweep, and each
+                        // Solve call starts again with 1 layer and 3 neurons.
                         Antibody trsd = InitializeDistributedHiddenLayerNeurons(ref isOk, ref currentNrOfLayers,
                             ref currentNrNeuronsH1, ref currentNrNeuronsH2, _problem, _mutationFactor);
                         if (_problem.Parameters.IsNeuralNetwork)
@@ -290,7 +291,7 @@ namespace AITB.Solvers.AIS.ClonalSelection
                                                 Math.Pow(-1,
                                                     ExtendedRandom.NextUniformInteger(0, 4));
                                 trsd.VerifyExcedingLimits(i, _problem.Parameters.EncodingInfo.MinValues[i],
-                                    _problem.Parameters.EncodingInfo.MinValues[i]);
+                                    _problem.Parameters.EncodingInfo.MaxValues[i]);
                             }
                             trsd.ComputeFitness(ref _problem);
                             if (trsd.Fitness > Antibodies[0].Fitness)
@@ -539,8 +540,8 @@ namespace AITB.Solvers.AIS.ClonalSelection
             if (Antibodies.Count > OptimizerSettings.PopSize*500)
             {
                 // When the list exceeds 500 times PopSize, the upper half is cut from the end,
-                // keeping indices up to and including Count/2.
-                for (int i = (Antibodies.Count - 1); i > Antibodies.Count/2; i--)
+                // keeping indices up to and including the starting Count/2.
+                for (int i = (Antibodies.Count - 1), half = Antibodies.Count/2; i > half; i--)
                     Antibodies.RemoveAt(i);
             }
             for (int i = 0; i < numOfCells; i++)

@@ -70,7 +70,7 @@ namespace OPT.Problems.Benchmark_Problems.ChemEng
                 violatedConstraintNames += " c2 ";
             }
 
-            double value = Math.Pow(coreEntity.Data[0], 0.6) + Math.Pow(x2, 0.6) - 6 * coreEntity.Data[0] - 4 * coreEntity.Data[1] + 3 * coreEntity.Data[3];
+            double value = Math.Pow(coreEntity.Data[0], 0.6) + Math.Pow(x2, 0.6) - 6 * coreEntity.Data[0] - 4 * coreEntity.Data[1] + 3 * coreEntity.Data[2];
             this.FitnessInfo += coreEntity.Data[0].ToString() + "\t" 
                 + x2.ToString() + "\t"+ coreEntity.Data[1].ToString() 
                 + "\t" + coreEntity.Data[2].ToString()+"\t";
