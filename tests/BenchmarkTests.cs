@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -136,6 +137,47 @@ namespace Tests
             var problem = new NonShiftedAndRotatedBenchmarks.PowellSingular2Function(5, MyEnums.Optimizers.GreyWolfOptimizer);
             var point = new Chromosome(new[] { 1.0, 2, 3, 4, 5 });
             Assert.Equal(problem.FitnessFunction(point), problem.FitnessFunction(point));
+        }
+
+        private static double Fitness(Problem problem, params double[] point)
+        {
+            return problem.FitnessFunction(new Chromosome(point));
+        }
+
+        [Fact]
+        public void NonShiftedFunctionsMatchTheirDefinitions()
+        {
+            const MyEnums.Optimizers gwo = MyEnums.Optimizers.GreyWolfOptimizer;
+            Assert.Equal(1 / (9 + 1e-9), Fitness(new NonShiftedAndRotatedBenchmarks.DixonAndPriceFunction(2, gwo), 0, 1), 12);
+            var eggHolder = -47 * Math.Sin(Math.Sqrt(47.5)) - Math.Sin(Math.Sqrt(46));
+            Assert.Equal(1 / (eggHolder + 1e-9), Fitness(new NonShiftedAndRotatedBenchmarks.EggHolderFunction(2, gwo), 1, 0), 12);
+            var pathological = 0.5 + (Math.Pow(Math.Sin(10), 2) - 0.5) / 1.001;
+            Assert.Equal(1 / (pathological + 1e-9), Fitness(new NonShiftedAndRotatedBenchmarks.PathologicalFunction(2, gwo), 1, 0), 12);
+            Assert.Equal(1 / (19.062151039784414 + 1e-9), Fitness(new NonShiftedAndRotatedBenchmarks.PinterFunction(4, gwo), 0.3, -0.2, 0.4, 0.1), 12);
+            Assert.Equal(1 / (10 + 1e-9), Fitness(new NonShiftedAndRotatedBenchmarks.Schwefel12Function(2, gwo), 1, 2), 12);
+            Assert.Equal(1 / (6 + 1e-9), Fitness(new NonShiftedAndRotatedBenchmarks.Schwefel24Function(2, gwo), 2, 1), 12);
+            Assert.Equal(1 / (3 + 1e-9), Fitness(new NonShiftedAndRotatedBenchmarks.Schwefel220Function(2, gwo), 1, -2), 12);
+            Assert.Equal(1 / (9.3125 + 1e-9), Fitness(new NonShiftedAndRotatedBenchmarks.ZakharovFunction(2, gwo), 1, 1), 12);
+            // The CEC 2013 Weierstrass function is 0 at its optimum, the origin on the shipped data.
+            var args = CECGlobal.GetParametersForCEC2013(9, 10, (int)gwo);
+            var weierstrass = new CEC2013Functions.WeierstrassFunction(10, (double[])args[1], (double[])args[2], (int)args[3], gwo);
+            Assert.InRange(1 / weierstrass.FitnessFunction(new Chromosome(new double[10])), -1e-9, 1e-9);
+        }
+
+        [Fact]
+        public void LowerObjectivesScoreHigherWhereTheObjectiveCrossesZero()
+        {
+            const MyEnums.Optimizers gwo = MyEnums.Optimizers.GreyWolfOptimizer;
+            // Each pair is (a point with the lower objective, a point with a higher one near 0).
+            var styblinskiTang = new NonShiftedAndRotatedBenchmarks.StyblinskiTangFunction(1, gwo);
+            Assert.True(Fitness(styblinskiTang, -2.903534) > Fitness(styblinskiTang, 0));
+            var shubert3 = new NonShiftedAndRotatedBenchmarks.Shubert3Function(1, gwo);
+            Assert.True(Fitness(shubert3, -1) > Fitness(shubert3, 0.5));
+            var easom = new AITB.Problems.EasomNDimensional(2, gwo);
+            Assert.True(Fitness(easom, Math.PI, Math.PI) > Fitness(easom, Math.PI / 2, Math.PI));
+            // Griewank is 0 only at the origin, not wherever the cosine product is 1.
+            var griewank = new AITB.Problems.Griewank(2, gwo);
+            Assert.True(Fitness(griewank, 0, 0) > Fitness(griewank, 2 * Math.PI, 0));
         }
 
         [Fact]

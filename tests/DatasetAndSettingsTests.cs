@@ -206,6 +206,56 @@ namespace Tests
             }
         }
 
+        [Theory]
+        [InlineData(0)]
+        [InlineData(3)]
+        public void BackpropagationMovesEachWeightAgainstTheErrorGradient(int maxNeuronsH2)
+        {
+            GeneralSettings.MaxNeuronsH2 = maxNeuronsH2;
+            using (var form = new Form1())
+            {
+                var norm = Normalize(form);
+                int inputs = 0, outputs = 0;
+                var data = AITB.Helpers.IOFunctions.LoadEntityFromLogFile(Train(form, norm, 1).Single(), ref inputs, ref outputs).Data;
+                // Three first-layer neurons against two inputs, and two in the second layer.
+                data[0] = maxNeuronsH2 == 0 ? 1 : 2;
+                data[1] = 3;
+                data[2] = maxNeuronsH2 == 0 ? 0 : 2;
+                var dataset = new NNDataset(norm);
+                Func<AITB.Problems.NeuralNetwork, double> error = n => Enumerable.Range(0, dataset.xTrainingData.Length)
+                    .Sum(i => 0.5 * Math.Pow(dataset.yTrainingData[i][0] - n.ForwardPropagation(dataset.xTrainingData[i])[0], 2));
+                var network = new AITB.Problems.NeuralNetwork(data);
+                var before = (double[])network.Weights.Clone();
+                network.Backpropagation(dataset, 1e-3);
+                for (int k = 0; k < before.Length; k++)
+                {
+                    var probe = new AITB.Problems.NeuralNetwork(data);
+                    probe.Weights[k] += 1e-6;
+                    var up = error(probe);
+                    probe.Weights[k] -= 2e-6;
+                    var gradient = (up - error(probe)) / 2e-6;
+                    Assert.Equal(-gradient, (network.Weights[k] - before[k]) / 1e-3, 4);
+                }
+            }
+        }
+
+        [Fact]
+        public void FormulaTextGivesEachNeuronOneInvariantExpression()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal("(1.0 / (1.0 + math.exp(-0.5*(x))))", AITB.Problems.NeuralNetworks.CommonFunctions.ActivationFunctionString(1, 0.5, "x"));
+                Assert.Equal("(-math.log(1 --0.5 * (x+-0.5)) /-0.5)", AITB.Problems.NeuralNetworks.CommonFunctions.ActivationFunctionString(10, -0.5, "x"));
+                Assert.Equal("(0.01*(x) if (x)<0 else (x))", AITB.Problems.NeuralNetworks.CommonFunctions.ActivationFunctionString(12, 0, "x"));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
         [Fact]
         public void UpdateSettingsSavesTheResultsFolderAndKeepsTheDialogOpenOnABadNumber()
         {

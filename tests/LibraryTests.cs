@@ -103,6 +103,38 @@ namespace Tests
         }
 
         [Fact]
+        public void MomentumKeepsOnlyItsShareOfTheLastGradient()
+        {
+            var network = Connected(2, 3, 1);
+            var hidden = (Neuron)network.InputLayer.TargetLayer.Neurons[0];
+            var output = (Neuron)network.OutputLayer.Neurons[0];
+            hidden.Value = 0.5;
+            output.Error = 0.2;
+            hidden.BackPropagate(0.5);
+            hidden.BackPropagate(0.5);
+            Assert.Equal(0.5 * 0.2 * 1.5, ((Synapse)hidden.TargetSynapses[0]).WeightGradient, 12);
+        }
+
+        [Theory]
+        [InlineData(ActivationFunction.Sine, 2.0)]
+        [InlineData(ActivationFunction.Logarithm, -2.0)]
+        public void DerivativeKeepsTheSignOfTheSlope(ActivationFunction function, double sum)
+        {
+            var network = Connected(2, 3, 1);
+            network.InputLayer.TargetLayer.ActivationFunction = function;
+            var hidden = (Neuron)network.InputLayer.TargetLayer.Neurons[0];
+            foreach (Neuron input in network.InputLayer.Neurons)
+                input.Value = 0;
+            ((Neuron)network.InputLayer.Neurons[0]).Value = 1;
+            ((Synapse)hidden.SourceSynapses[0]).Weight = sum;
+            hidden.BiasValue = 0;
+            hidden.Propagate();
+            // Both slopes are negative here: cos(2) for Sine, d/dx log(1 + |x|) at -2 for Logarithm.
+            var expected = function == ActivationFunction.Sine ? Math.Cos(sum) : -1 / (1 + Math.Abs(sum));
+            Assert.Equal(expected, hidden.ActivateDerivative(hidden.Value), 12);
+        }
+
+        [Fact]
         public void SaveAndLoadGiveTheSameNetwork()
         {
             var network = Trained();

@@ -67,6 +67,26 @@ namespace Tests
         }
 
         [Fact]
+        public void ChemicalProblemsScoreKnownPointsByTheirDefinitions()
+        {
+            const MyEnums.Optimizers gwo = MyEnums.Optimizers.GreyWolfOptimizer;
+            // The reactor network's optimum gives x4 = 0.38881 within every limit.
+            var reactor = new AITB.Problems.ChemEng.ReactorNetworkDesign(gwo);
+            Assert.Equal(0.38881, reactor.FitnessFunction(new Chromosome(new[] { 3.036504, 5.096052 })), 4);
+            Assert.DoesNotContain("x1=", reactor.FitnessInfo);
+            // Cost x1^0.6 + x2^0.6 - 6 x1 - 4 x3 + 3 x4 at x4 = 1 alone is 3, negated.
+            var twoStage = new OPT.Problems.Benchmark_Problems.ChemEng.DesignTwoStageProcess(gwo);
+            Assert.Equal(-3, twoStage.FitnessFunction(new Chromosome(new[] { 0.0, 0, 1 })), 12);
+            // Haverly's optimum (cost -400) outranks a feasible point that costs 100.
+            var pooling = new AITB.Problems.ChemEng.Pooling(gwo);
+            Assert.True(pooling.FitnessFunction(new Chromosome(new[] { 0.0, 100, 0, 0, 100 }))
+                        > pooling.FitnessFunction(new Chromosome(new[] { 0.0, 100, 0, 0, 0 })));
+            // With no flow into the pool its quality is undefined, which breaks the quality bound.
+            pooling.FitnessFunction(new Chromosome(new double[5]));
+            Assert.Contains("Lx10", pooling.FitnessInfo);
+        }
+
+        [Fact]
         public void EveryListedProblemRunsWithItsOptimizer()
         {
             foreach (MyEnums.ChemicalEngineeringProblems problem in System.Enum.GetValues(typeof(MyEnums.ChemicalEngineeringProblems)))
