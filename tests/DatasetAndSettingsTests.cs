@@ -240,6 +240,18 @@ namespace Tests
         }
 
         [Fact]
+        public void SoftExponentialWithNegativeSteepnessDividesTheLogarithmBySteepness()
+        {
+            NeuralNetworkSettings.NoInputs = NeuralNetworkSettings.NoOutputs = 1;
+            var network = new AITB.Problems.NeuralNetwork(new double[] { 1, 1 }.Concat(new double[40]).ToArray());
+            network.ActivationFunctionsList[0] = 10;
+            network.Steepness[0] = -0.5;
+            Assert.Equal(Math.Log(1.25) / 0.5, network.GetBiasedActivation(1, 0), 12);
+            var numeric = (network.GetBiasedActivation(1 + 1e-6, 0) - network.GetBiasedActivation(1 - 1e-6, 0)) / 2e-6;
+            Assert.Equal(numeric, network.GetDerivatedBiasedActivation(1, 0), 6);
+        }
+
+        [Fact]
         public void FormulaTextGivesEachNeuronOneInvariantExpression()
         {
             var culture = System.Threading.Thread.CurrentThread.CurrentCulture;

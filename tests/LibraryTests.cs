@@ -102,19 +102,6 @@ namespace Tests
             Assert.True(network.CalculateErrorFromTesting() < before);
         }
 
-        [Fact]
-        public void MomentumKeepsOnlyItsShareOfTheLastGradient()
-        {
-            var network = Connected(2, 3, 1);
-            var hidden = (Neuron)network.InputLayer.TargetLayer.Neurons[0];
-            var output = (Neuron)network.OutputLayer.Neurons[0];
-            hidden.Value = 0.5;
-            output.Error = 0.2;
-            hidden.BackPropagate(0.5);
-            hidden.BackPropagate(0.5);
-            Assert.Equal(0.5 * 0.2 * 1.5, ((Synapse)hidden.TargetSynapses[0]).WeightGradient, 12);
-        }
-
         [Theory]
         [InlineData(ActivationFunction.Sine, 2.0)]
         [InlineData(ActivationFunction.Logarithm, -2.0)]

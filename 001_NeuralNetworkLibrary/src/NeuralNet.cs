@@ -451,9 +451,8 @@ namespace NeuralNetworkLibrary
         }
 
         /// <summary>
-        /// This is batch training. Gradients are reset once per epoch, each row's gradient is added
-        /// to the momentum share of the earlier rows' by RecursiveBackPropagate, and the result is
-        /// applied once per epoch by RecursiveTrain.
+        /// This is batch training. Gradients are reset once per epoch, accumulated over all
+        /// training rows by RecursiveBackPropagate, and applied once per epoch by RecursiveTrain.
         /// The method returns 0.5 * SSE of the last epoch it ran. It stops early when that value
         /// falls below error, and it returns 0 when epochs is 0.
         /// </summary>

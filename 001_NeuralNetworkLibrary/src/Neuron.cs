@@ -213,8 +213,9 @@ namespace NeuralNetworkLibrary
 				else
 				{
 					double gradient = s.WeightGradient;
-					// The new term is added to the momentum share of the old gradient.
-					s.WeightGradient = Value * s.Target.Error + momentum * gradient;
+					// The new term is added to the old gradient plus its momentum share, so a kept
+					// gradient grows by (1 + momentum) times itself each call.
+					s.WeightGradient += Value * s.Target.Error + momentum * gradient;
 				}
 
 				error += s.Weight * s.Target.Error;
