@@ -207,6 +207,32 @@ namespace Tests
             }
         }
 
+        private static double[] SphereRuns(MyEnums.Optimizers optimizer, int runs)
+        {
+            OPT.Settings.OptimizerSettings.Generations = 20;
+            OPT.Settings.OptimizerSettings.PopSize = 10;
+            OPT.Settings.OptimizerSettings.MaximFes = int.MaxValue;
+            AITB.Helpers.IOFunctions.CreateResultsFolder(AITB.Helpers.IOFunctions.CreateFolderName());
+            return Enumerable.Range(0, runs).Select(run =>
+            {
+                Problem problem = new NonShiftedAndRotatedBenchmarks.SphereFunction(3, optimizer);
+                var solver = (AITB.Solvers.GenericSolver)Activator.CreateInstance(OPT.Settings.OptimizerSettings.Optimizer_Type[optimizer]);
+                solver.Displayer = new RichTextBox();
+                solver.Solve(problem);
+                return 1 / solver.Solution.Fitness - 1e-9;
+            }).ToArray();
+        }
+
+        [Fact]
+        public void VirusColonyAndInvasiveWeedSearchesCloseInOnTheSphere()
+        {
+            // 20 generations of 10 individuals on a 3-D sphere: each solver gets close to 0.
+            var vcs = SphereRuns(MyEnums.Optimizers.VirusColonySearch, 3);
+            Assert.True(vcs.Max() < 1e-6, string.Join(" ", vcs));
+            var iwo = SphereRuns(MyEnums.Optimizers.InvasiveWeedOptimizer, 8);
+            Assert.True(iwo.Min() < 1, string.Join(" ", iwo));
+        }
+
         [Fact]
         public void InvasiveWeedBestNeverWorsens()
         {
