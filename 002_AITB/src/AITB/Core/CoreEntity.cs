@@ -32,11 +32,12 @@ namespace AITB.Core
         public int CompareTo(object obj)
         {
             CoreEntity entity = (CoreEntity)obj;
+            double own = double.IsNaN(this.Fitness) ? 0.0 : this.Fitness;
             double other = double.IsNaN(entity.Fitness) ? 0.0 : entity.Fitness;
 
-            if ((double.IsNaN(this.Fitness) ? 0.0 : this.Fitness) < other)
+            if (own < other)
                 return -1;
-            else if ((double.IsNaN(this.Fitness) ? 0.0 : this.Fitness) > other)
+            else if (own > other)
                 return 1;
             return 0;
         }
