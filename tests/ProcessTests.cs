@@ -74,6 +74,8 @@ namespace Tests
             var reactor = new AITB.Problems.ChemEng.ReactorNetworkDesign(gwo);
             Assert.Equal(0.38881, reactor.FitnessFunction(new Chromosome(new[] { 3.036504, 5.096052 })), 4);
             Assert.DoesNotContain("x1=", reactor.FitnessInfo);
+            // x3 just under its lower limit lowers the result too.
+            Assert.True(reactor.FitnessFunction(new Chromosome(new[] { 0.001, 15.74 })) < 0.38881);
             // Cost x1^0.6 + x2^0.6 - 6 x1 - 4 x3 + 3 x4 at x4 = 1 alone is 3, negated.
             var twoStage = new OPT.Problems.Benchmark_Problems.ChemEng.DesignTwoStageProcess(gwo);
             Assert.Equal(-3, twoStage.FitnessFunction(new Chromosome(new[] { 0.0, 0, 1 })), 12);

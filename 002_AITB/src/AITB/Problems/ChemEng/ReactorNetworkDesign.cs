@@ -83,10 +83,9 @@ namespace AITB.Problems.ChemEng
             if (min > variable || max < variable)
             {
                 str += "x" + nrVar.ToString() + "=" + variable.ToString() + "\t";
-                // A value below min contributes variable * 100 and a value above max contributes
-                // -100 * variable. Both are negative for positive inputs, so a violation lowers
-                // the result.
-                return min > variable ? variable * 100 : max < variable ? -100 * variable: variable;
+                // A value below min or above max contributes -100 * variable, which is negative
+                // for positive inputs, so a violation lowers the result.
+                return -100 * variable;
             }
 
             return 0;
