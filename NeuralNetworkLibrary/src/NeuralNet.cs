@@ -31,10 +31,10 @@ namespace NeuralNetworkLibrary
 
         /// <summary>
         /// Counts the layers including input and output. Save writes this value, Load uses it to
-        /// rebuild that many layers, and SaveLog reports LayerCount - 2 as the number of hidden
+        /// rebuild that many layers, and SaveLog reports layerCount - 2 as the number of hidden
         /// layers.
         /// </summary>
-        private int LayerCount = 0;
+        private int layerCount = 0;
 
         public Layer InputLayer
         {
@@ -108,7 +108,7 @@ namespace NeuralNetworkLibrary
             inputLayer = new Layer(InputNeuronCount, null);
             outputLayer = inputLayer;
 
-            LayerCount++;
+            layerCount++;
         }
 
         public NeuralNet()
@@ -197,7 +197,7 @@ namespace NeuralNetworkLibrary
                 }
             }
 
-            LayerCount++;
+            layerCount++;
         }
 
         /// <summary>
@@ -207,11 +207,11 @@ namespace NeuralNetworkLibrary
         /// </summary>
         public double Weight(int source, int destination)
         {
-            for (Layer index = inputLayer; index.TargetLayer != null; index = index.TargetLayer)
+            for (Layer layer = inputLayer; layer.TargetLayer != null; layer = layer.TargetLayer)
             {
-                foreach (Neuron sourceNeuron in index.Neurons)
+                foreach (Neuron sourceNeuron in layer.Neurons)
                 {
-                    foreach (Neuron destinationNeuron in index.TargetLayer.Neurons)
+                    foreach (Neuron destinationNeuron in layer.TargetLayer.Neurons)
                     {
                         if (sourceNeuron.Identifier == source && destinationNeuron.Identifier == destination)
                         {
@@ -229,9 +229,9 @@ namespace NeuralNetworkLibrary
 
         public double Bias(int neuronIdentifier)
         {
-            for (Layer index = inputLayer; index != null; index = index.TargetLayer)
+            for (Layer layer = inputLayer; layer != null; layer = layer.TargetLayer)
             {
-                foreach (Neuron n in index.Neurons)
+                foreach (Neuron n in layer.Neurons)
                 {
                     if (n.Identifier == neuronIdentifier)
                     {
@@ -250,9 +250,9 @@ namespace NeuralNetworkLibrary
         /// </summary>
         public void ResetWeightsGradient()
         {
-            for (Layer ctr = inputLayer.TargetLayer; ctr != null; ctr = ctr.TargetLayer)
+            for (Layer layer = inputLayer.TargetLayer; layer != null; layer = layer.TargetLayer)
             {
-                foreach (Neuron n in ctr.Neurons)
+                foreach (Neuron n in layer.Neurons)
                 {
                     foreach (Synapse synapse in n.SourceSynapses)
                     {
@@ -268,9 +268,9 @@ namespace NeuralNetworkLibrary
         /// </summary>
         public void InitWeightsAndBiases()
         {
-            for (Layer index = inputLayer.TargetLayer; index != null; index = index.TargetLayer)
+            for (Layer layer = inputLayer.TargetLayer; layer != null; layer = layer.TargetLayer)
             {
-                foreach (Neuron n in index.Neurons)
+                foreach (Neuron n in layer.Neurons)
                 {
                     foreach (Synapse synapse in n.SourceSynapses)
                     {
@@ -284,9 +284,9 @@ namespace NeuralNetworkLibrary
 
         public void InitBiases()
         {
-            for (Layer index = inputLayer.TargetLayer; index != null; index = index.TargetLayer)
+            for (Layer layer = inputLayer.TargetLayer; layer != null; layer = layer.TargetLayer)
             {
-                foreach (Neuron n in index.Neurons)
+                foreach (Neuron n in layer.Neurons)
                 {
                     n.BiasValue = Tools.GetRandom(n.SourceSynapses.Count);
                 }
@@ -303,13 +303,12 @@ namespace NeuralNetworkLibrary
             outputs = new double[neuralNetworkDS.Outputs];
 
             //citesc input-urile
-            int index = setNumber;
             for (int i = 0; i < neuralNetworkDS.Inputs; i++)
-                inputs[i] = neuralNetworkDS.Training[index,i];
+                inputs[i] = neuralNetworkDS.Training[setNumber,i];
 
             //citesc output-urile
             for (int i = neuralNetworkDS.Inputs; i < neuralNetworkDS.Inputs + neuralNetworkDS.Outputs; i++)
-                outputs[i - neuralNetworkDS.Inputs] = neuralNetworkDS.Training[index,i];
+                outputs[i - neuralNetworkDS.Inputs] = neuralNetworkDS.Training[setNumber,i];
         }
 
         public void GetInputsAndOutputsFromDataSetForTesting(out double[] inputs, out double[] outputs, int setNumber)
@@ -318,13 +317,12 @@ namespace NeuralNetworkLibrary
             outputs = new double[neuralNetworkDS.Outputs];
 
             //citesc input-urile
-            int index = setNumber;
             for (int i = 0; i < neuralNetworkDS.Inputs; i++)
-                inputs[i] = neuralNetworkDS.Testing[index, i];
+                inputs[i] = neuralNetworkDS.Testing[setNumber, i];
 
             //citesc output-urile
             for (int i = neuralNetworkDS.Inputs; i < neuralNetworkDS.Inputs + neuralNetworkDS.Outputs; i++)
-                outputs[i - neuralNetworkDS.Inputs] = neuralNetworkDS.Testing[index, i];
+                outputs[i - neuralNetworkDS.Inputs] = neuralNetworkDS.Testing[setNumber, i];
         }
 
         public void GetInputsFromDataSetForPrediction(out double[] inputs, int setNumber)
@@ -332,9 +330,8 @@ namespace NeuralNetworkLibrary
             inputs = new double[neuralNetworkDS.Inputs];
 
             //citesc input-urile
-            int index = setNumber;
             for (int i = 0; i < neuralNetworkDS.Inputs; i++)
-                inputs[i] = neuralNetworkDS.Prediction[index, i];
+                inputs[i] = neuralNetworkDS.Prediction[setNumber, i];
         }
 
         /// <summary>
@@ -355,11 +352,11 @@ namespace NeuralNetworkLibrary
                 this.ForwardPropagation(inputs, out finalOutputs);
 
                 double sse = 0.0;
-                double n = 0.0;
+                double difference = 0.0;
                 for (int j = 0; j < outputs.Length; j++)
                 {                    
-                    n = outputs[j] - finalOutputs[j];                
-                    sse += n * n;
+                    difference = outputs[j] - finalOutputs[j];                
+                    sse += difference * difference;
                 }
 
                 totalError += sse;
@@ -402,9 +399,9 @@ namespace NeuralNetworkLibrary
        
         public void Initialize()
         {
-            for (Layer index = inputLayer.TargetLayer; index != null; index = index.TargetLayer)
+            for (Layer layer = inputLayer.TargetLayer; layer != null; layer = layer.TargetLayer)
             {
-                foreach (Neuron n in index.Neurons)
+                foreach (Neuron n in layer.Neurons)
                 {
                     n.Initialize();
                 }
@@ -464,19 +461,19 @@ namespace NeuralNetworkLibrary
             this.momentum = momentum;
 
             double maxerr = 0.0;
-            for (int index = 0; index < epochs; index++)
+            for (int epoch = 0; epoch < epochs; epoch++)
             {
                 ResetWeightsGradient();
 
                 maxerr = 0.0;
                 sumSquaredError = 0.0;
-                for (int rowEpochs = 0; rowEpochs < neuralNetworkDS.Training.GetLength(0); rowEpochs++)
+                for (int row = 0; row < neuralNetworkDS.Training.GetLength(0); row++)
                 {
                     double[] inputs;
                     double[] outputs;
                     double[] finalOutputs;
 
-                    this.GetInputsAndOutputsFromDataSet(out inputs, out outputs, rowEpochs);
+                    this.GetInputsAndOutputsFromDataSet(out inputs, out outputs, row);
                     this.ForwardPropagation(inputs, out finalOutputs);
 
                     for (int i = 0; i < outputLayer.Neurons.Count; i++)
@@ -537,7 +534,7 @@ namespace NeuralNetworkLibrary
 
         /// <summary>
         /// The file layout must stay in the same order that Load reads it: header string, epochs,
-        /// maxError, learningCoefficient, momentum, inputFileName, LayerCount, then per layer its
+        /// maxError, learningCoefficient, momentum, inputFileName, layerCount, then per layer its
         /// neuron count, (Error, Value) for each neuron, and the activation function. Non-input
         /// layers then add, for each neuron, its bias followed by (Weight, WeightGradient) for each
         /// source synapse. The file ends with SumSquaredError and OutputFileName. Any exception
@@ -560,7 +557,7 @@ namespace NeuralNetworkLibrary
                 bw.Write(learningCoefficient);
                 bw.Write(momentum);
                 bw.Write(inputFileName ?? string.Empty);
-                bw.Write(LayerCount);
+                bw.Write(layerCount);
 
                 bw.Write(inputLayer.Neurons.Count);
                 foreach (Neuron n in inputLayer.Neurons)
@@ -570,20 +567,20 @@ namespace NeuralNetworkLibrary
                 }
                 bw.Write((int)inputLayer.ActivationFunction);
 
-                Layer index = inputLayer.TargetLayer;
-                while (index != null)
+                Layer layer = inputLayer.TargetLayer;
+                while (layer != null)
                 {
-                    bw.Write(index.Neurons.Count);
-                    foreach (Neuron n in index.Neurons)
+                    bw.Write(layer.Neurons.Count);
+                    foreach (Neuron n in layer.Neurons)
                     {
                         bw.Write(n.Error);
                         bw.Write(n.Value);
                     }
-                    bw.Write((int)index.ActivationFunction);
+                    bw.Write((int)layer.ActivationFunction);
 
-                    for (int i = 0; i < index.Neurons.Count; i++)
+                    for (int i = 0; i < layer.Neurons.Count; i++)
                     {
-                        Neuron n = (Neuron)index.Neurons[i];
+                        Neuron n = (Neuron)layer.Neurons[i];
 
                         bw.Write(n.BiasValue);
                         for (int j = 0; j < n.SourceSynapses.Count; j++)
@@ -593,7 +590,7 @@ namespace NeuralNetworkLibrary
                         }
                     }
 
-                    index = index.TargetLayer;
+                    layer = layer.TargetLayer;
                 }
 
                 bw.Write(SumSquaredError);
@@ -631,7 +628,7 @@ namespace NeuralNetworkLibrary
                     momentum = br.ReadDouble();
                     inputFileName = br.ReadString();
 
-                    // count is the saved LayerCount. The input layer is read first, and the loop
+                    // count is the saved layerCount. The input layer is read first, and the loop
                     // then reads the remaining count - 1 layers.
                     count = br.ReadInt32();
 
@@ -788,7 +785,7 @@ namespace NeuralNetworkLibrary
             sw.WriteLine("Maximum error: "+maxError.ToString("f3"));
             sw.WriteLine("Learning rate: "+learningCoefficient.ToString("f3"));
             sw.WriteLine("Momentum: "+momentum.ToString("f3"));
-            sw.WriteLine("Number of hidden layers: "+(LayerCount-2));
+            sw.WriteLine("Number of hidden layers: "+(layerCount-2));
 
             Layer l = inputLayer.TargetLayer;
             int count = 1;            
@@ -802,7 +799,6 @@ namespace NeuralNetworkLibrary
             }
             sb.Remove(0, sb.Length);
                         
-            l = null;
             l = inputLayer.TargetLayer;
             count = 1;
 
@@ -847,7 +843,6 @@ namespace NeuralNetworkLibrary
             sw.WriteLine();
             sw.WriteLine("Biases: ");
             sw.WriteLine();
-            l = null;
             l = inputLayer.TargetLayer;
             count = 1;
             while (l != null)
@@ -970,15 +965,15 @@ namespace NeuralNetworkLibrary
         public void GetNeuronWithTheLowestOutputWeights(out Neuron neuron, out Layer layer)
         {
             double w = double.MaxValue;
-            Layer index = inputLayer.TargetLayer;
+            Layer current = inputLayer.TargetLayer;
             neuron = null;
             layer = null;
 
             double tmp;
             int neuronIdentifier = -1;
-            while (index.TargetLayer != null)
+            while (current.TargetLayer != null)
             {
-                foreach (Neuron n in index.Neurons)
+                foreach (Neuron n in current.Neurons)
                 {                    
                     tmp = this.GetOutputWeightsSum(n);
                     if (tmp < w)
@@ -987,23 +982,23 @@ namespace NeuralNetworkLibrary
                         neuronIdentifier = n.Identifier;
                     }
                 }
-                index = index.TargetLayer;
+                current = current.TargetLayer;
             }
 
-            index = inputLayer;
-            while (index.TargetLayer != null)
+            current = inputLayer;
+            while (current.TargetLayer != null)
             {
-                foreach (Neuron n in index.Neurons)
+                foreach (Neuron n in current.Neurons)
                 {
                     if (n.Identifier == neuronIdentifier)
                     {
                         neuron = n;
-                        layer = index;
+                        layer = current;
                         break;
                     }
                 }
                 
-                index = index.TargetLayer;
+                current = current.TargetLayer;
             }
 
         }
@@ -1025,41 +1020,41 @@ namespace NeuralNetworkLibrary
         private void DestroyNeuron(Neuron neuron, Layer layer)
         {
             
-            Layer index = inputLayer;
+            Layer current = inputLayer;
 
-            while (index != layer)
-                index = index.TargetLayer;
+            while (current != layer)
+                current = current.TargetLayer;
 
             int neuronDestroyIndex = 0;
-            for (int i = 0; i < index.Neurons.Count; i++)
+            for (int i = 0; i < current.Neurons.Count; i++)
             {
-                if (((Neuron)index.Neurons[i]).Identifier == neuron.Identifier)
+                if (((Neuron)current.Neurons[i]).Identifier == neuron.Identifier)
                 {
                     foreach (Synapse s in neuron.SourceSynapses)
                         s.Source.TargetSynapses.Remove(s);
                     foreach (Synapse s in neuron.TargetSynapses)
                         s.Target.SourceSynapses.Remove(s);
-                    (((Neuron)index.Neurons[i])).SourceSynapses.Clear();
-                    ((Neuron)index.Neurons[i]).TargetSynapses.Clear();
+                    ((Neuron)current.Neurons[i]).SourceSynapses.Clear();
+                    ((Neuron)current.Neurons[i]).TargetSynapses.Clear();
 
                     neuronDestroyIndex = i;
                 }
-                if (((Neuron)index.Neurons[i]).Identifier > neuron.Identifier)
+                if (((Neuron)current.Neurons[i]).Identifier > neuron.Identifier)
                 {
-                    ((Neuron)index.Neurons[i]).Identifier -= 1;
+                    ((Neuron)current.Neurons[i]).Identifier -= 1;
                 }
             }
 
-            index.Neurons.RemoveAt(neuronDestroyIndex);
+            current.Neurons.RemoveAt(neuronDestroyIndex);
             
-            index = index.TargetLayer;
-            while (index != null)
+            current = current.TargetLayer;
+            while (current != null)
             {
-                for (int i = 0; i < index.Neurons.Count; i++)
+                for (int i = 0; i < current.Neurons.Count; i++)
                 {
-                    ((Neuron)index.Neurons[i]).Identifier -= 1;                                        
+                    ((Neuron)current.Neurons[i]).Identifier -= 1;                                        
                 }
-                index = index.TargetLayer;
+                current = current.TargetLayer;
             }
         }
 
@@ -1110,7 +1105,7 @@ namespace NeuralNetworkLibrary
                     outputLayer.TargetLayer = null;
 
                     moveLastNeuron = true;
-                    this.LayerCount--;
+                    this.layerCount--;
                      
                     error = this.BackPropTrain(this.epochs, this.maxError, this.learningCoefficient, this.momentum);
                     errors.Add(error);
@@ -1190,8 +1185,7 @@ namespace NeuralNetworkLibrary
             neuron.Identifier = ((Neuron)outputLayer.Neurons[outputLayer.Neurons.Count - 1]).Identifier + 1;
 
             layer.SourceLayer.TargetLayer = outputLayer;
-            LayerCount--;
-            layer = null;           
+            layerCount--;
         }
     }
 }
