@@ -50,8 +50,8 @@ namespace AITB.Helpers
             positionT = problem.DataSet.FileName.LastIndexOf('.');
             problem.DataSet.FileName = problem.DataSet.FileName.Substring(0, positionT);
 
-            Double[] trainingT = new Double[NeuralNetworkSettings.NoInputs + NeuralNetworkSettings.NoOutputs];
-            Double[] saverNT = new Double[NeuralNetworkSettings.NoInputs + NeuralNetworkSettings.NoOutputs];
+            Double[] maxT = new Double[NeuralNetworkSettings.NoInputs + NeuralNetworkSettings.NoOutputs];
+            Double[] minT = new Double[NeuralNetworkSettings.NoInputs + NeuralNetworkSettings.NoOutputs];
             // Each line of the .nset file holds two tokens, the lower and the upper scaling bound
             // of one column, listed inputs first and then outputs; the file must have at least
             // NoInputs + NoOutputs lines.
@@ -60,12 +60,12 @@ namespace AITB.Helpers
             {
                 String tmpLine = readerT.ReadLine();
                 String[] tmpTokens = SplitAndRemoveEmptyStrings(tmpLine);
-                saverNT[i] = Convert.ToDouble(tmpTokens[0]);
-                trainingT[i] = Convert.ToDouble(tmpTokens[1]);
+                minT[i] = Convert.ToDouble(tmpTokens[0]);
+                maxT[i] = Convert.ToDouble(tmpTokens[1]);
                 // If a column's min and max are closer than NormConstant, the max is nudged up so
-                // the later divisions by (trainingT - saverNT) never divide by zero.
-                if (Math.Abs(trainingT[i] - saverNT[i]) < GeneralSettings.NormConstant)//no problem at the first step since I add an FDM layer which fails when it is zero. 
-                    trainingT[i] += GeneralSettings.NormConstant;
+                // the later divisions by (maxT - minT) never divide by zero.
+                if (Math.Abs(maxT[i] - minT[i]) < GeneralSettings.NormConstant)//no problem at the first step since I add an FDM layer which fails when it is zero. 
+                    maxT[i] += GeneralSettings.NormConstant;
             }
             readerT.Close();
 
@@ -83,9 +83,9 @@ namespace AITB.Helpers
             for (int j = 0; j < NeuralNetworkSettings.NoInputs; j++)
             {
                 // Undoes the network scaling: a normalised value in [-0.9, 0.9] maps linearly onto
-                // [saverNT, trainingT]. For example with saverNT 10 and trainingT 30, an input of
+                // [minT, maxT]. For example with minT 10 and maxT 30, an input of
                 // 0 gives 10 + 20 * 0.9 / 1.8 = 20.
-                Double actualT = saverNT[j] + (trainingT[j] - saverNT[j]) * (inpT[j] + 0.9) / 1.8;
+                Double actualT = minT[j] + (maxT[j] - minT[j]) * (inpT[j] + 0.9) / 1.8;
                 writerT.Write("{0}\t", actualT);
             }
             writerT.Write("|\t");
@@ -96,7 +96,7 @@ namespace AITB.Helpers
             for (int j = 0; j < NeuralNetworkSettings.NoOutputs; j++)
             {
                 int k = j + NeuralNetworkSettings.NoInputs;
-                outActualT[j] = saverNT[k] + (trainingT[k] - saverNT[k]) * (outT[j] + 0.9) / 1.8;
+                outActualT[j] = minT[k] + (maxT[k] - minT[k]) * (outT[j] + 0.9) / 1.8;
                 writerT.Write("{0}\t", outActualT[j]);
             }
             writerT.WriteLine();
@@ -113,7 +113,7 @@ namespace AITB.Helpers
             // whose recurrent inputs still hold it are taken as not yet filled and get replaced
             // with simulated values.
             for (int i = 0; i < _size; i++)
-                _initialValueRecurrence[i] = Convert.ToDouble(String.Format("{0:F6}", (-0.9 + 1.8 * (-saverNT[nn + i]) / (trainingT[nn + i] - saverNT[nn + i]))));
+                _initialValueRecurrence[i] = Convert.ToDouble(String.Format("{0:F6}", (-0.9 + 1.8 * (-minT[nn + i]) / (maxT[nn + i] - minT[nn + i]))));
 
             int indx = 0;
             nn = NeuralNetworkSettings.NoInputs - _size;
@@ -124,7 +124,7 @@ namespace AITB.Helpers
                     // Within one output's block, each delayed slot takes the next slot's real
                     // value, rescaled to its own column's bounds. This shifts the delay line one
                     // step back.
-                    _recurrenceValues[indx] = -0.9 + 1.8 * (saverNT[nn + 1] + (trainingT[nn + 1] - saverNT[nn + 1]) * (problem.DataSet.Testing[0, nn + 1] + 0.9) / 1.8 - saverNT[nn]) / (trainingT[nn] - saverNT[nn]);
+                    _recurrenceValues[indx] = -0.9 + 1.8 * (minT[nn + 1] + (maxT[nn + 1] - minT[nn + 1]) * (problem.DataSet.Testing[0, nn + 1] + 0.9) / 1.8 - minT[nn]) / (maxT[nn] - minT[nn]);
                     indx++;
                     nn++; ;
                 }
@@ -134,7 +134,7 @@ namespace AITB.Helpers
                     int k = NeuralNetworkSettings.NoInputs + i;
                     // The newest slot of each block gets this step's network output for that
                     // output, rescaled into the input column it feeds.
-                    _recurrenceValues[indx] = -0.9 + 1.8 * (saverNT[k] + (trainingT[k] - saverNT[k]) * (outT[i] + 0.9) / 1.8 - saverNT[nn]) / (trainingT[nn] - saverNT[nn]);
+                    _recurrenceValues[indx] = -0.9 + 1.8 * (minT[k] + (maxT[k] - minT[k]) * (outT[i] + 0.9) / 1.8 - minT[nn]) / (maxT[nn] - minT[nn]);
                     indx++;
                     nn++;
                 }
@@ -167,7 +167,7 @@ namespace AITB.Helpers
                 Double[] saveTestSetingT = new Double[NeuralNetworkSettings.NoInputs];
                 for (int j = 0; j < NeuralNetworkSettings.NoInputs; j++)
                 {
-                    Double actualT = saverNT[j] + (trainingT[j] - saverNT[j]) * (inpT[j] + 0.9) / 1.8;
+                    Double actualT = minT[j] + (maxT[j] - minT[j]) * (inpT[j] + 0.9) / 1.8;
                     saveTestSetingT[j] = actualT;
                     writerT.Write("{0}\t", actualT);
                 }
@@ -179,7 +179,7 @@ namespace AITB.Helpers
                 for (int j = 0; j < NeuralNetworkSettings.NoOutputs; j++)
                 {
                     nrT = j + NeuralNetworkSettings.NoInputs;
-                    outputT[j] = saverNT[nrT] + (trainingT[nrT] - saverNT[nrT]) * (outT[j] + 0.9) / 1.8;
+                    outputT[j] = minT[nrT] + (maxT[nrT] - minT[nrT]) * (outT[j] + 0.9) / 1.8;
                     writerT.Write("{0}\t", outputT[j]);
                 }
                 writerT.WriteLine();
@@ -193,7 +193,7 @@ namespace AITB.Helpers
                         // The shift has to run from the oldest slot to the newest. Each slot reads
                         // indx + 1 before that slot is overwritten with the fresh output further
                         // down.
-                        _recurrenceValues[indx] = -0.9 + 1.8 * (saverNT[nn + 1] + (trainingT[nn + 1] - saverNT[nn + 1]) * (_recurrenceValues[indx + 1] + 0.9) / 1.8 - saverNT[nn]) / (trainingT[nn] - saverNT[nn]);
+                        _recurrenceValues[indx] = -0.9 + 1.8 * (minT[nn + 1] + (maxT[nn + 1] - minT[nn + 1]) * (_recurrenceValues[indx + 1] + 0.9) / 1.8 - minT[nn]) / (maxT[nn] - minT[nn]);
                         indx++;
                         nn++; ;
                     }
@@ -202,7 +202,7 @@ namespace AITB.Helpers
                     {
                         // outputT is already in real units here, so it only needs to be normalised
                         // to the input column's bounds.
-                        _recurrenceValues[indx] = -0.9 + 1.8 * (outputT[i] - saverNT[nn]) / (trainingT[nn] - saverNT[nn]);
+                        _recurrenceValues[indx] = -0.9 + 1.8 * (outputT[i] - minT[nn]) / (maxT[nn] - minT[nn]);
                         indx++;
                         nn++;
                     }
@@ -234,17 +234,17 @@ namespace AITB.Helpers
             positionT = problem.DataSet.FileName.LastIndexOf('.');
             problem.DataSet.FileName = problem.DataSet.FileName.Substring(0, positionT);
 
-            Double[] trainingT = new Double[NeuralNetworkSettings.NoInputs + NeuralNetworkSettings.NoOutputs];
-            Double[] saverNT = new Double[NeuralNetworkSettings.NoInputs + NeuralNetworkSettings.NoOutputs];
+            Double[] maxT = new Double[NeuralNetworkSettings.NoInputs + NeuralNetworkSettings.NoOutputs];
+            Double[] minT = new Double[NeuralNetworkSettings.NoInputs + NeuralNetworkSettings.NoOutputs];
             StreamReader readerT = new StreamReader(problem.DataSet.FileName + ".nset");
             for (int i = 0; i < NeuralNetworkSettings.NoInputs + NeuralNetworkSettings.NoOutputs; i++)
             {
                 String tmpLine = readerT.ReadLine();
                 String[] tmpTokens = SplitAndRemoveEmptyStrings(tmpLine);
-                saverNT[i] = Convert.ToDouble(tmpTokens[0]);
-                trainingT[i] = Convert.ToDouble(tmpTokens[1]);
-                if (Math.Abs(trainingT[i] - saverNT[i]) < GeneralSettings.NormConstant)//no problem at the first step since I add an FDM layer which fails when it is zero. 
-                    trainingT[i] += GeneralSettings.NormConstant;
+                minT[i] = Convert.ToDouble(tmpTokens[0]);
+                maxT[i] = Convert.ToDouble(tmpTokens[1]);
+                if (Math.Abs(maxT[i] - minT[i]) < GeneralSettings.NormConstant)//no problem at the first step since I add an FDM layer which fails when it is zero. 
+                    maxT[i] += GeneralSettings.NormConstant;
             }
             readerT.Close();
 
@@ -261,7 +261,7 @@ namespace AITB.Helpers
             //Display current testing set
             for (int j = 0; j < NeuralNetworkSettings.NoInputs; j++)
             {
-                Double actualT = saverNT[j] + (trainingT[j] - saverNT[j]) * (inpT[j] + 0.9) / 1.8;
+                Double actualT = minT[j] + (maxT[j] - minT[j]) * (inpT[j] + 0.9) / 1.8;
                 writerT.Write("{0}\t", actualT);
             }
             writerT.Write("|\t");
@@ -272,7 +272,7 @@ namespace AITB.Helpers
             for (int j = 0; j < NeuralNetworkSettings.NoOutputs; j++)
             {
                 int k = j + NeuralNetworkSettings.NoInputs;
-                outActualT[j] = saverNT[k] + (trainingT[k] - saverNT[k]) * (outT[j] + 0.9) / 1.8;
+                outActualT[j] = minT[k] + (maxT[k] - minT[k]) * (outT[j] + 0.9) / 1.8;
                 writerT.Write("{0}\t", outActualT[j]);
             }
             writerT.WriteLine();
@@ -281,17 +281,17 @@ namespace AITB.Helpers
             //for initial moment
             int _size1 = NeuralNetworkSettings.NoInputs - 2;
             int _size2 = NeuralNetworkSettings.NoInputs - 3;
-            double _u = -0.9 + 1.8 * (saverNT[_size1] + (trainingT[_size1] - saverNT[_size1]) * (problem.DataSet.Testing[0, nrT - 2] + 0.9) / 1.8 - saverNT[_size2]) / (trainingT[_size2] - saverNT[_size2]);
-            double _initialValue1 = Convert.ToDouble(String.Format("{0:F6}", (-0.9 + 1.8 * (-saverNT[_size2]) / (trainingT[_size2] - saverNT[_size2]))));
-            double _z = -0.9 + 1.8 * (saverNT[_size1 + 1] + (trainingT[_size1 + 1] - saverNT[_size1 + 1]) * (problem.DataSet.Testing[0, nrT - 1] + 0.9) / 1.8 - saverNT[_size1]) / (trainingT[_size1] - saverNT[_size1]);
-            double _initialValue0 = Convert.ToDouble(String.Format("{0:F6}", (-0.9 + 1.8 * (-saverNT[_size1]) / (trainingT[_size1] - saverNT[_size1]))));
+            double _u = -0.9 + 1.8 * (minT[_size1] + (maxT[_size1] - minT[_size1]) * (problem.DataSet.Testing[0, nrT - 2] + 0.9) / 1.8 - minT[_size2]) / (maxT[_size2] - minT[_size2]);
+            double _initialValue1 = Convert.ToDouble(String.Format("{0:F6}", (-0.9 + 1.8 * (-minT[_size2]) / (maxT[_size2] - minT[_size2]))));
+            double _z = -0.9 + 1.8 * (minT[_size1 + 1] + (maxT[_size1 + 1] - minT[_size1 + 1]) * (problem.DataSet.Testing[0, nrT - 1] + 0.9) / 1.8 - minT[_size1]) / (maxT[_size1] - minT[_size1]);
+            double _initialValue0 = Convert.ToDouble(String.Format("{0:F6}", (-0.9 + 1.8 * (-minT[_size1]) / (maxT[_size1] - minT[_size1]))));
             double _m;
             // With two outputs the second output is fed back. Otherwise the first is.
             if (NeuralNetworkSettings.NoOutputs == 2)
-                _m = -0.9 + 1.8 * (saverNT[nrT + 1] + (trainingT[nrT + 1] - saverNT[nrT + 1]) * (outT[1] + 0.9) / 1.8 - saverNT[_size1 + 1]) / (trainingT[_size1 + 1] - saverNT[_size1 + 1]);
+                _m = -0.9 + 1.8 * (minT[nrT + 1] + (maxT[nrT + 1] - minT[nrT + 1]) * (outT[1] + 0.9) / 1.8 - minT[_size1 + 1]) / (maxT[_size1 + 1] - minT[_size1 + 1]);
             else
-                _m = -0.9 + 1.8 * (saverNT[nrT] + (trainingT[nrT] - saverNT[nrT]) * (outT[0] + 0.9) / 1.8 - saverNT[_size1 + 1]) / (trainingT[_size1 + 1] - saverNT[_size1 + 1]);
-            double _initialValue2 = Convert.ToDouble(String.Format("{0:F6}", (-0.9 + 1.8 * (-saverNT[_size1 + 1]) / (trainingT[_size1 + 1] - saverNT[_size1 + 1]))));
+                _m = -0.9 + 1.8 * (minT[nrT] + (maxT[nrT] - minT[nrT]) * (outT[0] + 0.9) / 1.8 - minT[_size1 + 1]) / (maxT[_size1 + 1] - minT[_size1 + 1]);
+            double _initialValue2 = Convert.ToDouble(String.Format("{0:F6}", (-0.9 + 1.8 * (-minT[_size1 + 1]) / (maxT[_size1 + 1] - minT[_size1 + 1]))));
 
             for (int l = 1; l < problem.DataSet.Testing.GetLength(0); l++)
             {
@@ -315,7 +315,7 @@ namespace AITB.Helpers
                 for (int j = 0; j < NeuralNetworkSettings.NoInputs; j++)
                 {
                     previousPrevious = previousSaver;
-                    previousSaver = saverNT[j] + (trainingT[j] - saverNT[j]) * (inpT[j] + 0.9) / 1.8;
+                    previousSaver = minT[j] + (maxT[j] - minT[j]) * (inpT[j] + 0.9) / 1.8;
                     writerT.Write("{0}\t", previousSaver);
                 }
                 writerT.Write("|\t");
@@ -326,18 +326,18 @@ namespace AITB.Helpers
                 for (int j = 0; j < NeuralNetworkSettings.NoOutputs; j++)
                 {
                     nrT = j + NeuralNetworkSettings.NoInputs;
-                    outputT[j] = saverNT[nrT] + (trainingT[nrT] - saverNT[nrT]) * (outT[j] + 0.9) / 1.8;
+                    outputT[j] = minT[nrT] + (maxT[nrT] - minT[nrT]) * (outT[j] + 0.9) / 1.8;
                     writerT.Write("{0}\t", outputT[j]);
                 }
                 writerT.WriteLine();
                 // _u is only used when NrOfRecurrentInputs is 3, but it is always recomputed.
-                _u = -0.9 + 1.8 * (previousPrevious - saverNT[_size2]) / (trainingT[_size2] - saverNT[_size2]);
+                _u = -0.9 + 1.8 * (previousPrevious - minT[_size2]) / (maxT[_size2] - minT[_size2]);
 
-                _z = -0.9 + 1.8 * (previousSaver - saverNT[_size1]) / (trainingT[_size1] - saverNT[_size1]);
+                _z = -0.9 + 1.8 * (previousSaver - minT[_size1]) / (maxT[_size1] - minT[_size1]);
                 if (NeuralNetworkSettings.NoOutputs == 2)
-                    _m = -0.9 + 1.8 * (outputT[1] - saverNT[_size1 + 1]) / (trainingT[_size1 + 1] - saverNT[_size1 + 1]);
+                    _m = -0.9 + 1.8 * (outputT[1] - minT[_size1 + 1]) / (maxT[_size1 + 1] - minT[_size1 + 1]);
                 else
-                    _m = -0.9 + 1.8 * (outputT[0] - saverNT[_size1 + 1]) / (trainingT[_size1 + 1] - saverNT[_size1 + 1]);
+                    _m = -0.9 + 1.8 * (outputT[0] - minT[_size1 + 1]) / (maxT[_size1 + 1] - minT[_size1 + 1]);
             }
 
             writerT.WriteLine("\r\nNETWORK");
@@ -363,17 +363,17 @@ namespace AITB.Helpers
             positionT = problem.DataSet.FileName.LastIndexOf('.');
             problem.DataSet.FileName = problem.DataSet.FileName.Substring(0, positionT);
 
-            Double[] trainingT = new Double[NeuralNetworkSettings.NoInputs + NeuralNetworkSettings.NoOutputs];
-            Double[] saverNT = new Double[NeuralNetworkSettings.NoInputs + NeuralNetworkSettings.NoOutputs];
+            Double[] maxT = new Double[NeuralNetworkSettings.NoInputs + NeuralNetworkSettings.NoOutputs];
+            Double[] minT = new Double[NeuralNetworkSettings.NoInputs + NeuralNetworkSettings.NoOutputs];
             StreamReader readerT = new StreamReader(problem.DataSet.FileName + ".nset");
             for (int i = 0; i < NeuralNetworkSettings.NoInputs + NeuralNetworkSettings.NoOutputs; i++)
             {
                 String tmpLine = readerT.ReadLine();
                 String[] tmpTokens = SplitAndRemoveEmptyStrings(tmpLine);
-                saverNT[i] = Convert.ToDouble(tmpTokens[0]);
-                trainingT[i] = Convert.ToDouble(tmpTokens[1]);
-                if (Math.Abs(trainingT[i] - saverNT[i]) < GeneralSettings.NormConstant)//no problem at the first step since I add an FDM layer which fails when it is zero. 
-                    trainingT[i] += GeneralSettings.NormConstant;
+                minT[i] = Convert.ToDouble(tmpTokens[0]);
+                maxT[i] = Convert.ToDouble(tmpTokens[1]);
+                if (Math.Abs(maxT[i] - minT[i]) < GeneralSettings.NormConstant)//no problem at the first step since I add an FDM layer which fails when it is zero. 
+                    maxT[i] += GeneralSettings.NormConstant;
             }
             readerT.Close();
 
@@ -387,12 +387,12 @@ namespace AITB.Helpers
                 inpT[i] = problem.DataSet.Testing[0, i];
 
             //Here we compute what we need for first simulation step of LFrozen
-            double _p = saverNT[1] + (trainingT[1] - saverNT[1]) * (inpT[1] + 0.9) / 1.8;//pressure only P when sublimation finished
+            double _p = minT[1] + (maxT[1] - minT[1]) * (inpT[1] + 0.9) / 1.8;//pressure only P when sublimation finished
             List<double> _localT = new List<double>();
             for (int i = 0; i < 3; i++)
                 _localT.Add(inpT[3 + i]);//needed all 3 values
 
-            UI.Processes.PrimaryDrying.ProcessParametersForLfrozen settingsUIT = new UI.Processes.PrimaryDrying.ProcessParametersForLfrozen() { Pressure = _p, SublimationTemperature = saverNT[3] + (trainingT[3] - saverNT[3]) * (_localT[0] + 0.9) / 1.8, IsOverralSystemKnown = true };
+            UI.Processes.PrimaryDrying.ProcessParametersForLfrozen settingsUIT = new UI.Processes.PrimaryDrying.ProcessParametersForLfrozen() { Pressure = _p, SublimationTemperature = minT[3] + (maxT[3] - minT[3]) * (_localT[0] + 0.9) / 1.8, IsOverralSystemKnown = true };
             int _nrNN = 0;
             int _nrOut = 0;
             bool _preLFrozenOutput = true;
@@ -420,14 +420,14 @@ namespace AITB.Helpers
                 _l1 = settingsUIT.L0;
                 // Each frozen-layer thickness is advanced one step from the previous one, using
                 // that step's real temperature, so _l1, _l2 and _l3 form a three-step history.
-                _l2 = Problems.Processes.PrimaryDrying.ComputeLfrozenAtTtime(saverNT[4] + (trainingT[4] - saverNT[4]) * (_localT[1] + 0.9) / 1.8, settingsUIT.Rp0, settingsUIT.ARp, settingsUIT.BRp, settingsUIT.DeltaT, _p, settingsUIT.LfrozenT_1, settingsUIT.RoFrozen - settingsUIT.RoDried, settingsUIT.L0);
-                _l3 = Problems.Processes.PrimaryDrying.ComputeLfrozenAtTtime(saverNT[5] + (trainingT[5] - saverNT[5]) * (_localT[2] + 0.9) / 1.8, settingsUIT.Rp0, settingsUIT.ARp, settingsUIT.BRp, settingsUIT.DeltaT, _p, _l2, settingsUIT.RoFrozen - settingsUIT.RoDried, settingsUIT.L0);
+                _l2 = Problems.Processes.PrimaryDrying.ComputeLfrozenAtTtime(minT[4] + (maxT[4] - minT[4]) * (_localT[1] + 0.9) / 1.8, settingsUIT.Rp0, settingsUIT.ARp, settingsUIT.BRp, settingsUIT.DeltaT, _p, settingsUIT.LfrozenT_1, settingsUIT.RoFrozen - settingsUIT.RoDried, settingsUIT.L0);
+                _l3 = Problems.Processes.PrimaryDrying.ComputeLfrozenAtTtime(minT[5] + (maxT[5] - minT[5]) * (_localT[2] + 0.9) / 1.8, settingsUIT.Rp0, settingsUIT.ARp, settingsUIT.BRp, settingsUIT.DeltaT, _p, _l2, settingsUIT.RoFrozen - settingsUIT.RoDried, settingsUIT.L0);
 
                 // The input stores the dried thickness L0 - L, scaled by 100000 before
                 // normalising, so its units match the training data for columns 6 to 8.
-                inpT[6] = -0.9 + 1.8 * ((settingsUIT.L0 - _l1) * 100000 - saverNT[6]) / (trainingT[6] - saverNT[6]);
-                inpT[7] = -0.9 + 1.8 * ((settingsUIT.L0 - _l2) * 100000 - saverNT[7]) / (trainingT[7] - saverNT[7]);
-                inpT[8] = -0.9 + 1.8 * ((settingsUIT.L0 - _l3) * 100000 - saverNT[8]) / (trainingT[8] - saverNT[8]);
+                inpT[6] = -0.9 + 1.8 * ((settingsUIT.L0 - _l1) * 100000 - minT[6]) / (maxT[6] - minT[6]);
+                inpT[7] = -0.9 + 1.8 * ((settingsUIT.L0 - _l2) * 100000 - minT[7]) / (maxT[7] - minT[7]);
+                inpT[8] = -0.9 + 1.8 * ((settingsUIT.L0 - _l3) * 100000 - minT[8]) / (maxT[8] - minT[8]);
             }
             else
             {
@@ -437,12 +437,12 @@ namespace AITB.Helpers
             outT = problem.Net.ForwardPropagation(inpT);
             // The first network output, in real units, is taken as the pressure that drives the
             // next frozen-layer step.
-            double _pNet = saverNT[NeuralNetworkSettings.NoInputs] + (trainingT[NeuralNetworkSettings.NoInputs] - saverNT[NeuralNetworkSettings.NoInputs]) * (outT[0] + 0.9) / 1.8;//pressure must converge.
+            double _pNet = minT[NeuralNetworkSettings.NoInputs] + (maxT[NeuralNetworkSettings.NoInputs] - minT[NeuralNetworkSettings.NoInputs]) * (outT[0] + 0.9) / 1.8;//pressure must converge.
 
             //Display current testing set
             for (int j = 0; j < NeuralNetworkSettings.NoInputs; j++)
             {
-                Double actualT = saverNT[j] + (trainingT[j] - saverNT[j]) * (inpT[j] + 0.9) / 1.8;
+                Double actualT = minT[j] + (maxT[j] - minT[j]) * (inpT[j] + 0.9) / 1.8;
                 writerT.Write("{0}\t", actualT);
             }
             writerT.Write("|\t");
@@ -453,7 +453,7 @@ namespace AITB.Helpers
             for (int j = 0; j < NeuralNetworkSettings.NoOutputs; j++)
             {
                 int k = j + NeuralNetworkSettings.NoInputs;
-                outActualT[j] = saverNT[k] + (trainingT[k] - saverNT[k]) * (outT[j] + 0.9) / 1.8;
+                outActualT[j] = minT[k] + (maxT[k] - minT[k]) * (outT[j] + 0.9) / 1.8;
                 writerT.Write("{0}\t", outActualT[j]);
             }
             writerT.WriteLine();
@@ -466,7 +466,7 @@ namespace AITB.Helpers
 
             int nn = NeuralNetworkSettings.NoInputs - _size;
             for (int i = 0; i < _size; i++)
-                _initialValueRecurrence[i] = Convert.ToDouble(String.Format("{0:F6}", (-0.9 + 1.8 * (-saverNT[nn + i]) / (trainingT[nn + i] - saverNT[nn + i]))));
+                _initialValueRecurrence[i] = Convert.ToDouble(String.Format("{0:F6}", (-0.9 + 1.8 * (-minT[nn + i]) / (maxT[nn + i] - minT[nn + i]))));
 
             int indx = 0;
             nn = NeuralNetworkSettings.NoInputs - _size;
@@ -474,7 +474,7 @@ namespace AITB.Helpers
             {
                 for (int j = 0; j < GeneralSettings.OutputRecurrence[i] - 1; j++)
                 {
-                    _recurrenceValues[indx] = -0.9 + 1.8 * (saverNT[nn + 1] + (trainingT[nn + 1] - saverNT[nn + 1]) * (problem.DataSet.Testing[0, nn + 1] + 0.9) / 1.8 - saverNT[nn]) / (trainingT[nn] - saverNT[nn]);
+                    _recurrenceValues[indx] = -0.9 + 1.8 * (minT[nn + 1] + (maxT[nn + 1] - minT[nn + 1]) * (problem.DataSet.Testing[0, nn + 1] + 0.9) / 1.8 - minT[nn]) / (maxT[nn] - minT[nn]);
                     indx++;
                     nn++; ;
                 }
@@ -482,7 +482,7 @@ namespace AITB.Helpers
                 if (GeneralSettings.OutputRecurrence[i] > 0)
                 {
                     int k = NeuralNetworkSettings.NoInputs + i;
-                    _recurrenceValues[indx] = -0.9 + 1.8 * (saverNT[k] + (trainingT[k] - saverNT[k]) * (outT[i] + 0.9) / 1.8 - saverNT[nn]) / (trainingT[nn] - saverNT[nn]);
+                    _recurrenceValues[indx] = -0.9 + 1.8 * (minT[k] + (maxT[k] - minT[k]) * (outT[i] + 0.9) / 1.8 - minT[nn]) / (maxT[nn] - minT[nn]);
                     indx++;
                     nn++;
                 }
@@ -511,18 +511,18 @@ namespace AITB.Helpers
                 _l1 = _l2;
                 _l2 = _l3;
                 _l3 = _lNew;
-                inpT[6] = -0.9 + 1.8 * ((settingsUIT.L0 - _l1) * 100000 - saverNT[6]) / (trainingT[6] - saverNT[6]);
-                inpT[7] = -0.9 + 1.8 * ((settingsUIT.L0 - _l2) * 100000 - saverNT[7]) / (trainingT[7] - saverNT[7]);
-                inpT[8] = -0.9 + 1.8 * ((settingsUIT.L0 - _l3) * 100000 - saverNT[8]) / (trainingT[8] - saverNT[8]);
+                inpT[6] = -0.9 + 1.8 * ((settingsUIT.L0 - _l1) * 100000 - minT[6]) / (maxT[6] - minT[6]);
+                inpT[7] = -0.9 + 1.8 * ((settingsUIT.L0 - _l2) * 100000 - minT[7]) / (maxT[7] - minT[7]);
+                inpT[8] = -0.9 + 1.8 * ((settingsUIT.L0 - _l3) * 100000 - minT[8]) / (maxT[8] - minT[8]);
 
                 outT = problem.Net.ForwardPropagation(inpT);
-                _pNet = saverNT[NeuralNetworkSettings.NoInputs] + (trainingT[NeuralNetworkSettings.NoInputs] - saverNT[NeuralNetworkSettings.NoInputs]) * (outT[0] + 0.9) / 1.8;//pressure must converge
+                _pNet = minT[NeuralNetworkSettings.NoInputs] + (maxT[NeuralNetworkSettings.NoInputs] - minT[NeuralNetworkSettings.NoInputs]) * (outT[0] + 0.9) / 1.8;//pressure must converge
 
                 //Display current testing set
                 Double[] saveTestSetingT = new Double[NeuralNetworkSettings.NoInputs];
                 for (int j = 0; j < NeuralNetworkSettings.NoInputs; j++)
                 {
-                    Double actualT = saverNT[j] + (trainingT[j] - saverNT[j]) * (inpT[j] + 0.9) / 1.8;
+                    Double actualT = minT[j] + (maxT[j] - minT[j]) * (inpT[j] + 0.9) / 1.8;
                     saveTestSetingT[j] = actualT;
                     writerT.Write("{0}\t", actualT);
                 }
@@ -534,7 +534,7 @@ namespace AITB.Helpers
                 for (int j = 0; j < NeuralNetworkSettings.NoOutputs; j++)
                 {
                     nrT = j + NeuralNetworkSettings.NoInputs;
-                    outputT[j] = saverNT[nrT] + (trainingT[nrT] - saverNT[nrT]) * (outT[j] + 0.9) / 1.8;
+                    outputT[j] = minT[nrT] + (maxT[nrT] - minT[nrT]) * (outT[j] + 0.9) / 1.8;
                     writerT.Write("{0}\t", outputT[j]);
                 }
                 writerT.WriteLine();
@@ -545,14 +545,14 @@ namespace AITB.Helpers
                 {
                     for (int j = 0; j < GeneralSettings.OutputRecurrence[i] - 1; j++)
                     {
-                        _recurrenceValues[indx] = -0.9 + 1.8 * (saverNT[nn + 1] + (trainingT[nn + 1] - saverNT[nn + 1]) * (_recurrenceValues[indx + 1] + 0.9) / 1.8 - saverNT[nn]) / (trainingT[nn] - saverNT[nn]);
+                        _recurrenceValues[indx] = -0.9 + 1.8 * (minT[nn + 1] + (maxT[nn + 1] - minT[nn + 1]) * (_recurrenceValues[indx + 1] + 0.9) / 1.8 - minT[nn]) / (maxT[nn] - minT[nn]);
                         indx++;
                         nn++; ;
                     }
 
                     if (GeneralSettings.OutputRecurrence[i] > 0)
                     {
-                        _recurrenceValues[indx] = -0.9 + 1.8 * (outputT[i] - saverNT[nn]) / (trainingT[nn] - saverNT[nn]);
+                        _recurrenceValues[indx] = -0.9 + 1.8 * (outputT[i] - minT[nn]) / (maxT[nn] - minT[nn]);
                         indx++;
                         nn++;
                     }

@@ -593,7 +593,7 @@ namespace AITB.Problems
                     out1Values.Add(GetInput(i, 3, hValues) + "+" + CurrentIndividual.Data[MLP.ThresholdO + i]);
                     // The same fixed activation code with zero steepness is used for every output
                     // neuron.
-                    out1ActVal.Add(CommonFunctions.ActivationFunctionString((double)11, 0, out1Values[i]));
+                    out1ActVal.Add(CommonFunctions.ActivationFunctionString(11, 0, out1Values[i]));
                 }
             }
             else
@@ -608,7 +608,7 @@ namespace AITB.Problems
                 for (int i = 0; i < NeuralNetworkSettings.NoOutputs; i++)
                 {
                     out1Values.Add(GetInput(i, 3, hValues2) + "+" + CurrentIndividual.Data[MLP.ThresholdO + i]);
-                    out1ActVal.Add(CommonFunctions.ActivationFunctionString((double)11, 0, out1Values[i]));
+                    out1ActVal.Add(CommonFunctions.ActivationFunctionString(11, 0, out1Values[i]));
                 }
             }
 

@@ -36,8 +36,8 @@ namespace AITB.UI
 
        private void changeSetingsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            UpdateSettings setari = new UpdateSettings();
-            if (setari.ShowDialog() == DialogResult.OK)
+            UpdateSettings settings = new UpdateSettings();
+            if (settings.ShowDialog() == DialogResult.OK)
                 richTextBox.AppendText("GeneralSettings updated.\r\n\r\n");
         }
         private void toolStripMenuItem1_Click(object sender, EventArgs e)
@@ -45,7 +45,7 @@ namespace AITB.UI
             if (openFileDialog1.ShowDialog() != DialogResult.OK)
                 return;
             // Construction alone does the normalization, and the instance is not kept.
-            Normalizer normalizeazaMea = new Normalizer(openFileDialog1.FileName);
+            new Normalizer(openFileDialog1.FileName);
             richTextBox.AppendText("The file " + openFileDialog1.FileName + " has been normalized. Two files with extentions .norm and .nset have been generated.\r\n\r\n");
         }
 
@@ -315,7 +315,7 @@ namespace AITB.UI
                     var dimensionality = AITB.Settings.GeneralSettings.BenchmarkFunctionSelectedDimensionality;
                     // The last element of BenchmarkFunctionParamsSelected holds the optimizer id,
                     // so the array must not be empty.
-                    var length = Convert.ToInt32(AITB.Settings.GeneralSettings.BenchmarkFunctionParamsSelected.Length - 1);
+                    var length = AITB.Settings.GeneralSettings.BenchmarkFunctionParamsSelected.Length - 1;
                     var optimizer = (int)AITB.Settings.GeneralSettings.BenchmarkFunctionParamsSelected[length];
                     for (int i = 0; i < 50; i++)
                     {
@@ -326,7 +326,7 @@ namespace AITB.UI
                 else //filter list {
                 {
                     // Each list item runs 3 dimensionalities × 50 repetitions = 150 runs.
-                    var dimensionalitty = new int[] { 30, 50, 100 };
+                    var dimensionalities = new int[] { 30, 50, 100 };
                     var filteredList = myBenchmark.FilteredList;
                     foreach (var item in filteredList)
                     {
@@ -337,7 +337,7 @@ namespace AITB.UI
                         var benchmarkFamily = item.Item1[0];
                         AITB.Settings.GeneralSettings.BenchmarkFunctionSelected = function;
                         //will be execute 50 times
-                        for (int i = 0; i < dimensionalitty.Length; i++)
+                        for (int i = 0; i < dimensionalities.Length; i++)
                         {
                             // RunOptimizerforBenchmark reads BenchmarkFunctionParamsSelected and
                             // BenchmarkGroup from GeneralSettings. Both must be set here for this
@@ -346,22 +346,22 @@ namespace AITB.UI
                             {
                                 case 0:
                                     AITB.Settings.GeneralSettings.BenchmarkFunctionParamsSelected =
-                                        AITB.Problems.Benchmark_Problems.CEC.CECGlobal.GetParametersForCEC2013((int)optimizer, dimensionalitty[i], myBenchmark.SelectedOptimizer);
+                                        AITB.Problems.Benchmark_Problems.CEC.CECGlobal.GetParametersForCEC2013((int)optimizer, dimensionalities[i], myBenchmark.SelectedOptimizer);
                                     AITB.Settings.GeneralSettings.BenchmarkGroup = MyEnums.BeenchmarkProblemTypes.CEC2013;
                                     break;
                                 case 1:
                                     AITB.Settings.GeneralSettings.BenchmarkFunctionParamsSelected =
-                                        AITB.Problems.Benchmark_Problems.CEC.CECGlobal.GetListForCEC2014((int)optimizer, dimensionalitty[i], myBenchmark.SelectedOptimizer);
+                                        AITB.Problems.Benchmark_Problems.CEC.CECGlobal.GetListForCEC2014((int)optimizer, dimensionalities[i], myBenchmark.SelectedOptimizer);
                                     AITB.Settings.GeneralSettings.BenchmarkGroup = MyEnums.BeenchmarkProblemTypes.CEC2014;
                                     break;
                                 case 2:
                                     AITB.Settings.GeneralSettings.BenchmarkFunctionParamsSelected =
-                                        AITB.Problems.Benchmark_Problems.CEC.CECGlobal.GetListForCEC2015((int)optimizer, dimensionalitty[i], myBenchmark.SelectedOptimizer);
+                                        AITB.Problems.Benchmark_Problems.CEC.CECGlobal.GetListForCEC2015((int)optimizer, dimensionalities[i], myBenchmark.SelectedOptimizer);
                                     AITB.Settings.GeneralSettings.BenchmarkGroup = MyEnums.BeenchmarkProblemTypes.CEC2015;
                                     break;
                                 case 3:
                                     AITB.Settings.GeneralSettings.BenchmarkFunctionParamsSelected =
-                                        AITB.Problems.Benchmark_Problems.NonShiftedAndRotatedBenchmarks.GetParametersForFunction((int)optimizer, dimensionalitty[i], myBenchmark.SelectedOptimizer);
+                                        AITB.Problems.Benchmark_Problems.NonShiftedAndRotatedBenchmarks.GetParametersForFunction((int)optimizer, dimensionalities[i], myBenchmark.SelectedOptimizer);
                                     AITB.Settings.GeneralSettings.BenchmarkGroup = MyEnums.BeenchmarkProblemTypes.Standard;
                                     break;
                                 default:
@@ -371,7 +371,7 @@ namespace AITB.UI
                             {
                                 // These runs use the optimizer chosen in the dialog, not a value
                                 // from the list item.
-                                RunOptimizerforBenchmark(dimensionalitty[i], myBenchmark.SelectedOptimizer, function, j);
+                                RunOptimizerforBenchmark(dimensionalities[i], myBenchmark.SelectedOptimizer, function, j);
                             }
                             // Clearing drops the text log of the finished dimensionality. Results
                             // stay in the renamed folders.
@@ -457,9 +457,7 @@ namespace AITB.UI
                     Problem problem =
                         Activator.CreateInstance(chemBench.ChemicalProblem, parameters) as
                             Problem;
-                    // An empty argument array selects the parameterless constructor.
-                    var dummyOptimizer = new object[] {  };
-                    Solvers.GenericSolver opt = Activator.CreateInstance(chemBench.Optimizer, dummyOptimizer) as Solvers.GenericSolver;
+                    Solvers.GenericSolver opt = Activator.CreateInstance(chemBench.Optimizer) as Solvers.GenericSolver;
                     Helpers.IOFunctions.CreateResultsFolder(AITB.Helpers.IOFunctions.CreateFolderName());
                     opt.Displayer = richTextBox;
                     opt.Solve(problem);
@@ -481,14 +479,14 @@ namespace AITB.UI
         private void trainMLPToolStripMenuItem_Click(object sender, EventArgs e)
         {
          
-            OPT.UI.MLPOptimizer oneprobl = new OPT.UI.MLPOptimizer();
+            OPT.UI.MLPOptimizer mlpOptimizer = new OPT.UI.MLPOptimizer();
 
-            if (oneprobl.ShowDialog() == DialogResult.OK)
+            if (mlpOptimizer.ShowDialog() == DialogResult.OK)
             {
                 
 
                 // Set from the chosen optimizer before any run, stacked or not.
-                OPT.Settings.OptimizerSettings.NoSelfAdaptationParams = OPT.Settings.OptimizerSettings.NoControlParameters[oneprobl.SelectedOptimizer];
+                OPT.Settings.OptimizerSettings.NoSelfAdaptationParams = OPT.Settings.OptimizerSettings.NoControlParameters[mlpOptimizer.SelectedOptimizer];
                 //if we have to stack the ANN classifiers
                 if (AITB.Settings.NeuralNetworkSettings.IsStackApplied == true)
                 {
@@ -498,16 +496,16 @@ namespace AITB.UI
                             // Stacked modes always run 100 times. NoRepetitions applies only to
                             // the unstacked branch.
                             for (int i = 0; i < 100; i++)
-                                oneprobl.ResolveStackIProblemWithMLP(richTextBox, oneprobl.OpenedFiles);
+                                mlpOptimizer.ResolveStackIProblemWithMLP(richTextBox, mlpOptimizer.OpenedFiles);
                             break;
 
                         case AITB.Solvers.Stack.StackTypes.TypeII:
                             for (int i = 0; i < 100; i++)
-                                oneprobl.ResolveStackIIProblemwithMLP(richTextBox);
+                                mlpOptimizer.ResolveStackIIProblemwithMLP(richTextBox);
                             break;
                         case AITB.Solvers.Stack.StackTypes.TypeIII:
                             for (int i = 0; i < 100; i++)
-                                oneprobl.ResolveStackIIIProblemwithMLP(richTextBox, oneprobl.SelectedOptimizer);
+                                mlpOptimizer.ResolveStackIIIProblemwithMLP(richTextBox, mlpOptimizer.SelectedOptimizer);
                             break;
                         default:
                             break;
@@ -518,15 +516,15 @@ namespace AITB.UI
                 {
 
 
-                    for (int i = 0; i < oneprobl.NoRepetitions; i++)
+                    for (int i = 0; i < mlpOptimizer.NoRepetitions; i++)
                     {
                         //create dataset for better computational intelligence
-                        NNDataset dataset = new NNDataset(oneprobl.OpenedFiles[0]);
+                        NNDataset dataset = new NNDataset(mlpOptimizer.OpenedFiles[0]);
                         // minValue and consoleResults start fresh on each run and are discarded
                         // afterwards.
                         double minValue = 0;
                         string consoleResults = string.Empty;
-                        oneprobl.ResolveProblem(richTextBox, oneprobl.SelectedOptimizer, dataset, ref minValue, ref consoleResults, ProblemType.MLP, null, null, null);
+                        mlpOptimizer.ResolveProblem(richTextBox, mlpOptimizer.SelectedOptimizer, dataset, ref minValue, ref consoleResults, ProblemType.MLP, null, null, null);
                     }
                    
                 }

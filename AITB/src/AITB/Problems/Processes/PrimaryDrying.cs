@@ -205,10 +205,10 @@ namespace AITB.Problems.Processes
             // '.', Substring throws.
             string newFileName = problem.DataSet.NewFileName.Substring(0, n);
             n = problem.DataSet.FileName.LastIndexOf('.');
-            string kj2 = problem.DataSet.FileName.Substring(0, n);
+            string fileName = problem.DataSet.FileName.Substring(0, n);
             double[] hi = new double[NeuralNetworkSettings.NoInputs + NeuralNetworkSettings.NoOutputs];
             double[] lo = new double[NeuralNetworkSettings.NoInputs + NeuralNetworkSettings.NoOutputs];
-            StreamReader reader = new StreamReader(kj2 + ".nset");
+            StreamReader reader = new StreamReader(fileName + ".nset");
             for (int i = 0; i < NeuralNetworkSettings.NoInputs + NeuralNetworkSettings.NoOutputs; i++)
             {
                 var stri = reader.ReadLine();
@@ -385,10 +385,10 @@ namespace AITB.Problems.Processes
             int n = problem.DataSet.NewFileName.LastIndexOf('.');
             string newFileName = problem.DataSet.NewFileName.Substring(0, n);
             n = problem.DataSet.FileName.LastIndexOf('.');
-            string kj2 = problem.DataSet.FileName.Substring(0, n);
+            string fileName = problem.DataSet.FileName.Substring(0, n);
             double[] hi = new double[NeuralNetworkSettings.NoInputs + NeuralNetworkSettings.NoOutputs];
             double[] lo = new double[NeuralNetworkSettings.NoInputs + NeuralNetworkSettings.NoOutputs];
-            StreamReader reader = new StreamReader(kj2 + ".nset");
+            StreamReader reader = new StreamReader(fileName + ".nset");
             for (int i = 0; i < NeuralNetworkSettings.NoInputs + NeuralNetworkSettings.NoOutputs; i++)
             {
                 var stri = reader.ReadLine();

@@ -317,7 +317,7 @@ namespace AITB.Problems.Benchmark_Problems.CEC
                 for (j = 0; j < dimension; j++)
                     weight[i] += Math.Pow(x[j] - Os[i * dimension + j], 2.0);
                 if (weight[i] != 0)
-                    weight[i] = Math.Pow(1.0 / weight[i], 0.5) * Math.Exp(-weight[i] / 2.0 / (double)dimension / Math.Pow(delta[i], 2.0));
+                    weight[i] = Math.Pow(1.0 / weight[i], 0.5) * Math.Exp(-weight[i] / 2.0 / dimension / Math.Pow(delta[i], 2.0));
                 else
                     weight[i] = double.MinValue;
                 if (weight[i] > maxWeigth)
